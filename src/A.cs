@@ -1,0 +1,11 @@
+public class A
+{
+	public bool _constructed = false;
+	
+	public void Construct()
+	{
+		_constructed = true;
+		
+		UnityEngine.Debug.Log("Aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa");
+	}
+}

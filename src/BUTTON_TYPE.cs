@@ -1,0 +1,5 @@
+public enum BUTTON_TYPE {
+	Mission,
+	Survival,
+	Gate
+}

@@ -1,0 +1,291 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Owns a sprite's named animations and the current one; frameIndex is the sprite frame actually
+/// shown.
+/// </summary>
+public class FlxAnimationController
+{
+	private Dictionary<string, FlxAnimation> _animations;
+
+	public Action<string, int, int> callback;
+
+	private FlxSprite _sprite;
+
+	private FlxAnimation _curAnim;
+
+	private int _frameIndex;
+
+	public FlxAnimationController(FlxSprite Sprite)
+	{
+		_sprite = Sprite;
+		_animations = new Dictionary<string, FlxAnimation>();
+	}
+
+	public FlxAnimation curAnim
+	{
+		get
+		{
+			FlxAnimation result = null;
+			result = _curAnim;
+			return result;
+		}
+		set
+		{
+			FlxAnimation flxAnimation = value;
+			if (flxAnimation != null && flxAnimation != _curAnim)
+			{
+				if (_curAnim != null)
+				{
+					_curAnim.stop();
+				}
+				flxAnimation.play();
+			}
+			// Assigned even when null or unchanged, so setting null clears the current animation
+			// without stopping it.
+			_curAnim = value;
+		}
+	}
+
+	public bool paused
+	{
+		get
+		{
+			bool result = false;
+			if (_curAnim != null)
+			{
+				result = _curAnim.paused;
+			}
+			return result;
+		}
+		set
+		{
+			if (_curAnim != null)
+			{
+				_curAnim.paused = value;
+			}
+		}
+	}
+
+	public string name
+	{
+		get
+		{
+			string result = string.Empty;
+			if (_curAnim != null)
+			{
+				result = _curAnim.name;
+			}
+			return result;
+		}
+		set
+		{
+			play(value);
+		}
+	}
+
+	private int frames
+	{
+		get
+		{
+			return _sprite.frames;
+		}
+	}
+
+	public void update()
+	{
+		if (_curAnim != null)
+		{
+			_curAnim.update();
+		}
+	}
+
+	public FlxAnimationController copyFrom(FlxAnimationController controller)
+	{
+		foreach (KeyValuePair<string, FlxAnimation> animation in controller._animations)
+		{
+			FlxAnimation value = animation.Value;
+			// Passes the same frame list, so both controllers share and can trim one list.
+			add(value.name, value._frames, value.frameRate, value.looped);
+		}
+		// Name is copied before frameIndex so playing the animation does not overwrite the copied
+		// frame index.
+		name = controller.name;
+		frameIndex = controller.frameIndex;
+		return this;
+	}
+
+	public void destroyAnimations()
+	{
+		clear_animations();
+		clear_prerotated();
+	}
+
+	public void destroy()
+	{
+		destroyAnimations();
+		_animations = null;
+		callback = null;
+		_sprite = null;
+	}
+
+	private void clear_prerotated()
+	{
+	}
+
+	private void clear_animations()
+	{
+		if (_animations != null)
+		{
+			foreach (KeyValuePair<string, FlxAnimation> animation in _animations)
+			{
+				FlxAnimation value = animation.Value;
+				if (value != null)
+				{
+					value.destroy();
+				}
+			}
+		}
+		_curAnim = null;
+	}
+
+	public FlxAnimation get(string Name)
+	{
+		return _animations[Name];
+	}
+
+	/// <summary>
+	/// Frame numbers at or beyond the sprite's frame count are removed from the caller's list in
+	/// place; an animation left with no frames is not added, and a duplicate name keeps the first
+	/// one.
+	/// </summary>
+	public void add(string Name, List<int> Frames, int FrameRate = 30, bool Looped = true)
+	{
+		for (int num = Frames.Count - 1; num >= 0; num--)
+		{
+			if (Frames[num] >= frames)
+			{
+				Debug.LogWarning("INCORRECT NUMBER OF FRAMES " + Name + "   " + Frames.Count);
+				Frames.RemoveAt(num);
+			}
+		}
+		if (Frames.Count > 0)
+		{
+			FlxAnimation flxAnimation = new FlxAnimation(this, Name, Frames, FrameRate, Looped);
+			if (!_animations.ContainsKey(Name))
+			{
+				_animations.Add(Name, flxAnimation);
+			}
+		}
+	}
+
+	public void play(string AnimName, bool Force = false, int Frame = 0)
+	{
+		if (AnimName == null)
+		{
+			if (_curAnim != null)
+			{
+				_curAnim.stop();
+			}
+			_curAnim = null;
+			return;
+		}
+		// TryGetValue overwrites the current animation, leaving it null when the name is unknown.
+		_animations.TryGetValue(AnimName, out _curAnim);
+		if (_curAnim == null)
+		{
+			Debug.LogWarning("No animation called \"" + AnimName + "\"");
+			return;
+		}
+		if (_curAnim != null && AnimName != _curAnim.name)
+		{
+			_curAnim.stop();
+		}
+		_curAnim = _animations[AnimName];
+		_curAnim.play(Force, Frame);
+	}
+
+	public void pause()
+	{
+		if (_curAnim != null)
+		{
+			_curAnim.paused = true;
+		}
+	}
+
+	public void resume()
+	{
+		if (_curAnim != null)
+		{
+			_curAnim.paused = false;
+		}
+	}
+
+	public FlxAnimation getByName(string Name)
+	{
+		return _animations[Name];
+	}
+
+	public void randomFrame()
+	{
+		if (_curAnim != null)
+		{
+			_curAnim.stop();
+			_curAnim = null;
+		}
+		// Stopping and clearing the current animation first keeps it from overwriting the random
+		// frame on its next update.
+		frameIndex = UMath.floor(UMath.random() * (float)frames);
+	}
+
+	public int frameIndex
+	{
+		get
+		{
+			return _frameIndex;
+		}
+		set
+		{
+			int frame = value;
+			if (_sprite.framesData != null)
+			{
+				// Wraps the index into the sprite's frame count, e.g. 12 with 10 frames shows
+				// frame 2.
+				frame %= frames;
+				if (_sprite != null && _sprite.framesData != null && _sprite.framesData.Length > frame)
+				{
+					_sprite.frame = _sprite.framesData[frame];
+				}
+				if (callback != null)
+				{
+					// With no current animation the callback gets the wrapped index in place of an
+					// animation frame.
+					callback(_curAnim?.name, _curAnim?.curFrame ?? frame, frame);
+				}
+			}
+			_frameIndex = frame;
+		}
+	}
+
+	public bool get_finished()
+	{
+		bool result = true;
+		if (_curAnim != null)
+		{
+			result = _curAnim.finished;
+		}
+		return result;
+	}
+
+	private bool set_finished(bool Value)
+	{
+		if (Value && _curAnim != null)
+		{
+			_curAnim.finished = true;
+			frameIndex = _curAnim.numFrames - 1;
+		}
+		return Value;
+	}
+}

@@ -1,0 +1,7 @@
+public enum FlxCollisionType : int {
+	NONE,
+	OBJECT,
+	GROUP,
+	TILEMAP,
+	SPRITEGROUP
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A concrete type for the pool of AmmoShardFallEffect.
+/// </summary>
+public class FlxTypedGroupAmmoShardFallEffect : FlxTypedGroup<AmmoShardFallEffect>
+{
+}

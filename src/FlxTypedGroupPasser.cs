@@ -1,0 +1,11 @@
+/// <summary>
+/// Typed group of Passer objects, so callers get Passer members without casts.
+/// </summary>
+public class FlxTypedGroupPasser: FlxTypedGroup<Passer>
+{
+    public FlxTypedGroupPasser(): base()
+    {
+
+    }
+
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A concrete type for the pool of PowerUpGrowEffect.
+/// </summary>
+public class FlxTypedGroupPowerUpGrowEffect : FlxTypedGroup<PowerUpGrowEffect>
+{
+}

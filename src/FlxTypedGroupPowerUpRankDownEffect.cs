@@ -1,0 +1,6 @@
+/// <summary>
+/// A concrete type for the pool of PowerUpRankDownEffect.
+/// </summary>
+public class FlxTypedGroupPowerUpRankDownEffect : FlxTypedGroup<PowerUpRankDownEffect>
+{
+}

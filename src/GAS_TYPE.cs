@@ -1,0 +1,5 @@
+public enum GAS_TYPE {
+	BLACK,
+	POISON,
+	FIRE
+}

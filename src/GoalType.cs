@@ -1,0 +1,6 @@
+public enum GoalType {
+	SURVIVAL = 0,
+	TASKS = 1,
+	CLIMB_LEADERBOARDS = 2,
+	END_SCREEN_3_TASKS_COMPLETED = 3
+}

@@ -1,0 +1,11 @@
+public class flxspirte : UnityEngine.MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

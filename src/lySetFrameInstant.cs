@@ -1,0 +1,2 @@
+public class lySetFrameInstant : UnityEngine.MonoBehaviour {
+}
