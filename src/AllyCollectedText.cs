@@ -1,4 +1,5 @@
 using UnityEngine;
+using Flixel;
 
 /// <summary>
 /// A pooled floating text that fades out over its life and dies once life reaches 0.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using DG.Tweening;
+using Flixel;
 
 /// <summary>
 /// One award slot marker drawn under a progress bar.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using Flixel;
 
 /// <summary>
 /// Top strip of the map screen: a total-awards counter plus one progress bar per collectible kind,

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Colors;
 using DG.Tweening;
+using Flixel;
 
 public class BlockyText : GameText
 {

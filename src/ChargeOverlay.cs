@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CF;
-using BH;
 using Rewired;
 using DG.Tweening;
 /// <summary>

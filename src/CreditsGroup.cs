@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Flixel;
 
 /// <summary>
 /// Credits page. Entries are laid out once at fixed y values, then all move together by a shared

@@ -1,4 +1,5 @@
 using System;
+using Flixel;
 
 /// <summary>
 /// One clickable credit line: a name with its description below. Hovering enlarges and recolors

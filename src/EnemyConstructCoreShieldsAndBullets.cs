@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using CF;
-using BH;
 using Rewired;
 using DG.Tweening;
 

@@ -1,5 +1,4 @@
 using System;
-using RSG.Extensions;
 using UnityEngine;
 
 /// <summary>

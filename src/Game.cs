@@ -4,6 +4,7 @@ using UnityEngine;
 using System;
 using System.Linq;
 using NorsaRio;
+using Flixel;
 
 /// <summary>
 /// The game state.

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using Flixel;
-using Com.AngryTeam.TileMap;
 using DG.Tweening;
-using Flixel.Monitoring;
 
 /// <summary>
 /// Stores text and a click action only; the sprite and colour arguments of Construct are not used

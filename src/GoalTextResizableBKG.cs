@@ -1,6 +1,5 @@
 using UnityEngine;
 using Flixel;
-using Com.AngryTeam.TileMap;
 
 /// <summary>
 /// Three stacked sprites (highlight, frame, text background) that resize together so the frame and

@@ -1,14 +1,8 @@
 using System.Collections.Generic;
 using System;
 using Rewired;
-using UnityStandardAssets.Cameras;
-using UnityStandardAssets.CinematicEffects;
 using UnityEngine;
-using XboxCtrlrInput;
-using DarkTonic.MasterAudio;
 using System.Xml.Serialization;
-using com.ootii.Messages;
-using ChartboostSDK;
 using DG.Tweening;
 
 /// <summary>

@@ -1,12 +1,6 @@
 using Rewired;
-using UnityStandardAssets.Cameras;
-using UnityStandardAssets.CinematicEffects;
 using UnityEngine;
-using XboxCtrlrInput;
-using DarkTonic.MasterAudio;
 using System.Xml.Serialization;
-using com.ootii.Messages;
-using ChartboostSDK;
 using DG.Tweening;
 
 /// <summary>

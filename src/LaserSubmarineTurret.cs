@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Vector3 = Birdhouse.Vector3;
-using Quaternion = Birdhouse.Quaternion;
 using System.Linq;
 using UnityEngine;
-using CF;
-using BH;
 using Rewired;
 using DG.Tweening;
 

@@ -1,8 +1,5 @@
 using Vector3 = Birdhouse.Vector3;
-using Quaternion = Birdhouse.Quaternion;
 using UnityEngine;
-using CF;
-using BH;
 using Rewired;
 using DG.Tweening;
 

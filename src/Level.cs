@@ -5,6 +5,7 @@ using System.Xml.Linq;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using Flixel;
 
 /// <summary>
 /// Holds the state of the running level: waves and spawning, the current goal and its progress,
@@ -2658,9 +2659,9 @@ public class Level : FlxGroup
 			enemyMine.reset();
 			return enemyMine;
 		}
-		if (enemyType == typeof(HomingMissileSubmarine))
+		if (enemyType == typeof(MissileSubmarine))
 		{
-			HomingMissileSubmarine homingMissileSubmarine = game.homingMissileSubmarines.recycleFromThis(0);
+			MissileSubmarine homingMissileSubmarine = game.homingMissileSubmarines.recycleFromThis(0);
 			if (!homingMissileSubmarine._constructed)
 			{
 				homingMissileSubmarine.Construct();

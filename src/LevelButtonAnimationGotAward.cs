@@ -1,7 +1,5 @@
 using Flixel;
 using DG.Tweening;
-using Flixel.Layers;
-using Flixel.System;
 /// <summary>
 /// Drives the award reveal as a phase machine: setPhase runs once from the constructor and then on
 /// every update, and each block checks the phase left by the block above, so one call can pass

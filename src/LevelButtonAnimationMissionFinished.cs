@@ -1,7 +1,5 @@
 using Flixel;
 using DG.Tweening;
-using Flixel.Layers;
-using Flixel.System;
 
 /// <summary>
 /// Needs no animation of its own. It plays, scrolls and finishes entirely through the base class.

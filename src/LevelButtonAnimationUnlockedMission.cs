@@ -1,7 +1,5 @@
 using Flixel;
 using DG.Tweening;
-using Flixel.Layers;
-using Flixel.System;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using Flixel;
 using DG.Tweening;
-using Flixel.Layers;
-using Flixel.System;
 
 /// <summary>
 /// The world version of the key and lock animation: a larger key at scale 2, with an InOutCubic

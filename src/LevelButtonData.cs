@@ -1,5 +1,4 @@
 using Flixel;
-using Flixel.Layers;
 using AdvancedInspector;
 using System;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Con;
 using DG.Tweening;
+using Flixel;
 
 /// <summary>
 /// Mission card on the level-selection map; every child sprite is positioned, faded and scrolled

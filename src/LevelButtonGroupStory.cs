@@ -1,4 +1,3 @@
-using Con;
 
 /// <summary>
 /// Placeholder story card with no graphics; frame is never assigned, so the position and size

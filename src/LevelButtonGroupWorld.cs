@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Flixel;
 
 /// <summary>
 /// Card for one world on the level-selection screen: shows world number and name, collected totals

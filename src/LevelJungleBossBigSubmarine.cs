@@ -4,7 +4,7 @@
 /// </summary>
 public class LevelJungleBossBigSubmarine : Level
 {
-	SwimmerEnemyFactory swimmerFactory;
+	EnemyFactory swimmerFactory;
 
 	public LevelJungleBossBigSubmarine()
 	{
@@ -27,7 +27,7 @@ public class LevelJungleBossBigSubmarine : Level
 		addWaterZone(34f, (float)(34 + num2), 64, 512 - num2, false, false, 0f, true);
 		addWaterZone(34f, 504f, 512, 64, false, false, 0f, true);
 		addWaterZone(484f, (float)(34 + num2), 64, 512 - num2, false, false, 0f, true);
-		swimmerFactory = FlxNew.Create<SwimmerEnemyFactory>(false);
+		swimmerFactory = FlxNew.Create<EnemyFactory>(false);
 		swimmerFactory.Construct(typeof(SoldierSwimmer), 25, 0f, true, false, 20f);
 		swimmerFactory.infinite = true;
 		swimmerFactory.infiniteFactoryDelay = 2f;
@@ -64,7 +64,7 @@ public class LevelJungleBossBigSubmarine : Level
 		}
 		if (isHardMode)
 		{
-			SwimmerEnemyFactory swimmerEnemyFactory = FlxNew.Create<SwimmerEnemyFactory>(false);
+			EnemyFactory swimmerEnemyFactory = FlxNew.Create<EnemyFactory>(false);
 			swimmerEnemyFactory.Construct(typeof(LaserSubmarine), 1, 0.1f, false, false, 20f);
 			swimmerEnemyFactory.infinite = true;
 			swimmerEnemyFactory.infiniteFactoryDelay = 4f;

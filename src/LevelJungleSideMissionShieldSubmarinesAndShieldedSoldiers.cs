@@ -26,7 +26,7 @@ public class LevelJungleSideMissionShieldSubmarinesAndShieldedSoldiers : Level
 		addWaterZone(62f, 466f, 459, 52, false, false, 0f, false);
 		addWaterZone(59f, 61f, 45, 457, false, false, 0f, false);
 		addWaterZone(468f, 61f, 53, 457, false, false, 0f, false);
-		eneF = FlxNew.Create<SwimmerEnemyFactory>(false);
+		eneF = FlxNew.Create<EnemyFactory>(false);
 		eneF.Construct(typeof(SoldierSwimmer), 40, 0.01f, true, false, 20f, null, -1000f, null);
 		eneF.infinite = true;
 		eneF.infiniteFactoryDelay = 3f;

@@ -40,7 +40,7 @@ public class LevelJungleSubmarines : Level
 			addWaterZone(36f, 33f, 508, 48, false, false, 0f, false);
 			addWaterZone(36f, 502f, 508, 46, false, false, 0f, false);
 		}
-		soldierSwimmersFactory = FlxNew.Create<SwimmerEnemyFactory>(false);
+		soldierSwimmersFactory = FlxNew.Create<EnemyFactory>(false);
 		soldierSwimmersFactory.Construct(typeof(SoldierSwimmer), 35, 0f, true, false, 20f, null, -1000f, null);
 		// Hard mode calls setupInfiniteSpawn a second time below, replacing the 5s delay with 3s.
 		soldierSwimmersFactory.setupInfiniteSpawn(5f, true);
@@ -49,7 +49,7 @@ public class LevelJungleSubmarines : Level
 			soldierSwimmersFactory.setupInfiniteSpawn(3f, true);
 		}
 		enemyFactories.Add(soldierSwimmersFactory);
-		laserSubmarinesFactory = FlxNew.Create<SwimmerEnemyFactory>(false);
+		laserSubmarinesFactory = FlxNew.Create<EnemyFactory>(false);
 		laserSubmarinesFactory.Construct(typeof(LaserSubmarine), 1, 0.1f, false, false, 20f, null, -1000f, null);
 		laserSubmarinesFactory.setupInfiniteSpawn(6f, true);
 		if(Level.isHardMode)

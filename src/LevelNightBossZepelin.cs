@@ -10,7 +10,7 @@ using DG.Tweening;
 /// </summary>
 public class LevelNightBossZepelin : Level {
 	
-	private SwimmerEnemyFactory swimmerFactory;
+	private EnemyFactory swimmerFactory;
 	private float spawnNukeTanksTimer;
 	private int subState;
 	

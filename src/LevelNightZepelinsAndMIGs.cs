@@ -142,7 +142,7 @@ public class LevelNightZepelinsAndMIGs : Level
         }
     }
 
-    protected override void addWave(float goalValue, float maxEnemiesLimit, float startSpawnSpeed = 1, float endSpawnSpeed = -1, int spawnNumberAtOnce = 1, int goalType = Level.GOAL_KILL_ALL, float pauseLength = 1)
+    protected override void addWave(float goalValue, float maxEnemiesLimit, float startSpawnSpeed = 1, float endSpawnSpeed = -1, int spawnNumberAtOnce = 1, int goalType = 0, float pauseLength = 1)
     {
         // The -1 sentinel for no end speed must stay unscaled; every real speed is raised by 10%.
         if (endSpawnSpeed != -1)

@@ -1,4 +1,3 @@
-using FlxExtension;
 using Rewired;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using FlxExtension;
 
 public class LevelSurvivalZone1 : LevelSurvivalBase
 {

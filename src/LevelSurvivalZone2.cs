@@ -398,10 +398,10 @@ public class LevelSurvivalZone2 : LevelSurvivalBase
             setupAddGoal(Level.GOAL_SAVE_PUSSIES);
         }
 
-        SwimmerEnemyFactory soldierFactoryEnemies;
-        SwimmerEnemyFactory laserSubmarineFactoryEnemies;
+        EnemyFactory soldierFactoryEnemies;
+        EnemyFactory laserSubmarineFactoryEnemies;
 
-        SwimmerEnemyFactory soldierFactoryEnemies2;
+        EnemyFactory soldierFactoryEnemies2;
 
         if (counterCurrentSet == 1)
         {
@@ -422,7 +422,7 @@ public class LevelSurvivalZone2 : LevelSurvivalBase
             addWave(7, 2f, 0.9f, 1.2f, 1);
             addWave(3, 3f, 2f, -1, 1);
 
-            soldierFactoryEnemies = FlxNew.Create<SwimmerEnemyFactory>(false);
+            soldierFactoryEnemies = FlxNew.Create<EnemyFactory>(false);
             soldierFactoryEnemies.Construct(typeof(SoldierSwimmer), 35, 0f, true, false, 20.0f);
             // A smaller value here in hard mode means a shorter spawn delay, so spawning is
             // faster.
@@ -433,7 +433,7 @@ public class LevelSurvivalZone2 : LevelSurvivalBase
             }
             enemyFactories.Add(soldierFactoryEnemies);
 
-            laserSubmarineFactoryEnemies = FlxNew.Create<SwimmerEnemyFactory>(false);
+            laserSubmarineFactoryEnemies = FlxNew.Create<EnemyFactory>(false);
             laserSubmarineFactoryEnemies.Construct(typeof(LaserSubmarine), 1, 0.1f, false, false, 20.0f);
             laserSubmarineFactoryEnemies.setupInfiniteSpawn(6, true);
             if (Level.isHardMode)
@@ -560,7 +560,7 @@ public class LevelSurvivalZone2 : LevelSurvivalBase
             addWave(7, 2f, 0.9f, 1.2f, 1);
             addWave(3, 3f, 2f, -1, 1);
 
-            soldierFactoryEnemies2 = FlxNew.Create<SwimmerEnemyFactory>(false);
+            soldierFactoryEnemies2 = FlxNew.Create<EnemyFactory>(false);
             soldierFactoryEnemies2.Construct(typeof(SoldierSwimmer), 40, 0.01f, true, false, 20.0f);
             soldierFactoryEnemies2.infinite = true;
             soldierFactoryEnemies2.infiniteFactoryDelay = 3f;

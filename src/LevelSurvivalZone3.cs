@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ModestTree.Util;
 using UnityEngine;
 
 public class LevelSurvivalZone3 : LevelSurvivalBase

@@ -1,4 +1,3 @@
-using SHOC;
 using UnityEngine;
 using UnityEngine.UI;
 

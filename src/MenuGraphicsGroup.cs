@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using SHOC;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityRawInput;
 
 public class MenuGraphicsGroup : MenuGroup
 {

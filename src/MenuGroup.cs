@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Rewired;
 using UnityEngine;
-using UnityRawInput;
+using Flixel;
 
 /// <summary>
 /// Base for one settings page: lays rows out top to bottom and drives keyboard/gamepad navigation

@@ -1,6 +1,4 @@
-using SHOC;
 using UnityEngine;
-using UnityRawInput;
 
 public class MenuMusicsGroup : MenuGroup
 {

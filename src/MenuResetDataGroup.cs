@@ -1,5 +1,4 @@
 using System;
-using SHOC;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,6 @@
-using SHOC;
 using UnityEngine;
 using UnityEngine.UI;
+using Flixel;
 
 public class MenuStatsGroup : MenuGroup
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SHOC;
 using UnityEngine;
 using UnityEngine.UI;
 

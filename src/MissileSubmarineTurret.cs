@@ -1,6 +1,4 @@
 using UnityEngine;
-using CF;
-using BH;
 using Rewired;
 using DG.Tweening;
 /// <summary>

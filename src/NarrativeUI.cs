@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Object=UnityEngine.Object;
+using Flixel;
 
 /// <summary>
 /// Dialogue overlay: fades in, shows up to two portraits in a left and a right slot, types each

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Flixel;
-using Com.AngryTeam.TileMap;
 using DG.Tweening;
-using Flixel.Monitoring;
 
 /// <summary>
 /// Same leaderboard layout as RankingTextButton, built on GoalTextButton so it also keeps the goal

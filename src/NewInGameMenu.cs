@@ -3,7 +3,7 @@ using UnityEngine;
 using System;
 using DG.Tweening;
 using Rewired;
-using Game.GamePlay;
+using Flixel;
 
 public class NewInGameMenu : FlxGroup {
 	public FlxSprite topCoverSprite;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Flixel;
 
 /// <summary>
 /// Pickup that fades and dies unless the player comes near, then flies to the player and activates.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Flixel;
 
 public class Player : FlxSprite {
 	public bool playerInteractionDisabled = true;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
+using Flixel;
 
 /// <summary>
 /// Mouse pointer drawn as a sprite. Pick a state each frame from the hover flags, then clear those

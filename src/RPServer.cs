@@ -6,7 +6,7 @@ public class RPServer : MonoBehaviour
 {
 	public static string SERVER_URL = "http://203.0.113.10/api/";
 	public static string GAME_ID = "YOUR_GAME_ID";
-	public static Platform PLATFORM = Platform.WINDOWS_STEAM;
+	public static Platform PLATFORM = Platform.PC | Platform.Steam;
 	public static string userName = string.Empty;
 	public static string userID = string.Empty;
 	public static bool isAuthenticated = false;

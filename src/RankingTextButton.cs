@@ -1,8 +1,6 @@
 using UnityEngine;
 using Flixel;
-using Com.AngryTeam.TileMap;
 using DG.Tweening;
-using Flixel.Monitoring;
 
 /// <summary>
 /// Leaderboard row: a background with rank, player name and score texts laid out left to right.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Flixel;
 
 /// <summary>
 /// A text panel whose dark fill and black frame are resized to fit the text and centred

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Flixel;
 
 /// <summary>
 /// A text that scrolls toward targetY at 200 pixels per second. A click in a fixed screen region

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CF;
-using BH;
 using Rewired;
 using DG.Tweening;
 /// <summary>

@@ -4,6 +4,7 @@ using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 using NorsaRio;
+using Flixel;
 
 /// <summary>
 /// Mission panel driven by goalState from update. It builds the task or leaderboard rows and trophy

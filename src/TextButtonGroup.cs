@@ -1,7 +1,5 @@
 using UnityEngine;
 using Flixel;
-using Flixel.Util;
-using Com.AngryTeam.TileMap;
 
 //Menu with buttons
 public class TextButtonGroup : FlxGroup

@@ -4,6 +4,7 @@ using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using Rewired;
 using UnityEngine;
+using Flixel;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Flixel;
 using Rewired;
-using Flixel.Monitoring;
 
 /// <summary>
 /// Settings-style menu for the title screen, holding only a background and a hidden back button.

@@ -357,7 +357,7 @@ public class TitleState : FlxState
 		button.Construct(0, 0, sprite, action);
 		add(button);
 		
-		ButtonDescription buttonDescription = button.addDescriptionText(label.ToUpper(), size, 0x010101u, Data.FontBombard, -18);
+		GameText buttonDescription = button.addDescriptionText(label.ToUpper(), size, 0x010101u, Data.FontBombard, -18);
 		buttonDescription.adjustSizeToFrame = true;
 		button.scrollFactorX = button.scrollFactorY = 0;
 		navigationElements.Add(button);

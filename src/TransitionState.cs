@@ -1,6 +1,5 @@
 using UnityEngine;
 using Flixel;
-using Flixel.Text;
 
 /// <summary>
 /// Full-screen transition: gates close or open, a propeller crosses the screen or a logo grows, and

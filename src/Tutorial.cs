@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Flixel;
 
 /// <summary>
 /// Level that walks through numbered goal stages; subclasses define each stage in SetState and

@@ -1,5 +1,5 @@
 using UnityEngine;
-using PublicEnums;
+using Flixel;
 
 /// <summary>
 /// Tutorial banner whose text is revealed one character at a time.

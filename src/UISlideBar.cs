@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Flixel;
 
 /// <summary>
 /// A horizontal slider that holds a percentage between m_percentage_min and m_percentage_max. It

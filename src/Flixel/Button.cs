@@ -184,7 +184,7 @@ namespace Flixel
 			}
 			if (this.highlightSprite != null)
 			{
-				this.highlightSprite.blend = BlendModes.SCREEN;
+				this.highlightSprite.blend = BlendModes.BlendMode.Screen;
 			}
 			this._onClick = OnClick;
 		}
@@ -204,7 +204,7 @@ namespace Flixel
 			}
 			if (this.highlightSprite != null)
 			{
-				this.highlightSprite.blend = BlendModes.SCREEN;
+				this.highlightSprite.blend = BlendModes.BlendMode.Screen;
 			}
 			this._onClick = OnClick;
 		}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of AirPlane objects.
+/// </summary>
+public class FlxTypedGroupAirPlane : FlxTypedGroup<AirPlane>
+{
+}

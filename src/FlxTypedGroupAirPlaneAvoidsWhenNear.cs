@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of AirPlaneAvoidsWhenNear objects.
+/// </summary>
+public class FlxTypedGroupAirPlaneAvoidsWhenNear : FlxTypedGroup<AirPlaneAvoidsWhenNear>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of AirPlaneBigAvenger objects.
+/// </summary>
+public class FlxTypedGroupAirPlaneBigAvenger : FlxTypedGroup<AirPlaneBigAvenger>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of AirplaneSmall objects.
+/// </summary>
+public class FlxTypedGroupAirplaneSmall : FlxTypedGroup<AirplaneSmall>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Ally objects.
+/// </summary>
+public class FlxTypedGroupAlly : FlxTypedGroup<Ally>
+{
+}

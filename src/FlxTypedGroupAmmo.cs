@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Ammo objects.
+/// </summary>
+public class FlxTypedGroupAmmo : FlxTypedGroup<Ammo>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of AutoCannonBullet objects.
+/// </summary>
+public class FlxTypedGroupAutoCannonBullet : FlxTypedGroup<AutoCannonBullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of AutoCannonBulletHitEffect objects.
+/// </summary>
+public class FlxTypedGroupAutoCannonBulletHitEffect : FlxTypedGroup<AutoCannonBulletHitEffect>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of AutoNukeTarget objects.
+/// </summary>
+public class FlxTypedGroupAutoNukeTarget : FlxTypedGroup<AutoNukeTarget>
+{
+}

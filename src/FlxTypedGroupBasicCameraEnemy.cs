@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of BasicCameraEnemy objects.
+/// </summary>
+public class FlxTypedGroupBasicCameraEnemy : FlxTypedGroup<BasicCameraEnemy>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of BasicTank objects.
+/// </summary>
+public class FlxTypedGroupBasicTank : FlxTypedGroup<BasicTank>
+{
+}

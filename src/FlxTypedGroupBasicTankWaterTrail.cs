@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of BasicTankWaterTrail objects.
+/// </summary>
+public class FlxTypedGroupBasicTankWaterTrail : FlxTypedGroup<BasicTankWaterTrail>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of BigLaserSubmarine objects.
+/// </summary>
+public class FlxTypedGroupBigLaserSubmarine : FlxTypedGroup<BigLaserSubmarine>
+{
+}

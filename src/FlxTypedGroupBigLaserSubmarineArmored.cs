@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of BigLaserSubmarineArmored objects.
+/// </summary>
+public class FlxTypedGroupBigLaserSubmarineArmored : FlxTypedGroup<BigLaserSubmarineArmored>
+{
+}

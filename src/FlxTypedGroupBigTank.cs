@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of BigTank objects.
+/// </summary>
+public class FlxTypedGroupBigTank : FlxTypedGroup<BigTank>
+{
+}

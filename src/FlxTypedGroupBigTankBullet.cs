@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of BigTankBullet objects.
+/// </summary>
+public class FlxTypedGroupBigTankBullet : FlxTypedGroup<BigTankBullet>
+{
+}

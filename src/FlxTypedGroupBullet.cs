@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Bullet objects.
+/// </summary>
+public class FlxTypedGroupBullet : FlxTypedGroup<Bullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of CameraEnemyBase objects.
+/// </summary>
+public class FlxTypedGroupCameraEnemyBase : FlxTypedGroup<CameraEnemyBase>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Chinook objects.
+/// </summary>
+public class FlxTypedGroupChinook : FlxTypedGroup<Chinook>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of ConditionText objects.
+/// </summary>
+public class FlxTypedGroupConditionText : FlxTypedGroup<ConditionText>
+{
+}

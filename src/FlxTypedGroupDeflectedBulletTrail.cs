@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of DeflectedBulletTrail objects.
+/// </summary>
+public class FlxTypedGroupDeflectedBulletTrail : FlxTypedGroup<DeflectedBulletTrail>
+{
+}

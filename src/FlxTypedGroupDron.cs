@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Dron objects.
+/// </summary>
+public class FlxTypedGroupDron : FlxTypedGroup<Dron>
+{
+}

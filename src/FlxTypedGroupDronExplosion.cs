@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of DronExplosion objects.
+/// </summary>
+public class FlxTypedGroupDronExplosion : FlxTypedGroup<DronExplosion>
+{
+}

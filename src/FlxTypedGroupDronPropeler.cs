@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of DronPropeler objects.
+/// </summary>
+public class FlxTypedGroupDronPropeler : FlxTypedGroup<DronPropeler>
+{
+}

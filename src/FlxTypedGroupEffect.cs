@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Effect objects.
+/// </summary>
+public class FlxTypedGroupEffect : FlxTypedGroup<Effect>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Enemy objects.
+/// </summary>
+public class FlxTypedGroupEnemy : FlxTypedGroup<Enemy>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of EnemyBaseSpawner objects.
+/// </summary>
+public class FlxTypedGroupEnemyBaseSpawner : FlxTypedGroup<EnemyBaseSpawner>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of EnemyConstructCore objects.
+/// </summary>
+public class FlxTypedGroupEnemyConstructCore : FlxTypedGroup<EnemyConstructCore>
+{
+}

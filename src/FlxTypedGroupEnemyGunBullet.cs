@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of EnemyGunBullet objects.
+/// </summary>
+public class FlxTypedGroupEnemyGunBullet : FlxTypedGroup<EnemyGunBullet>
+{
+}

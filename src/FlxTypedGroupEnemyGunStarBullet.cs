@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of EnemyGunStarBullet objects.
+/// </summary>
+public class FlxTypedGroupEnemyGunStarBullet : FlxTypedGroup<EnemyGunStarBullet>
+{
+}

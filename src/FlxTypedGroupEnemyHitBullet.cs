@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of EnemyHitBullet objects.
+/// </summary>
+public class FlxTypedGroupEnemyHitBullet : FlxTypedGroup<EnemyHitBullet>
+{
+}

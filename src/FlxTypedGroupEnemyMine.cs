@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of EnemyMine objects.
+/// </summary>
+public class FlxTypedGroupEnemyMine : FlxTypedGroup<EnemyMine>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of EnemyOnWater objects.
+/// </summary>
+public class FlxTypedGroupEnemyOnWater : FlxTypedGroup<EnemyOnWater>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of EnemyRandomSpawner objects.
+/// </summary>
+public class FlxTypedGroupEnemyRandomSpawner : FlxTypedGroup<EnemyRandomSpawner>
+{
+}

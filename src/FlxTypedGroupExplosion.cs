@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Explosion objects.
+/// </summary>
+public class FlxTypedGroupExplosion : FlxTypedGroup<Explosion>
+{
+}

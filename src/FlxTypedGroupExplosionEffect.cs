@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of ExplosionEffect objects.
+/// </summary>
+public class FlxTypedGroupExplosionEffect : FlxTypedGroup<ExplosionEffect>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of FadeText objects.
+/// </summary>
+public class FlxTypedGroupFadeText : FlxTypedGroup<FadeText>
+{
+}

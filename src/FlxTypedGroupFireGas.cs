@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of FireGas objects.
+/// </summary>
+public class FlxTypedGroupFireGas : FlxTypedGroup<FireGas>
+{
+}

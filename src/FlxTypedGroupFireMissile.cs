@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of FireMissile objects.
+/// </summary>
+public class FlxTypedGroupFireMissile : FlxTypedGroup<FireMissile>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of FlakBullet objects.
+/// </summary>
+public class FlxTypedGroupFlakBullet : FlxTypedGroup<FlakBullet>
+{
+}

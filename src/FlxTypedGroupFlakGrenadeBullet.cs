@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of FlakGrenadeBullet objects.
+/// </summary>
+public class FlxTypedGroupFlakGrenadeBullet : FlxTypedGroup<FlakGrenadeBullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of FlameBullet objects.
+/// </summary>
+public class FlxTypedGroupFlameBullet : FlxTypedGroup<FlameBullet>
+{
+}

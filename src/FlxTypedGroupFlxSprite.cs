@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of FlxSprite objects.
+/// </summary>
+public class FlxTypedGroupFlxSprite : FlxTypedGroup<FlxSprite>
+{
+}

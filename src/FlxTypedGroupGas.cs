@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Gas objects.
+/// </summary>
+public class FlxTypedGroupGas : FlxTypedGroup<Gas>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of GrenadeBullet objects.
+/// </summary>
+public class FlxTypedGroupGrenadeBullet : FlxTypedGroup<GrenadeBullet>
+{
+}

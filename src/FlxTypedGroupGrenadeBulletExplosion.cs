@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of GrenadeBulletExplosion objects.
+/// </summary>
+public class FlxTypedGroupGrenadeBulletExplosion : FlxTypedGroup<GrenadeBulletExplosion>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of GuidedBullet objects.
+/// </summary>
+public class FlxTypedGroupGuidedBullet : FlxTypedGroup<GuidedBullet>
+{
+}

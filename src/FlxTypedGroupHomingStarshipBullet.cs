@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of HomingStarshipBullet objects.
+/// </summary>
+public class FlxTypedGroupHomingStarshipBullet : FlxTypedGroup<HomingStarshipBullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of LaserBullet objects.
+/// </summary>
+public class FlxTypedGroupLaserBullet : FlxTypedGroup<LaserBullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of LaserHitEffect objects.
+/// </summary>
+public class FlxTypedGroupLaserHitEffect : FlxTypedGroup<LaserHitEffect>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of LaserSubmarine objects.
+/// </summary>
+public class FlxTypedGroupLaserSubmarine : FlxTypedGroup<LaserSubmarine>
+{
+}

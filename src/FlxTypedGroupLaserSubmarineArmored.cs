@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of LaserSubmarineArmored objects.
+/// </summary>
+public class FlxTypedGroupLaserSubmarineArmored : FlxTypedGroup<LaserSubmarineArmored>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of LaserSubmarineRot objects.
+/// </summary>
+public class FlxTypedGroupLaserSubmarineRot : FlxTypedGroup<LaserSubmarineRot>
+{
+}

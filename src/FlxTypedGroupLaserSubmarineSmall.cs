@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of LaserSubmarineSmall objects.
+/// </summary>
+public class FlxTypedGroupLaserSubmarineSmall : FlxTypedGroup<LaserSubmarineSmall>
+{
+}

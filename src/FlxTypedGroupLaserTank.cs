@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of LaserTank objects.
+/// </summary>
+public class FlxTypedGroupLaserTank : FlxTypedGroup<LaserTank>
+{
+}

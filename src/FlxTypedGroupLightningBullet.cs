@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of LightningBullet objects.
+/// </summary>
+public class FlxTypedGroupLightningBullet : FlxTypedGroup<LightningBullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of MIG objects.
+/// </summary>
+public class FlxTypedGroupMIG : FlxTypedGroup<MIG>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Mine objects.
+/// </summary>
+public class FlxTypedGroupMine : FlxTypedGroup<Mine>
+{
+}

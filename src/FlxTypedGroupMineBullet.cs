@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of MineBullet objects.
+/// </summary>
+public class FlxTypedGroupMineBullet : FlxTypedGroup<MineBullet>
+{
+}

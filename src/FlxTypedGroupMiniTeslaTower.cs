@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of MiniTeslaTower objects.
+/// </summary>
+public class FlxTypedGroupMiniTeslaTower : FlxTypedGroup<MiniTeslaTower>
+{
+}

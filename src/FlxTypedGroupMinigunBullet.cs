@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of MinigunBullet objects.
+/// </summary>
+public class FlxTypedGroupMinigunBullet : FlxTypedGroup<MinigunBullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Missile objects.
+/// </summary>
+public class FlxTypedGroupMissile : FlxTypedGroup<Missile>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of MissileSubmarineMissile objects.
+/// </summary>
+public class FlxTypedGroupMissileSubmarineMissile : FlxTypedGroup<MissileSubmarineMissile>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of MultiShotTank objects.
+/// </summary>
+public class FlxTypedGroupMultiShotTank : FlxTypedGroup<MultiShotTank>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of NukeExplosion objects.
+/// </summary>
+public class FlxTypedGroupNukeExplosion : FlxTypedGroup<NukeExplosion>
+{
+}

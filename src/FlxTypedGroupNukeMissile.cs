@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of NukeMissile objects.
+/// </summary>
+public class FlxTypedGroupNukeMissile : FlxTypedGroup<NukeMissile>
+{
+}

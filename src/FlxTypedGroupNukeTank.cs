@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of NukeTank objects.
+/// </summary>
+public class FlxTypedGroupNukeTank : FlxTypedGroup<NukeTank>
+{
+}

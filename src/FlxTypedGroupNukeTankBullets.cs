@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of NukeTankBullets objects.
+/// </summary>
+public class FlxTypedGroupNukeTankBullets : FlxTypedGroup<NukeTankBullets>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of NukeTarget objects.
+/// </summary>
+public class FlxTypedGroupNukeTarget : FlxTypedGroup<NukeTarget>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Part objects.
+/// </summary>
+public class FlxTypedGroupPart : FlxTypedGroup<Part>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of PickUp objects.
+/// </summary>
+public class FlxTypedGroupPickUp : FlxTypedGroup<PickUp>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of GasPoison objects, the ones the game calls PoisonGas.
+/// </summary>
+public class FlxTypedGroupPoisonGas : FlxTypedGroup<GasPoison>
+{
+}

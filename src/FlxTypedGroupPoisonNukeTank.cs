@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of PoisonNukeTank objects.
+/// </summary>
+public class FlxTypedGroupPoisonNukeTank : FlxTypedGroup<PoisonNukeTank>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of PoisonSoldier objects.
+/// </summary>
+public class FlxTypedGroupPoisonSoldier : FlxTypedGroup<PoisonSoldier>
+{
+}

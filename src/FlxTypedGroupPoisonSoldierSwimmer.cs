@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of PoisonSoldierSwimmer objects.
+/// </summary>
+public class FlxTypedGroupPoisonSoldierSwimmer : FlxTypedGroup<PoisonSoldierSwimmer>
+{
+}

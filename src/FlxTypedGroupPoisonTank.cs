@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of PoisonTank objects.
+/// </summary>
+public class FlxTypedGroupPoisonTank : FlxTypedGroup<PoisonTank>
+{
+}

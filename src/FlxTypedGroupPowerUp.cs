@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of PowerUp objects.
+/// </summary>
+public class FlxTypedGroupPowerUp : FlxTypedGroup<PowerUp>
+{
+}

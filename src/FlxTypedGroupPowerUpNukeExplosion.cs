@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of PowerUpNukeExplosion objects.
+/// </summary>
+public class FlxTypedGroupPowerUpNukeExplosion : FlxTypedGroup<PowerUpNukeExplosion>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of ProgressIcon objects.
+/// </summary>
+public class FlxTypedGroupProgressIcon : FlxTypedGroup<ProgressIcon>
+{
+}

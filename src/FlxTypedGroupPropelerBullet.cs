@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of PropelerBullet objects.
+/// </summary>
+public class FlxTypedGroupPropelerBullet : FlxTypedGroup<PropelerBullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of PropelerHitEffect objects.
+/// </summary>
+public class FlxTypedGroupPropelerHitEffect : FlxTypedGroup<PropelerHitEffect>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of PropelerPiece objects.
+/// </summary>
+public class FlxTypedGroupPropelerPiece : FlxTypedGroup<PropelerPiece>
+{
+}

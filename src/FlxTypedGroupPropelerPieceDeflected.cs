@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of PropelerPieceDeflected objects.
+/// </summary>
+public class FlxTypedGroupPropelerPieceDeflected : FlxTypedGroup<PropelerPieceDeflected>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of RowMissileSubmarine objects.
+/// </summary>
+public class FlxTypedGroupRowMissileSubmarine : FlxTypedGroup<RowMissileSubmarine>
+{
+}

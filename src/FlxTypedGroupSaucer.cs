@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Saucer objects.
+/// </summary>
+public class FlxTypedGroupSaucer : FlxTypedGroup<Saucer>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SawBullet objects.
+/// </summary>
+public class FlxTypedGroupSawBullet : FlxTypedGroup<SawBullet>
+{
+}

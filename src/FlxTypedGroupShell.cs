@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Shell objects.
+/// </summary>
+public class FlxTypedGroupShell : FlxTypedGroup<Shell>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of ShotgunBullet objects.
+/// </summary>
+public class FlxTypedGroupShotgunBullet : FlxTypedGroup<ShotgunBullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SmallPoisonGas objects.
+/// </summary>
+public class FlxTypedGroupSmallPoisonGas : FlxTypedGroup<SmallPoisonGas>
+{
+}

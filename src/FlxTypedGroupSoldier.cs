@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Soldier objects.
+/// </summary>
+public class FlxTypedGroupSoldier : FlxTypedGroup<Soldier>
+{
+}

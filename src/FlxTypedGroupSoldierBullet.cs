@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SoldierBullet objects.
+/// </summary>
+public class FlxTypedGroupSoldierBullet : FlxTypedGroup<SoldierBullet>
+{
+}

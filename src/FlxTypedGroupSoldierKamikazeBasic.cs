@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SoldierKamikazeBasic objects.
+/// </summary>
+public class FlxTypedGroupSoldierKamikazeBasic : FlxTypedGroup<SoldierKamikazeBasic>
+{
+}

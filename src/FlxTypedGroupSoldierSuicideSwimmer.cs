@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SoldierSuicideSwimmer objects.
+/// </summary>
+public class FlxTypedGroupSoldierSuicideSwimmer : FlxTypedGroup<SoldierSuicideSwimmer>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SoldierSwimmer objects.
+/// </summary>
+public class FlxTypedGroupSoldierSwimmer : FlxTypedGroup<SoldierSwimmer>
+{
+}

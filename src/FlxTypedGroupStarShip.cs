@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of StarShip objects.
+/// </summary>
+public class FlxTypedGroupStarShip : FlxTypedGroup<StarShip>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of StarShipBullet objects.
+/// </summary>
+public class FlxTypedGroupStarShipBullet : FlxTypedGroup<StarShipBullet>
+{
+}

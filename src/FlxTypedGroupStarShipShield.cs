@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of StarShipShield objects.
+/// </summary>
+public class FlxTypedGroupStarShipShield : FlxTypedGroup<StarShipShield>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of StarshipSoldier objects.
+/// </summary>
+public class FlxTypedGroupStarshipSoldier : FlxTypedGroup<StarshipSoldier>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of StartEndNukeExplosion objects.
+/// </summary>
+public class FlxTypedGroupStartEndNukeExplosion : FlxTypedGroup<StartEndNukeExplosion>
+{
+}

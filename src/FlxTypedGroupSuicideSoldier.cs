@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SuicideSoldier objects.
+/// </summary>
+public class FlxTypedGroupSuicideSoldier : FlxTypedGroup<SuicideSoldier>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SwimmerSoldierStarship objects.
+/// </summary>
+public class FlxTypedGroupSwimmerSoldierStarship : FlxTypedGroup<SwimmerSoldierStarship>
+{
+}

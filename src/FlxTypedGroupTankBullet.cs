@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of TankBullet objects.
+/// </summary>
+public class FlxTypedGroupTankBullet : FlxTypedGroup<TankBullet>
+{
+}

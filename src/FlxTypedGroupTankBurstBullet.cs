@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of TankBurstBullet objects.
+/// </summary>
+public class FlxTypedGroupTankBurstBullet : FlxTypedGroup<TankBurstBullet>
+{
+}

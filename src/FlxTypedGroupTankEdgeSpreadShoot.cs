@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of TankEdgeSpreadShoot objects.
+/// </summary>
+public class FlxTypedGroupTankEdgeSpreadShoot : FlxTypedGroup<TankEdgeSpreadShoot>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of TeslaTower objects.
+/// </summary>
+public class FlxTypedGroupTeslaTower : FlxTypedGroup<TeslaTower>
+{
+}

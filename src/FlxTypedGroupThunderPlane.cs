@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of ThunderPlane objects.
+/// </summary>
+public class FlxTypedGroupThunderPlane : FlxTypedGroup<ThunderPlane>
+{
+}

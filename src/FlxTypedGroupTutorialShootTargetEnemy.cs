@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of TutorialShootTargetEnemy objects.
+/// </summary>
+public class FlxTypedGroupTutorialShootTargetEnemy : FlxTypedGroup<TutorialShootTargetEnemy>
+{
+}

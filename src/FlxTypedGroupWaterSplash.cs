@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of WaterSplash objects.
+/// </summary>
+public class FlxTypedGroupWaterSplash : FlxTypedGroup<WaterSplash>
+{
+}

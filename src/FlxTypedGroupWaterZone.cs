@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of WaterZone objects.
+/// </summary>
+public class FlxTypedGroupWaterZone : FlxTypedGroup<WaterZone>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of WeaponBox objects.
+/// </summary>
+public class FlxTypedGroupWeaponBox : FlxTypedGroup<WeaponBox>
+{
+}

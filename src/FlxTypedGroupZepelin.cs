@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of Zepelin objects.
+/// </summary>
+public class FlxTypedGroupZepelin : FlxTypedGroup<Zepelin>
+{
+}

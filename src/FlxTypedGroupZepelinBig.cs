@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of ZepelinBig objects.
+/// </summary>
+public class FlxTypedGroupZepelinBig : FlxTypedGroup<ZepelinBig>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of ZepelinMissile objects.
+/// </summary>
+public class FlxTypedGroupZepelinMissile : FlxTypedGroup<ZepelinMissile>
+{
+}
