@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of BulletCircleshotTank objects.
+/// </summary>
+public class FlxTypedGroupBulletCircleshotTank : FlxTypedGroup<BulletCircleshotTank>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of BulletSpreadShotTank objects.
+/// </summary>
+public class FlxTypedGroupBulletSpreadShotTank : FlxTypedGroup<BulletSpreadShotTank>
+{
+}

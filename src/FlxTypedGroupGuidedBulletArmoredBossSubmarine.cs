@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of GuidedBulletArmoredBossSubmarine objects.
+/// </summary>
+public class FlxTypedGroupGuidedBulletArmoredBossSubmarine : FlxTypedGroup<GuidedBulletArmoredBossSubmarine>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of GuidedBulletArmoredSubmarine objects.
+/// </summary>
+public class FlxTypedGroupGuidedBulletArmoredSubmarine : FlxTypedGroup<GuidedBulletArmoredSubmarine>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of GuidedBulletSmallSubmarine objects.
+/// </summary>
+public class FlxTypedGroupGuidedBulletSmallSubmarine : FlxTypedGroup<GuidedBulletSmallSubmarine>
+{
+}

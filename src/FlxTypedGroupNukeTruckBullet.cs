@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of NukeTruckBullet objects.
+/// </summary>
+public class FlxTypedGroupNukeTruckBullet : FlxTypedGroup<NukeTruckBullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SoldierArmoredBullet objects.
+/// </summary>
+public class FlxTypedGroupSoldierArmoredBullet : FlxTypedGroup<SoldierArmoredBullet>
+{
+}

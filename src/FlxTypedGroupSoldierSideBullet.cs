@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SoldierSideBullet objects.
+/// </summary>
+public class FlxTypedGroupSoldierSideBullet : FlxTypedGroup<SoldierSideBullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SoldierSwimmerBullet objects.
+/// </summary>
+public class FlxTypedGroupSoldierSwimmerBullet : FlxTypedGroup<SoldierSwimmerBullet>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of ZepelinBossMissile objects.
+/// </summary>
+public class FlxTypedGroupZepelinBossMissile : FlxTypedGroup<ZepelinBossMissile>
+{
+}
