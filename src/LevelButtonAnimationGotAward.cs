@@ -38,7 +38,7 @@ public class LevelButtonAnimationGotAward : LevelButtonAnimation
 		{
 			phase = AWARD_UNLOCKING_PHASE.BOX_FLYING_TO_ICON;
 
-			smallAwardBox = new FlxSprite();
+			smallAwardBox = FlxNew.Create<FlxSprite>();
 			smallAwardBox.loadGraphic(Data.instance.SpriteLSCardAwardIcon);
 
 			awardLayer.add(smallAwardBox);
@@ -72,7 +72,7 @@ public class LevelButtonAnimationGotAward : LevelButtonAnimation
 		}
 		if(phase == AWARD_UNLOCKING_PHASE.CREATE_CLAIM_BOX)
 		{
-			awardClaimBox = new AwardClaimBox();
+			awardClaimBox = FlxNew.Create<AwardClaimBox>();
 			awardLayer.add(awardClaimBox);
 			phase = AWARD_UNLOCKING_PHASE.WAITING_CLAIM_BOX_CONFIRMATION;
 			SFX.AwardBoxClaimButtonAppears();

@@ -179,7 +179,7 @@ public class LevelSelectionScreen : FlxState
         float tempX = 0;
         for (int a = 0; a < sprites.Count; a++)
         {
-            FlxSprite background = new FlxSprite().Construct(0, 0).loadGraphic(sprites[a]);
+            FlxSprite background = FlxNew.Create<FlxSprite>().Construct(0, 0).loadGraphic(sprites[a]);
             background.originX = background.originY = 0;
             background.scaleX = background.scaleY = 2;
             background.x = FlxG.camera.realCamera.upscaledX - 600 + tempX;
@@ -193,12 +193,12 @@ public class LevelSelectionScreen : FlxState
             tempX += background.width * background.scaleX;
         }
 
-        var linesSprite = new FlxSprite().Construct(0, 0).loadGraphic(Data.instance.SpriteWorldsBackgroundLines);
+        var linesSprite = FlxNew.Create<FlxSprite>().Construct(0, 0).loadGraphic(Data.instance.SpriteWorldsBackgroundLines);
         add(linesSprite);
         linesSprite._x = FlxG.center;
         linesSprite.scrollFactorX = linesSprite.scrollFactorY = 0;
 
-        blackBKG = new FlxSprite().Construct(0, 0).loadGraphic(Data.instance.SpriteDotBlack);
+        blackBKG = FlxNew.Create<FlxSprite>().Construct(0, 0).loadGraphic(Data.instance.SpriteDotBlack);
         blackBKG.alpha = 0.8f;
         blackBKG.scaleX = FlxG.camera.realCamera.upscaledWidth;
         blackBKG.scaleY = FlxG.height;
@@ -206,14 +206,14 @@ public class LevelSelectionScreen : FlxState
         blackBKG.x = FlxG.camera.realCamera.upscaledX;
         blackBKG.scrollFactorX = blackBKG.scrollFactorY = 0;
 
-        FlxGroup backgroundGroup = new FlxGroup();
+        FlxGroup backgroundGroup = FlxNew.Create<FlxGroup>();
         backgroundGroup.Construct();
 
-        playIcon = new MissionPlayIcon().Construct();
+        playIcon = FlxNew.Create<MissionPlayIcon>().Construct();
         add(playIcon);
         playIcon.exists = false;
 
-        backgrounds3DLayer = new FlxGroup().Construct();
+        backgrounds3DLayer = FlxNew.Create<FlxGroup>().Construct();
         add(backgrounds3DLayer);
 
         buttonsGroupsList = new List<LevelButtonGroup>();
@@ -230,7 +230,7 @@ public class LevelSelectionScreen : FlxState
         // becomes the target for the animated scrollbar fill.
         var lastUnlockedWorldIndex = 0; // start with 0 here
 
-        FlxGroup overlapGroup = new FlxGroup().Construct();
+        FlxGroup overlapGroup = FlxNew.Create<FlxGroup>().Construct();
         add(overlapGroup);
 
         LevelButtonGroupWorld lastGateGroup = null;
@@ -268,7 +268,7 @@ public class LevelSelectionScreen : FlxState
                 buttonsListOfOneWorld = new List<LevelButtonGroupMission>();
 
                 // World labels are numbered from 1, in the order gates appear.
-                LevelButtonGroupWorld newButton = new LevelButtonGroupWorld().Construct(tempOffsetX, button, tempIndexWorld.ToString(), TXT.Get(button.levelData.levelNameKey));
+                LevelButtonGroupWorld newButton = FlxNew.Create<LevelButtonGroupWorld>().Construct(tempOffsetX, button, tempIndexWorld.ToString(), TXT.Get(button.levelData.levelNameKey));
                 allWorlds.Add(newButton);
 
                 tempIndexWorld++;
@@ -296,7 +296,7 @@ public class LevelSelectionScreen : FlxState
             }
             else
             {
-                var newMission = new LevelButtonGroupMission().Construct(tempOffsetX, button);
+                var newMission = FlxNew.Create<LevelButtonGroupMission>().Construct(tempOffsetX, button);
                 overlapGroup.add(newMission);
 
                 buttonsGroupsList.Add(newMission);
@@ -376,7 +376,7 @@ public class LevelSelectionScreen : FlxState
             item.startAnimations();
         }
 
-        keyLayer = new FlxGroup().Construct();
+        keyLayer = FlxNew.Create<FlxGroup>().Construct();
         add(keyLayer);
 
         int freePlayButtonEmbossFilter = -10;
@@ -451,7 +451,7 @@ public class LevelSelectionScreen : FlxState
         Level.backgroundWavesSprite = null;
         setMenuMusic();
 
-        blurOverlay = new FlxSprite().Construct(0, 0).loadGraphic(Data.instance.SpriteDotBlack);
+        blurOverlay = FlxNew.Create<FlxSprite>().Construct(0, 0).loadGraphic(Data.instance.SpriteDotBlack);
         blurOverlay.alpha = 0;
         blurOverlay.originX = blurOverlay.originY = 0;
         blurOverlay.scaleX = FlxG.camera.realCamera.upscaledWidth;
@@ -460,7 +460,7 @@ public class LevelSelectionScreen : FlxState
         blurOverlay.scrollFactorX = blurOverlay.scrollFactorY = 0;
         add(blurOverlay);
 
-        mapBackground = new FlxSprite().Construct(0, 0).loadGraphic(Data.instance.SpriteNewMapFrame);
+        mapBackground = FlxNew.Create<FlxSprite>().Construct(0, 0).loadGraphic(Data.instance.SpriteNewMapFrame);
         add(mapBackground);
         mapBackground.scrollFactorX = mapBackground.scrollFactorY = 0;
         add(backgroundGroup);
@@ -499,36 +499,36 @@ public class LevelSelectionScreen : FlxState
         scrollComponent = mapBackground.gameObject.AddComponent<ScrollMapByDragging>();
         scrollComponent._target = mapBackground;
 
-        mapGroup = new FlxGroup().Construct();
+        mapGroup = FlxNew.Create<FlxGroup>().Construct();
         add(mapGroup);
 
-        topInfoGroup = new FlxGroup().Construct();
+        topInfoGroup = FlxNew.Create<FlxGroup>().Construct();
         mapGroup.add(topInfoGroup);
         
-        scoreText = new BlockyText().Construct(0.75f * (FlxG.width - FlxG.realWidth), 4, FlxG.realWidth, "", 40, "right", 0xffbb00, Data.FontBombard);
+        scoreText = FlxNew.CreateText<BlockyText>().Construct(0.75f * (FlxG.width - FlxG.realWidth), 4, FlxG.realWidth, "", 40, "right", 0xffbb00, Data.FontBombard);
         scoreText.scrollFactorX = scoreText.scrollFactorY = 0;
         scoreText.addFilter(0, 90, 0x000000, 1, 0, 0, 1, 0.149f);
         scoreText.setBorderStyle(FlxText.OUTLINE, 0x000000, 1.3f, 1);
 
-        versionText = new BlockyText().Construct(0, FlxG.height - 24, FlxG.width, "", 20, "center", 0xffbb00, Data.FontBombard);
+        versionText = FlxNew.CreateText<BlockyText>().Construct(0, FlxG.height - 24, FlxG.width, "", 20, "center", 0xffbb00, Data.FontBombard);
         versionText.scrollFactorX = scoreText.scrollFactorY = 0;
         versionText.addFilter(0, 90, 0x000000, 1, 0, 0, 1, 0.149f);
         versionText.setBorderStyle(FlxText.OUTLINE, 0x000000, 1.3f, 1);
         versionText.text = "VERSION 0.815 SENT TO JANE DOE :)";
         
-        leftCornerBKG = new FlxSprite().Construct(0, 0).makeGraphic(1, 34, 0xff261304);
+        leftCornerBKG = FlxNew.Create<FlxSprite>().Construct(0, 0).makeGraphic(1, 34, 0xff261304);
         leftCornerBKG.originX = 0;
         leftCornerBKG.x = FlxG.camera.realCamera.upscaledX;
         leftCornerBKG.scrollFactorX = leftCornerBKG.scrollFactorY = 0;
 
-        var rightCornerBKG = new FlxSprite().Construct(0, 0).makeGraphic(1, 29, 0xff261304);
+        var rightCornerBKG = FlxNew.Create<FlxSprite>().Construct(0, 0).makeGraphic(1, 29, 0xff261304);
         rightCornerBKG.originX = 1;
         rightCornerBKG.x = FlxG.camera.realCamera.upscaledX + FlxG.camera.realCamera.upscaledWidth - rightCornerBKG.width;
         rightCornerBKG.scrollFactorX = rightCornerBKG.scrollFactorY = 0;
 
-        lockExplosionEffect = new LockExplosionEffect().Construct();
-        awardShiningEffect = new AwardShiningEffect().Construct();
-		keySpawnedEffect = new KeySpawnedEffect().Construct();
+        lockExplosionEffect = FlxNew.Create<LockExplosionEffect>().Construct();
+        awardShiningEffect = FlxNew.Create<AwardShiningEffect>().Construct();
+		keySpawnedEffect = FlxNew.Create<KeySpawnedEffect>().Construct();
 
         // The "possible" totals are zeroed again right before updateTotalCollectedTexts, so they
         // are recounted from nothing rather than added on top.
@@ -544,16 +544,16 @@ public class LevelSelectionScreen : FlxState
 
         // There is exactly one award-progress group per world, and the code needs at least four
         // worlds. Only the group for currentWorldIndex is shown (see update).
-        awardsProgressionsGroup1 = new AwardsProgressionsGroup().Construct(allWorlds[0], 0);
+        awardsProgressionsGroup1 = FlxNew.Create<AwardsProgressionsGroup>().Construct(allWorlds[0], 0);
         add(awardsProgressionsGroup1);
 
-        awardsProgressionsGroup2 = new AwardsProgressionsGroup().Construct(allWorlds[1], 1);
+        awardsProgressionsGroup2 = FlxNew.Create<AwardsProgressionsGroup>().Construct(allWorlds[1], 1);
         add(awardsProgressionsGroup2);
 
-        awardsProgressionsGroup3 = new AwardsProgressionsGroup().Construct(allWorlds[2], 2);
+        awardsProgressionsGroup3 = FlxNew.Create<AwardsProgressionsGroup>().Construct(allWorlds[2], 2);
         add(awardsProgressionsGroup3);
 
-        awardsProgressionsGroup4 = new AwardsProgressionsGroup().Construct(allWorlds[3], 3);
+        awardsProgressionsGroup4 = FlxNew.Create<AwardsProgressionsGroup>().Construct(allWorlds[3], 3);
         add(awardsProgressionsGroup4);
 
         awardsProgressionsGroups = new List<AwardsProgressionsGroup>() { awardsProgressionsGroup1 , awardsProgressionsGroup2, awardsProgressionsGroup3, awardsProgressionsGroup4};
@@ -574,7 +574,7 @@ public class LevelSelectionScreen : FlxState
 
         // The scrollbar's callback moves the map. update() feeds the camera position back into the
         // bar every frame.
-        scrollBar = new UISlideBar().Construct(0, 0, Data.instance.SpriteScrollbar, Data.instance.SpriteScrollbar, Data.instance.SpriteScrollbarHelicopterHandle, 0, true, "", new Action<float>(scrollmapByTopScrollbar), 0, Data.instance.SpriteFilledScrollBar, Data.instance.SpriteFillingScrollBar);
+        scrollBar = FlxNew.Create<UISlideBar>().Construct(0, 0, Data.instance.SpriteScrollbar, Data.instance.SpriteScrollbar, Data.instance.SpriteScrollbarHelicopterHandle, 0, true, "", new Action<float>(scrollmapByTopScrollbar), 0, Data.instance.SpriteFilledScrollBar, Data.instance.SpriteFillingScrollBar);
         topInfoGroup.add(scrollBar);
         scrollBar.x = FlxG.center - scrollBar.width * 0.5f;
         scrollBar.y = FlxG.height - scrollBar.height - 16 - 3;
@@ -584,18 +584,18 @@ public class LevelSelectionScreen : FlxState
 
         scrollBar.handleOffsetX = 10;
 
-        awardUnlockingLayer = new FlxGroup().Construct();
+        awardUnlockingLayer = FlxNew.Create<FlxGroup>().Construct();
         add(awardUnlockingLayer);
 
-        inventory = new UpgradesInventoryList().Construct(helicopterDataList);
+        inventory = FlxNew.Create<UpgradesInventoryList>().Construct(helicopterDataList);
 
         inventory.exists = false;
 
-        settingsGroup = new SettingsGroup().Construct(false);
+        settingsGroup = FlxNew.Create<SettingsGroup>().Construct(false);
         add(settingsGroup);
         settingsGroup.exists = false;
 
-        playerCursor = new PlayerCursor().Construct(false);
+        playerCursor = FlxNew.Create<PlayerCursor>().Construct(false);
         playerCursor.isMap = true;
 
         add(playerCursor);
@@ -619,7 +619,7 @@ public class LevelSelectionScreen : FlxState
         {
             string text = "PRESS ANY BUTTON TO PLAY";
 
-            logo = new FlxSprite().Construct(0, 0).loadGraphic(Data.instance.SpriteLogo);
+            logo = FlxNew.Create<FlxSprite>().Construct(0, 0).loadGraphic(Data.instance.SpriteLogo);
             add(logo);
             logo.originX = logo.width;
             logo.originY = logo.height;
@@ -631,7 +631,7 @@ public class LevelSelectionScreen : FlxState
         }
         scrollComponent.lastVelocity = 0;
 
-        narrativeGroup = new NarrativeUI();
+        narrativeGroup = FlxNew.Create<NarrativeUI>();
         narrativeGroup.Construct();
         add(narrativeGroup);
         narrativeGroup.exists = false;

@@ -25,7 +25,7 @@ public class UOpt
 	public static Stopwatch stopStopwatch()
     {
 		stopwatch.Stop();
-		Debug.Log("Time to initialize: " + stopwatch.ElapsedMilliseconds);
+		UnityEngine.Debug.Log("Time to initialize: " + stopwatch.ElapsedMilliseconds);
 
 		return stopwatch;
     }
