@@ -1,3 +1,5 @@
+using Flixel;
+
 /// <summary>
 /// Typed pool of FadeText objects.
 /// </summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Vector3 = Birdhouse.Vector3;
 using System.Linq;
 using UnityEngine;
 using Rewired;

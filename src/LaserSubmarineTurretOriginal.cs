@@ -1,4 +1,3 @@
-using Vector3 = Birdhouse.Vector3;
 using UnityEngine;
 using Rewired;
 using DG.Tweening;

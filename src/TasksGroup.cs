@@ -1260,7 +1260,7 @@ public class TasksGroup : FlxGroup
             float timeToType2 = accumulatedDelay - accumulatedDelayBefore;
             accumulatedDelayBefore = accumulatedDelay;
             showGoalTextSequence.Append(DOTween.To(newX => { typeTextTimer = newX; }, 0, 1, timeToType2));
-            showGoalTextSequence.AppendCallback(onTextAdded);
+            showGoalTextSequence.AppendCallback(() => onTextAdded());
         }
 
         showGoalTextSequence.AppendCallback(onGoalTextShown);
