@@ -819,7 +819,7 @@ public class NewInGameMenu : FlxGroup {
 		// the null check that follows.
 		canSlowDownFlag = game.player.canSlowDownFlag = false;
 		FlxG.timeScale = 1;
-		FlxG.nextClass = Level.levelClass;
+		FlxG.nextClass = level.GetType();
 		game.exitGame("PlayState");
 	}
 

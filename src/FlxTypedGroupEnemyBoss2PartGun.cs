@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of EnemyBoss2PartGun objects.
+/// </summary>
+public class FlxTypedGroupEnemyBoss2PartGun : FlxTypedGroup<EnemyBoss2PartGun>
+{
+}

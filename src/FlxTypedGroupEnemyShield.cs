@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of EnemyShield objects.
+/// </summary>
+public class FlxTypedGroupEnemyShield : FlxTypedGroup<EnemyShield>
+{
+}

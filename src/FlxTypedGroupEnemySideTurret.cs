@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of EnemySideTurret objects.
+/// </summary>
+public class FlxTypedGroupEnemySideTurret : FlxTypedGroup<EnemySideTurret>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SoldierBloodSplatEffect objects.
+/// </summary>
+public class FlxTypedGroupSoldierBloodSplatEffect : FlxTypedGroup<SoldierBloodSplatEffect>
+{
+}

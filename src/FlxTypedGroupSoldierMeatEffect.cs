@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of SoldierMeatEffect objects.
+/// </summary>
+public class FlxTypedGroupSoldierMeatEffect : FlxTypedGroup<SoldierMeatEffect>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Typed pool of TutorialShootTargetEnemyBoss objects.
+/// </summary>
+public class FlxTypedGroupTutorialShootTargetEnemyBoss : FlxTypedGroup<TutorialShootTargetEnemyBoss>
+{
+}
