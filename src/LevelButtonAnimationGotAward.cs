@@ -95,7 +95,7 @@ public class LevelButtonAnimationGotAward : LevelButtonAnimation
 				SaveData.instance.save<int>(SaveData.CHOPPER_SKIN_UNLOCK_INDEX, chopperIndex); 
 				award.onFinishedUnlockingAward();
 			}
-			else if(award.awardType == AWARD_TYPE.UPGRADE ||
+			else if(award.awardType == AWARD_TYPE.MAIN_UPGRADE ||
 				award.awardType == AWARD_TYPE.OPTIONAL_UPGRADE ||
 				award.awardType == AWARD_TYPE.MAIN_UPGRADE_SPECIFIED_ALLY_TELEPORTER
 				|| award.awardType == AWARD_TYPE.MAIN_UPGRADE_SPECIFIED_POISON_GAS_CLEANER)
@@ -124,7 +124,7 @@ public class LevelButtonAnimationGotAward : LevelButtonAnimation
 			// Set first, so later frames do not run this block again while the transition plays.
 			phase = AWARD_UNLOCKING_PHASE.AWARD_TRANSITION_INTO_SLOT;
 			awardSprite = awardReceivingAnimationGroup.upgradeSprite;
-			if(award.awardType == AWARD_TYPE.UPGRADE ||award.awardType == AWARD_TYPE.OPTIONAL_UPGRADE ||	award.awardType == AWARD_TYPE.MAIN_UPGRADE_SPECIFIED_ALLY_TELEPORTER
+			if(award.awardType == AWARD_TYPE.MAIN_UPGRADE ||award.awardType == AWARD_TYPE.OPTIONAL_UPGRADE ||	award.awardType == AWARD_TYPE.MAIN_UPGRADE_SPECIFIED_ALLY_TELEPORTER
 				|| award.awardType == AWARD_TYPE.MAIN_UPGRADE_SPECIFIED_POISON_GAS_CLEANER)
 			{
 				LevelSelectionScreen.instance.inventory.onNewUpgradeAward(awardSprite, award.awardType, onInventoryAnimationComplete);

@@ -54,7 +54,7 @@ public class LevelButtonGroup : FlxGroup
         trophiesRequiredForUnlock = totalData.trophiesRequiredForUnlock;
         hasUpgrade = totalData.hasUpgrade;
 
-        if(unlockType == UNLOCK_TYPE.trophy)
+        if(unlockType == UNLOCK_TYPE.Trophy)
         {
             // This value goes negative once the running total passes the requirement. The value is
             // copied into totalData so it can be read outside this card.

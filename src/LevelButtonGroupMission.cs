@@ -694,7 +694,7 @@ public class LevelButtonGroupMission : LevelButtonGroup
 		// Normal cards have three slots; which of them holds a key depends on boss, side-mission
 		// and tutorial flags. Each slot is filled if its index is below the sum of the matching
 		// counts.
-		if (data.buttonType == BUTTON_TYPE.Normal)
+		if (data.buttonType == BUTTON_TYPE.Mission)
 		{
 			for (int t = 0; t < 3; t++)
 			{

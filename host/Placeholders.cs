@@ -1,0 +1,54 @@
+// Missing art and sound: every Sprite, Sprite[] and AudioClip field of the game's Data gets a blank
+// placeholder named after its field (there are no image or sound files).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static class Placeholders
+{
+	/// <summary>
+	/// Frames in a blank animation; enough for the frame indices the code asks for.
+	/// </summary>
+	public const int FRAMES = 32;
+	public const int SIZE = 32;
+
+	static readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
+	static readonly Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
+
+	public static void Fill(object target)
+	{
+		foreach (FieldInfo field in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+		{
+			if (field.FieldType == typeof(Sprite))
+				field.SetValue(target, Sprite(field.Name));
+			else if (field.FieldType == typeof(Sprite[]))
+			{
+				var frames = new Sprite[FRAMES];
+				for (int i = 0; i < FRAMES; i++)
+					frames[i] = Sprite(field.Name + "[" + i + "]");
+				field.SetValue(target, frames);
+			}
+			else if (field.FieldType == typeof(AudioClip))
+				field.SetValue(target, Clip(field.Name));
+		}
+	}
+
+	public static Sprite Sprite(string name)
+	{
+		if (!sprites.TryGetValue(name, out Sprite sprite))
+		{
+			sprite = UnityEngine.Sprite.Create(new Texture2D(SIZE, SIZE), new Rect(0, 0, SIZE, SIZE), new Vector2(0.5f, 0.5f), 1f);
+			sprite.name = name;
+			sprites[name] = sprite;
+		}
+		return sprite;
+	}
+
+	public static AudioClip Clip(string name)
+	{
+		if (!clips.TryGetValue(name, out AudioClip clip))
+			clips[name] = clip = AudioClip.Create(name, 44100, 1, 44100, false);
+		return clip;
+	}
+}

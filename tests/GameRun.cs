@@ -1,0 +1,45 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>
+/// Starts the game as a person would (the host program, its first scene or the one named), feeds it
+/// input lines, and returns what it printed. Each run keeps its save data in its own folder.
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	public string Play(string script, string scene = null)
+	{
+		Directory.CreateDirectory(DataDir);
+		string host = typeof(Program).Assembly.Location;
+		var start = new ProcessStartInfo("dotnet")
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			RedirectStandardError = true,
+			UseShellExecute = false,
+		};
+		start.ArgumentList.Add(host);
+		if (scene != null)
+			start.ArgumentList.Add(scene);
+		start.Environment["GAME_DATA_DIR"] = DataDir;
+		using (Process process = Process.Start(start))
+		{
+			process.StandardInput.Write(script.Replace("; ", "\n") + "\n");
+			process.StandardInput.Close();
+			var error = process.StandardError.ReadToEndAsync();
+			string output = process.StandardOutput.ReadToEnd();
+			if (!process.WaitForExit(300000))
+				process.Kill();
+			return output + error.Result;
+		}
+	}
+
+	public void Dispose()
+	{
+		if (Directory.Exists(DataDir))
+			Directory.Delete(DataDir, true);
+	}
+}
