@@ -1,0 +1,6 @@
+/// <summary>
+/// Player flak fragment, pooled in Game.flakBullets. No weapon here fires it.
+/// </summary>
+public class FlakBullet : PlayerBullet
+{
+}
