@@ -66,9 +66,10 @@ public class AllyEdgeSpawner : AllyGroundSpawner
         AllyEdgeSpawner.spawnNumbers = new ChanceStruct<int>(list2, true);
     }
 
-    public void Construct()
+    public AllyEdgeSpawner Construct()
     {
         base.Construct(-1000f, -1000f);
+        return this;
     }
 
     public override void reset()

@@ -18,7 +18,7 @@ public class AmmoShardFallEffect : FlxSprite
 	public void Construct()
 	{
 		Construct(0f, 0f);
-		loadGraphic(Data.instance.SpriteHUDComboShards, animated: true);
+		loadGraphic(Data.instance.SpriteHUDComboShards, isAnimated: true);
 		// Frame indices 0 to 3 of the combo shards sheet, one per state.
 		animation.add("empty", new List<int> { 0 });
 		animation.add("normal", new List<int> { 1 });

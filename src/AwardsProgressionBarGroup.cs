@@ -336,9 +336,9 @@ public class AwardsProgressionBarGroup : FlxGroup
     public void setColor(int color, int emptyColor)
     {
         fillColor = color;
-        fillSprite.color = color;
+        fillSprite.color = (uint)color;
         
-        emptyFillSprite.color = emptyColor;
+        emptyFillSprite.color = (uint)emptyColor;
 
         fillSprite.update();
         fillSprite.draw();
@@ -436,11 +436,11 @@ public class AwardsProgressionBarGroup : FlxGroup
                 
                 if (index < collectedAwardsCount)
                 {
-                    tab.color = fillColor;
+                    tab.color = (uint)fillColor;
                 }
                 else
                 {
-                    tab.color = emptyColor;
+                    tab.color = (uint)emptyColor;
 
                     if (firstUncollectedTab == null)
                     {

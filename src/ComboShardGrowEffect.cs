@@ -16,7 +16,7 @@ public class ComboShardGrowEffect : FlxSprite
 	public void Construct()
 	{
 		Construct(0f, 0f);
-		loadGraphic(Data.instance.SpriteHUDComboShards, animated: true);
+		loadGraphic(Data.instance.SpriteHUDComboShards, isAnimated: true);
 		animation.add("empty", new List<int> { 0 });
 		animation.add("normal", new List<int> { 1 });
 		animation.add("empty_filled", new List<int> { 2 });

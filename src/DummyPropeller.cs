@@ -91,7 +91,7 @@ public class DummyPropeller : FlxSprite
 		}
 
 		// Pooled effect, so it is constructed only once and reset on every reuse.
-		PropelerHitEffect propellerHitEffect = game.propelerSparksEffects.recycleFromThis<PropelerHitEffect>(0);
+		PropelerHitEffect propellerHitEffect = game.propelerSparksEffects.recycleFromThis(0);
 
 		if(!propellerHitEffect._constructed)
 		{

@@ -706,7 +706,7 @@ public class Enemy : FlxSprite {
             eff.reset();
             eff._x = _x;
             eff._y = _y;
-            eff.setAnimation();
+            eff.setAnimation(0);
         }
     }
 

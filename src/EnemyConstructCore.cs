@@ -296,7 +296,7 @@ public class EnemyConstructCore : Boss1
 						{
 							float single = item.angleTowards(this._x, this._y);
 							float single1 = item.angleTowards(boss1Bubble._x, boss1Bubble._y);
-							if (this.PH.isAngleInZone(single1, single, 5f))
+							if (PH.isAngleInZone(single1, single, 5f))
 							{
 								flag = true;
 								break;
@@ -320,7 +320,7 @@ public class EnemyConstructCore : Boss1
 		nums.Add(1);
 		nums.Add(-1);
 		// Rotation direction is rolled again on each call.
-		enemyConstructCore.rotDir = this.PH.choose<int>(nums);
+		enemyConstructCore.rotDir = PH.choose<int>(nums);
 		if (this.phase == Boss1.PHASE_1)
 		{
 			this.formationRotationSpeed = 10f;
@@ -369,8 +369,8 @@ public class EnemyConstructCore : Boss1
 		nums.Add(6);
 		nums.Add(7);
 		// Spawning pattern lasts 5, 6 or 7 seconds.
-		enemyConstructCore.spawnStateTimer = this.PH.choose<int>(nums);
-		if (this.spawningAlgorithm == Boss1.SPAWNING_IN_DIRECTION)
+		enemyConstructCore.spawnStateTimer = PH.choose<int>(nums);
+		if (this.spawningAlgorithm == SPAWNING_IN_DIRECTION)
 		{
 			this.spawnDirection = UMath.random() * 360f;
 		}

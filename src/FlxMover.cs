@@ -247,8 +247,8 @@ public class FlxMover : FlxBasic
 
 
 
-    private float lastTransformX = UMath.INF;
-    private float lastTransformY = UMath.INF;
+    private float lastTransformX = UMath.Infinity;
+    private float lastTransformY = UMath.Infinity;
     protected bool recalculatePositionFlag,
         recalculateXPositionFlag,
         recalculateYPositionFlag,
@@ -409,7 +409,7 @@ public class FlxMover : FlxBasic
 
             // If something else moved the transform since this setter last ran, that displacement
             // is carried into the new logical x instead of being lost.
-            if (lastTransformX != UMath.INF)
+            if (lastTransformX != UMath.Infinity)
                 value += transform.position.x - lastTransformX;
 
             float angledOrigX = (originX - _widthCenter) * (1 - scaleX);
@@ -455,7 +455,7 @@ public class FlxMover : FlxBasic
         {
             // Y is flipped between game and world space, so an outside transform move is applied
             // with the sign reversed compared with x.
-            if (lastTransformY != UMath.INF)
+            if (lastTransformY != UMath.Infinity)
                 value += lastTransformY - transform.position.y;
 
             float angledOrigX = (originX - _widthCenter) * (1 - scaleX);

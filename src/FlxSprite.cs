@@ -56,7 +56,7 @@ public class FlxSprite : FlxMover
 	/// Starts as white, so that setting color to 0xffffff on a fresh sprite leaves the renderer
 	/// untouched.
 	/// </summary>
-	private int lastColor = 0xffffff;
+	private uint lastColor = 0xffffff;
 
 	public float killPoints = 1f;
 	public bool isBulletEnemy;
@@ -650,7 +650,7 @@ public class FlxSprite : FlxMover
 	}
 
 	[Inspect]
-	public int color
+	public uint color
 	{
 		get
 		{
@@ -658,7 +658,7 @@ public class FlxSprite : FlxMover
 		}
 		set
 		{
-			// Only RGB is taken from the int, and alpha stays as it is. lastColor is stored even
+			// Only RGB is taken from the value, and alpha stays as it is. lastColor is stored even
 			// when nothing changes.
 			if(lastColor != value)
 			{

@@ -95,7 +95,7 @@ public class InventoryItem : FlxGroup
 		upgrade.loadGraphic(imageSprite);
 		add(upgrade);
 
-		upgrade.color = normalColor;
+		upgrade.color = (uint)normalColor;
 			
 		upgrade._x = (x);
 		upgrade._y = (y);
@@ -136,7 +136,7 @@ public class InventoryItem : FlxGroup
 	{
 		normalColor = LOCKED_COLOR;
 		glowColor = LOCKED_COLOR;
-		upgrade.color = LOCKED_COLOR;
+		upgrade.color = (uint)LOCKED_COLOR;
 
 	}
 
@@ -227,7 +227,7 @@ public class InventoryItem : FlxGroup
 			else
 			{
 				bkg.animation.play(NOT_SELECTED);
-				upgrade.color = normalColor;
+				upgrade.color = (uint)normalColor;
 			}
 		}
 	}

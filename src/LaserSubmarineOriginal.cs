@@ -369,11 +369,11 @@ public class LaserSubmarineOriginal : EnemyOnWater
         // any of four angles when the zone is square.
         if (this.waterZone.width > this.waterZone.height)
         {
-            if (this.waterZone._y > this.FlxG.camera.scrollY + this.gameSize.y / 2f)
+            if (this.waterZone._y > FlxG.camera.scrollY + this.gameSize.y / 2f)
             {
                 this.angle = 270f;
             }
-            else if (this.waterZone._y < this.FlxG.camera.scrollY + this.gameSize.y / 2f)
+            else if (this.waterZone._y < FlxG.camera.scrollY + this.gameSize.y / 2f)
             {
                 this.angle = 90f;
             }
@@ -384,11 +384,11 @@ public class LaserSubmarineOriginal : EnemyOnWater
         }
         else if (this.waterZone.height > this.waterZone.width)
         {
-            if (this.waterZone._x > this.FlxG.camera.scrollX + this.gameSize.x / 2f)
+            if (this.waterZone._x > FlxG.camera.scrollX + this.gameSize.x / 2f)
             {
                 this.angle = 180f;
             }
-            else if (this.waterZone._x < this.FlxG.camera.scrollX + this.gameSize.x / 2f)
+            else if (this.waterZone._x < FlxG.camera.scrollX + this.gameSize.x / 2f)
             {
                 this.angle = 0f;
             }

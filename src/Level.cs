@@ -10,7 +10,7 @@ using Flixel;
 /// <summary>
 /// Holds the state of the running level: waves and spawning, the current goal and its progress,
 /// score, stars and crowns, and endless-mode leaderboard targets. The last constructed instance is
-/// published through Level.level.
+/// published through Level._level.
 /// </summary>
 public class Level : FlxGroup
 {
@@ -482,7 +482,7 @@ public class Level : FlxGroup
 	}
 
 	/// <summary>
-	/// Resets shared water-zone and task state and publishes this instance as Level.level before
+	/// Resets shared water-zone and task state and publishes this instance as Level._level before
 	/// the lists are created. Normal difficulty is then applied as the baseline.
 	/// </summary>
 	public virtual void Construct()
@@ -493,7 +493,7 @@ public class Level : FlxGroup
 		WaterZone.zonesIndexes = new ChanceStruct<int>(new List<int>(), true);
 		this.goalsList = new List<string>();
 		base.Construct(0);
-		Level.level = this;
+		Level._level = this;
 		this.waves = new List<FlxBasic>();
 		this.startWaves = new List<FlxBasic>();
 		this.staticEnemiesSpawnTypes = new List<List<object>>();
@@ -560,7 +560,7 @@ public class Level : FlxGroup
 		float num = 12f;
 		// A combo above 12 releases the next powerup and resets the static combo, but only once
 		// the powerup cooldown is below zero and the player has unlocked powerups.
-		if (game.timeSinceLastPowerUpSpawned < 0f && Level.combo > num && player.unlockedPowerupsList.Count > 0 && Level.level.spawnPowerUpsEnabled)
+		if (game.timeSinceLastPowerUpSpawned < 0f && Level.combo > num && player.unlockedPowerupsList.Count > 0 && Level._level.spawnPowerUpsEnabled)
 		{
 			Level.combo = 0;
 			game.timeSinceLastPowerUpSpawned = 1f;
@@ -569,7 +569,7 @@ public class Level : FlxGroup
 			game.menu.comboShardsGroup.activate();
 		}
 		game.ammoCombo++;
-		Level.level.powerupsCollected += 1f;
+		Level._level.powerupsCollected += 1f;
 		game.menu.comboShardsGroup.notify(Level.combo);
 	}
 
@@ -924,7 +924,7 @@ public class Level : FlxGroup
 
 	public virtual void enemyKilledSignal(Enemy enemy)
 	{
-		if (enemy.isBulletEnemy && !Level.level.countAnyKillForProgress)
+		if (enemy.isBulletEnemy && !Level._level.countAnyKillForProgress)
 		{
 			return;
 		}
@@ -1104,7 +1104,7 @@ public class Level : FlxGroup
 		{
 			return;
 		}
-		if (Level.level.levelCompleted)
+		if (Level._level.levelCompleted)
 		{
 			return;
 		}
@@ -1112,7 +1112,7 @@ public class Level : FlxGroup
 		{
 			return;
 		}
-		foreach (Func<AudioSource> func in Level.level.goalVoices)
+		foreach (Func<AudioSource> func in Level._level.goalVoices)
 		{
 			Voices.playVoice(func);
 		}
@@ -1144,7 +1144,7 @@ public class Level : FlxGroup
 		}
 		if (Controls.SCORECHEAT)
 		{
-			Level.level.addScore((float)Level.starScore3 * 0.25f, 200f, 200f, true, false, false);
+			Level._level.addScore((float)Level.starScore3 * 0.25f, 200f, 200f, true, false, false);
 		}
 		if (this.speedMulti > 1f)
 		{
@@ -1169,21 +1169,21 @@ public class Level : FlxGroup
 		{
 			this.resetProgress();
 		}
-		if (this.resetProgressWhenAllyDies && Level.level.alliasDied > 0)
+		if (this.resetProgressWhenAllyDies && Level._level.alliasDied > 0)
 		{
-			Level.level.alliasDied = 0;
+			Level._level.alliasDied = 0;
 			this.resetProgress();
 		}
 		// Each ally death costs one saved ally, never going below zero. The death counter is then
 		// cleared so it is not charged again.
-		if (this.reduceProgressWhenAllyDies && Level.level.alliasDied > 0)
+		if (this.reduceProgressWhenAllyDies && Level._level.alliasDied > 0)
 		{
-			this.catsSaved -= Level.level.alliasDied;
+			this.catsSaved -= Level._level.alliasDied;
 			if (this.catsSaved < 0)
 			{
 				this.catsSaved = 0;
 			}
-			Level.level.alliasDied = 0;
+			Level._level.alliasDied = 0;
 		}
 		if (this.resetProgressWhenNotShooting && !player.isShooting)
 		{
@@ -1627,7 +1627,7 @@ public class Level : FlxGroup
 
 	public void createLeaderboard()
 	{
-		if (Level.level.isTutorial)
+		if (Level._level.isTutorial)
 		{
 			return;
 		}
@@ -1850,7 +1850,7 @@ public class Level : FlxGroup
 		this.checkIsStarWon();
 		// The third completed task ends the level. The best reached step and its target are saved
 		// only when the step beats the stored one.
-		if (Level.level.tasksCompletedCount == 3)
+		if (Level._level.tasksCompletedCount == 3)
 		{
 			int num = saveData.read<int>(SaveData.MAX_SURVIVAL_LEVEL_REACHED + Level.buttonName);
 			int num2 = saveData.read<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName);
@@ -1859,7 +1859,7 @@ public class Level : FlxGroup
 				saveData.save<int>(SaveData.MAX_SURVIVAL_LEVEL_REACHED + Level.buttonName, this.survivalLevel);
 				saveData.save<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName, UMath.round(this.goalCondition));
 			}
-			Level.level.levelCompleted = true;
+			Level._level.levelCompleted = true;
 			return;
 		}
 		if (!increaseGoalCount)
@@ -1881,7 +1881,7 @@ public class Level : FlxGroup
 		}
 		else if (this.survivalLevel > 2)
 		{
-			Level.level.leaderboardsRankingTaskCompletedCount++;
+			Level._level.leaderboardsRankingTaskCompletedCount++;
 			int num4 = saveData.read<int>(SaveData.MAX_SURVIVAL_LEVEL_REACHED + Level.buttonName);
 			int num5 = saveData.read<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName);
 			if (this.survivalLevel > num4)
@@ -2242,7 +2242,7 @@ public class Level : FlxGroup
 		this.goalTextWarning = FlxNew.CreateText<TasksGroup>(false);
 		this.goalTextWarning.Construct(tasksGroup, this.DCTmoveToHud, this.DCTresetMenuProgress, 80f, this.DCTgoalType, false);
 		game.HUDLayer.add(this.goalTextWarning);
-		this.goalsList.Add(Level.level.goalText);
+		this.goalsList.Add(Level._level.goalText);
 		game.goalText = this.goalTextWarning;
 	}
 
@@ -2286,11 +2286,11 @@ public class Level : FlxGroup
 		this.currentProgressOfGoal = 0f;
 		this.deflectedBullets = (this.catsSaved = (this.poisonGasesBlownOffCount = 0));
 		this.enemiesKilled = (this.timePassedInMiddle = (this.timePassed = (this.energyCollected = (this.powerupsCollected = (game.player.propeler.totalSpecialUsed = (this.grindEdgesTime = 0f))))));
-		Level.level.enemiesKilled = 0f;
-		Level.level.timePassed = 0f;
-		Level.level.catsSaved = 0;
-		Level.level.currentProgressOfGoal = 0f;
-		Level.level.percentageComplete = 0f;
+		Level._level.enemiesKilled = 0f;
+		Level._level.timePassed = 0f;
+		Level._level.catsSaved = 0;
+		Level._level.currentProgressOfGoal = 0f;
+		Level._level.percentageComplete = 0f;
 	}
 
 	public float getGoalProgress()

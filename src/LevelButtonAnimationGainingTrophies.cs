@@ -165,7 +165,7 @@ public class LevelButtonAnimationGainingTrophies : LevelButtonAnimation
             LevelSelectionScreen.instance.checkIsThereNewAward();
         }
         
-        targetFillBarGroup.fillSprite.color = targetFillBarGroup.fillColor;
+        targetFillBarGroup.fillSprite.color = (uint)targetFillBarGroup.fillColor;
 
         onFinished();
         

@@ -182,7 +182,7 @@ public class LevelDesertPlanesTanksSoldiers : Level
 			int num3 = Enemy.increaseAndGetGroupEnemyIndex();
 			for (int i = 0; i < num; i++)
 			{
-				BasicTank basicTank2 = Level.level.spawnEnemy(typeof(BasicTank), true) as BasicTank;
+				BasicTank basicTank2 = Level._level.spawnEnemy(typeof(BasicTank), true) as BasicTank;
 				// The tank is pushed 70 units from its spawn point toward the center.
 				float num4 = 70f;
 				float num5 = basicTank2.angleTowards(FlxG.center, FlxG.center);

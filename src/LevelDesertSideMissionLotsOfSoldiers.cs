@@ -86,11 +86,11 @@ public class LevelDesertSideMissionLotsOfSoldiers : Level
 		base.calculateDifficulty();
 		int num = this.survivalLevel;
 		// From level 3, the extra soldier count starts again from 0, then grows by 3 per level.
-		if (Level.level.survivalLevel >= 3)
+		if (Level._level.survivalLevel >= 3)
 		{
 			num -= 3;
 		}
-		if (Level.level.survivalLevel >= 3)
+		if (Level._level.survivalLevel >= 3)
 		{
 			this.eneFactory.numberOfEnemiesToSpawn = this.eneFactory.startNumberOfEnemiesToSpawn + num * 3;
 			this.eneFactory2.numberOfEnemiesToSpawn = this.eneFactory2.startNumberOfEnemiesToSpawn + num * 3;

@@ -106,7 +106,7 @@ public class LevelDesertTanksGroups : Level
 			float num3 = UMath.random() * 360f;
 			for (int i = 0; i < num; i++)
 			{
-				BasicCameraEnemy basicCameraEnemy = Level.level.spawnEnemy(typeof(BasicCameraEnemy), true) as BasicCameraEnemy;
+				BasicCameraEnemy basicCameraEnemy = Level._level.spawnEnemy(typeof(BasicCameraEnemy), true) as BasicCameraEnemy;
 				// Cameras form a cluster ±30 around one random angle at radius num2 from the
 				// player.
 				basicCameraEnemy._x = this.player._x + lengthdir_x(num2, num3) + this.randomRange(30f, -30f);

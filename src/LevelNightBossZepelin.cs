@@ -51,7 +51,7 @@ public class LevelNightBossZepelin : Level {
 		addWave(3, 3f, 2f, -1f);
 		
 		setWeather();
-		setGoal(Level.GOAL_KILL_BOSS);
+		setGoal(Level.GOAL_KILL_BOSS, 1f);
 		startLevel();
 		
 		autonukeTargetSpawnsShields = true;
@@ -83,7 +83,7 @@ public class LevelNightBossZepelin : Level {
 		shootSpeedMulti += 0.25f;
 		spawnBoss();
 		if (survivalLevel == 1) {
-			setGoal(Level.GOAL_KILL_BOSS);
+			setGoal(Level.GOAL_KILL_BOSS, 1f);
 		}
 	}
 

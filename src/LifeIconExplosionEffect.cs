@@ -49,7 +49,7 @@ public class LifeIconExplosionEffect : FlxSprite
 		base.update();
 		
 		// A single play without looping; the effect removes itself once the animation finishes.
-		if (animation.finished)
+		if (animation.get_finished())
 		{
 			exists = false;
 		}

@@ -71,7 +71,7 @@ public class MinigunBullet : PlayerBullet
         }, 30, true);
         this.animation.play("0", false, 0);
         this.antialiasing = true;
-        FlxBasic.pBullets.add(this);
+        FlxBasic._pBullets.add(this);
         this.destroysGasOnHit = false;
     }
 

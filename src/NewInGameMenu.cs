@@ -811,6 +811,31 @@ public class NewInGameMenu : FlxGroup {
 
 	private float highlightingAlphaTimer;
 
+	/// <summary>
+	/// Points the arrow at the section a level highlights this frame, or else at the sections
+	/// queued with highlight(), each for 3 s in turn.
+	/// </summary>
+	public void drawHighlightSections() {
+		HIGHLIGHT_TYPE target = highlightTarget;
+		if (target == HIGHLIGHT_TYPE.NONE && highlightingSequence.Count > 0) {
+			target = highlightingSequence[0];
+			highlightingAlphaTimer += timeElapsed;
+			if (highlightingAlphaTimer > 3) {
+				highlightingAlphaTimer = 0;
+				highlightingSequence.RemoveAt(0);
+			}
+		}
+		if (target == HIGHLIGHT_TYPE.PROGRESS_ICONS) {
+			drawHighlightArrow(progressIconsCenterX, progressIconsCenterY);
+		} else if (target == HIGHLIGHT_TYPE.GOAL_TEXT) {
+			drawHighlightArrow(goalText._x, goalText._y);
+		} else if (target == HIGHLIGHT_TYPE.HEALTH && lifeGroup.members.Count > 0) {
+			drawHighlightArrow(lifeGroup.members[0]._x, lifeGroup.members[0]._y);
+		} else if (target == HIGHLIGHT_TYPE.OVERDRIVE) {
+			drawHighlightArrow(specialBar._x, specialBar._y);
+		}
+	}
+
 	public void switchState() {}
 
 	protected void restartLevel() {

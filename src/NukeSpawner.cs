@@ -38,9 +38,10 @@ public class NukeSpawner : FlxBasic
 		
 	}
 	
-	public void Construct()
+	public NukeSpawner Construct()
 	{
 		base.Construct();
+		return this;
 	}
 	
 	protected void setNukeTimer()

@@ -155,7 +155,7 @@ public class NukeTank : Enemy
 				// Ticks come faster as the charge runs out, from 0.4 s down to 0.1 s apart.
 				tickTimer = scaleclamp(chargeTimer, chargeLength, 0, 0.4f, 0.1f);
 				SFX.NukeTruckChargingTickingBeforeExplosion();
-				color = color == 0xffffff ? 0xff5050 : 0xffffff;
+				color = color == 0xffffff ? 0xff5050u : 0xffffffu;
 			}
 			if (chargeTimer <= 0)
 			{

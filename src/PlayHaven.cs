@@ -443,7 +443,7 @@ public static class PH
     /// <summary>
     /// Removes the picked item from the caller's list.
     /// </summary>
-    public static T chooseAndRemove<T>(System.Collections.Generic.List<T> Options)
+    public static T chooseAndRemove<T>(this System.Collections.Generic.List<T> Options)
     {
         int choiceOption = UMath.floor(UMath.random()*Options.Count);
         T choice = Options[choiceOption];

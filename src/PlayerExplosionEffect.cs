@@ -38,7 +38,7 @@ public class PlayerExplosionEffect : FlxSprite
 	{
 		base.update();
 
-		if (animation.finished)
+		if (animation.get_finished())
 		{
 			exists = false;
 			log("explosion destroyed!!!!");

@@ -20,7 +20,7 @@ public class PowerUpGrowEffect : FlxSprite
 	public void Construct()
 	{
 		Construct(0f, 0f);
-		loadGraphic(Data.instance.SpritePowerUpsNew, animated: true);
+		loadGraphic(Data.instance.SpritePowerUpsNew, isAnimated: true);
 		for (int i = 0; i < 12; i++)
 		{
 			// Animation "i" uses frames 2i and 2i+1, so the sheet needs at least 24 frames.
@@ -28,7 +28,7 @@ public class PowerUpGrowEffect : FlxSprite
 		}
 		levelSprite = FlxNew.Create<FlxSprite>();
 		levelSprite.Construct();
-		levelSprite.loadGraphic(Data.instance.SpritePowerUpsBackgrounds, animated: true);
+		levelSprite.loadGraphic(Data.instance.SpritePowerUpsBackgrounds, isAnimated: true);
 		for (int i = 0; i < 4; i++)
 		{
 			// The backgrounds have 4 levels of two frames each. Their frame is copied from the

@@ -19,7 +19,7 @@ public class PowerUpRankDownEffect : FlxSprite
 	public void Construct()
 	{
 		Construct(0f, 0f);
-		loadGraphic(Data.instance.SpritePowerUpsNew, animated: true);
+		loadGraphic(Data.instance.SpritePowerUpsNew, isAnimated: true);
 		for (int i = 0; i < 12; i++)
 		{
 			// The same frame layout as PowerUpGrowEffect: frames 2i and 2i+1 for icon i.
@@ -27,7 +27,7 @@ public class PowerUpRankDownEffect : FlxSprite
 		}
 		levelSprite = FlxNew.Create<FlxSprite>();
 		levelSprite.Construct();
-		levelSprite.loadGraphic(Data.instance.SpritePowerUpsBackgrounds, animated: true);
+		levelSprite.loadGraphic(Data.instance.SpritePowerUpsBackgrounds, isAnimated: true);
 		for (int i = 0; i < 4; i++)
 		{
 			levelSprite.animation.add(Convert.ToString(i), new List<int> { i * 2, i * 2 + 1 }, 0);

@@ -979,12 +979,12 @@ public class SFX
 	/// Returns the source so the caller can fade or stop the explosion. volume is the requested
 	/// level, with 1 as full.
 	/// </summary>
-	public static AudioSource NukeExplosion(float volume)
+	public static AudioSource NukeExplosion(float volume = 1)
 	{
 		return SoundManager.playSound(SndTest1, volume * 1.0f, 0f, false);
 	}
 
-	public static void MultipleExplosionsWhileNukeIsGrowing(float volume)
+	public static void MultipleExplosionsWhileNukeIsGrowing(float volume = 1)
 	{
 		SoundManager.playSound(SndTest1, volume, 0f, false);
 	}

@@ -87,7 +87,7 @@ public class Saucer : Enemy
 		}
 		else if (cs == STATE_CHARGING)
 		{
-			color = (int)(stateTimer * 10) % 2 == 0 ? 0x80ff80 : 0xffffff;
+			color = (int)(stateTimer * 10) % 2 == 0 ? 0x80ff80u : 0xffffffu;
 			if (stateTimer < 0)
 			{
 				color = 0xffffff;

@@ -16,7 +16,7 @@ public class TankTurret : Weapon
     // Constructors 
     public void Construct(BasicTank tankParent = null)
     {
-        Construct("tankturret");
+        Construct("tankturret", 1f);
         loadGraphic(Data.instance.SpriteBasicTankTurret);
         shootingSpeed = 1f;
         parentOffset = new Point();

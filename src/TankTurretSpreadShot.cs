@@ -15,7 +15,7 @@ public class TankTurretSpreadShot : Weapon
     // Constructors
     public void Construct(TankEdgeSpreadShoot tankParent = null)
     {
-        Construct("tankturret");
+        Construct("tankturret", 1f);
         loadGraphic(Data.instance.SpriteBasicTankTurret);
         shootingSpeed = 1f;
         parentOffset = new Point();

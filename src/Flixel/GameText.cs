@@ -17,7 +17,7 @@ namespace Flixel
 		{
 			// The format is set with "center", and the requested alignment is applied afterwards
 			// so it overrides it.
-			this.Construct(x, y, width, text, (float) size, true); // SET BIG TO TRUE
+			this.Construct(x, y, width, text, size, true); // SET BIG TO TRUE
 			// An empty font string selects the default font.
 			if (font != string.Empty)
 			{
