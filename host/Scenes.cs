@@ -56,6 +56,7 @@ public static class Scenes
 
 		Data data = new GameObject("Data").AddComponent<Data>();
 		Placeholders.Fill(data);
+		SceneValues.Apply(data, "Data");
 
 		FlxState state = (FlxState)new GameObject(name).AddComponent(type);
 		state.data = data;

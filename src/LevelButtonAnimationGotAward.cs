@@ -90,7 +90,8 @@ public class LevelButtonAnimationGotAward : LevelButtonAnimation
 				// The saved index picks the next skin pack, and it is raised and saved at once so
 				// the same pack is not shown twice.
 				chopperIndex = SaveData.instance.read<int>(SaveData.CHOPPER_SKIN_UNLOCK_INDEX);
-				awardReceivingAnimationGroup = new AwardGroupUpgradeReceived(onAwardUpgradeReceivedComplete, "", "", Data.instance.SpriteChopperPacks[chopperIndex], TXT.Get(TXT.HUD_NEW_CHOPPERS_UNLOCKED), FlxG.width, 100);
+				awardReceivingAnimationGroup = FlxNew.Create<AwardGroupUpgradeReceived>();
+				awardReceivingAnimationGroup.Construct(onAwardUpgradeReceivedComplete, "", "", Data.instance.SpriteChopperPacks[chopperIndex], TXT.Get(TXT.HUD_NEW_CHOPPERS_UNLOCKED), FlxG.width, 100);
 				chopperIndex++;
 				SaveData.instance.save<int>(SaveData.CHOPPER_SKIN_UNLOCK_INDEX, chopperIndex); 
 				award.onFinishedUnlockingAward();
@@ -102,13 +103,16 @@ public class LevelButtonAnimationGotAward : LevelButtonAnimation
 			{
 				award.onFinishedUnlockingAward();
 				HelicopterData upgradeData = LevelSelectionScreen.instance.getNextUpgradeToUnlock(award.awardType);
-				awardReceivingAnimationGroup = new AwardGroupUpgradeReceived(onAwardUpgradeReceivedComplete, TXT.Get(upgradeData.nameTextKey).ToUpper(), TXT.Get(upgradeData.descriptionTextKey).ToUpper(), upgradeData.upgradeImage, TXT.Get(TXT.HUD_NEW_UPGRADE_UNLOCKED), FlxG.width, 100);
+				awardReceivingAnimationGroup = FlxNew.Create<AwardGroupUpgradeReceived>();
+				awardReceivingAnimationGroup.Construct(onAwardUpgradeReceivedComplete, TXT.Get(upgradeData.nameTextKey).ToUpper(), TXT.Get(upgradeData.descriptionTextKey).ToUpper(), upgradeData.upgradeImage, TXT.Get(TXT.HUD_NEW_UPGRADE_UNLOCKED), FlxG.width, 100);
 			}
 			else
 			{
 				missionData = LevelSelectionScreen.instance.getNextMissionToUnlock(award);
-				LevelButtonGroupMission missionButton = new LevelButtonGroupMission(FlxG.center - 150, missionData.totalData, true);
-				awardReceivingAnimationGroup = new AwardGroupUpgradeReceived(onAwardUpgradeReceivedComplete, TXT.Get(missionData.data.levelNameKey).ToUpper(), "", missionButton, TXT.Get(TXT.HUD_NEW_MISSION_UNLOCKED), FlxG.width * 0.5f, 50);
+				LevelButtonGroupMission missionButton = FlxNew.Create<LevelButtonGroupMission>();
+				missionButton.Construct(FlxG.center - 150, missionData.totalData, true);
+				awardReceivingAnimationGroup = FlxNew.Create<AwardGroupUpgradeReceived>();
+				awardReceivingAnimationGroup.Construct(onAwardUpgradeReceivedComplete, TXT.Get(missionData.data.levelNameKey).ToUpper(), "", missionButton, TXT.Get(TXT.HUD_NEW_MISSION_UNLOCKED), FlxG.width * 0.5f, 50);
 			}
 			// The window reports back through onAwardUpgradeReceivedComplete, which moves the
 			// phase on to AWARD_WIND0W_CONFIRMED.

@@ -306,7 +306,7 @@ public class LevelButtonGroupMission : LevelButtonGroup
 
 	private void startStoryWhenStoryIconClicked()
 	{
-		LevelSelectionScreen.instance.openStory(storyIndex, onStoryFinishedReadingAfterClickedStoryIcon);
+		LevelSelectionScreen.instance.openStory(storyIndex, onStoryFinishedReadingAfterClickedStoryIcon, false);
 	}
 
 	private void onStoryFinishedReadingAfterClickedStoryIcon()

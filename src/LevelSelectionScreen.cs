@@ -209,11 +209,13 @@ public class LevelSelectionScreen : FlxState
         FlxGroup backgroundGroup = FlxNew.Create<FlxGroup>();
         backgroundGroup.Construct();
 
-        playIcon = FlxNew.Create<MissionPlayIcon>().Construct();
+        playIcon = FlxNew.Create<MissionPlayIcon>();
+        playIcon.Construct();
         add(playIcon);
         playIcon.exists = false;
 
-        backgrounds3DLayer = FlxNew.Create<FlxGroup>().Construct();
+        backgrounds3DLayer = FlxNew.Create<FlxGroup>();
+        backgrounds3DLayer.Construct();
         add(backgrounds3DLayer);
 
         buttonsGroupsList = new List<LevelButtonGroup>();
@@ -230,7 +232,8 @@ public class LevelSelectionScreen : FlxState
         // becomes the target for the animated scrollbar fill.
         var lastUnlockedWorldIndex = 0; // start with 0 here
 
-        FlxGroup overlapGroup = FlxNew.Create<FlxGroup>().Construct();
+        FlxGroup overlapGroup = FlxNew.Create<FlxGroup>();
+        overlapGroup.Construct();
         add(overlapGroup);
 
         LevelButtonGroupWorld lastGateGroup = null;
@@ -268,7 +271,8 @@ public class LevelSelectionScreen : FlxState
                 buttonsListOfOneWorld = new List<LevelButtonGroupMission>();
 
                 // World labels are numbered from 1, in the order gates appear.
-                LevelButtonGroupWorld newButton = FlxNew.Create<LevelButtonGroupWorld>().Construct(tempOffsetX, button, tempIndexWorld.ToString(), TXT.Get(button.levelData.levelNameKey));
+                LevelButtonGroupWorld newButton = FlxNew.Create<LevelButtonGroupWorld>();
+                newButton.Construct(tempOffsetX, button, tempIndexWorld.ToString(), TXT.Get(button.levelData.levelNameKey));
                 allWorlds.Add(newButton);
 
                 tempIndexWorld++;
@@ -296,7 +300,8 @@ public class LevelSelectionScreen : FlxState
             }
             else
             {
-                var newMission = FlxNew.Create<LevelButtonGroupMission>().Construct(tempOffsetX, button);
+                var newMission = FlxNew.Create<LevelButtonGroupMission>();
+                newMission.Construct(tempOffsetX, button);
                 overlapGroup.add(newMission);
 
                 buttonsGroupsList.Add(newMission);
@@ -376,12 +381,14 @@ public class LevelSelectionScreen : FlxState
             item.startAnimations();
         }
 
-        keyLayer = FlxNew.Create<FlxGroup>().Construct();
+        keyLayer = FlxNew.Create<FlxGroup>();
+        keyLayer.Construct();
         add(keyLayer);
 
         int freePlayButtonEmbossFilter = -10;
 
-        normalMissionModeButton = new FButton().Construct(0, 0, Data.instance.SpriteButtonLeft);
+        normalMissionModeButton = FlxNew.Create<FButton>();
+        normalMissionModeButton.Construct(0, 0, Data.instance.SpriteButtonLeft);
         add(normalMissionModeButton);
         normalMissionModeButton.exists = false;
         // English uses a fixed two-line label. Other languages use the translated key and a
@@ -400,7 +407,8 @@ public class LevelSelectionScreen : FlxState
         normalMissionModeButton.overlapZoneAddY = 220;
         normalMissionModeButton.overlapZoneOffsetY = -110;
 
-        normalMissionModeButtonCenter = new FButton().Construct(0, 0, Data.instance.SpriteButtonMiddle);
+        normalMissionModeButtonCenter = FlxNew.Create<FButton>();
+        normalMissionModeButtonCenter.Construct(0, 0, Data.instance.SpriteButtonMiddle);
         add(normalMissionModeButtonCenter);
         normalMissionModeButtonCenter.exists = false;
         if (TXT.currentLanguageTextsList == TXT.englishLanguageTextsList)
@@ -415,7 +423,8 @@ public class LevelSelectionScreen : FlxState
         normalMissionModeButtonCenter.overlapZoneAddY = 220;
         normalMissionModeButtonCenter.overlapZoneOffsetY = -110;
 
-        scoreMissionModeButton = new FButton().Construct(0, 0, Data.instance.SpriteButtonRight);
+        scoreMissionModeButton = FlxNew.Create<FButton>();
+        scoreMissionModeButton.Construct(0, 0, Data.instance.SpriteButtonRight);
         add(scoreMissionModeButton);
         scoreMissionModeButton.exists = false;
         if (TXT.currentLanguageTextsList == TXT.englishLanguageTextsList)
@@ -440,7 +449,8 @@ public class LevelSelectionScreen : FlxState
             scoreMissionModeButton.descriptionText.size = scoreMissionModeButton.descriptionText.size;
         }
 
-        scoreMissionModeButtonLocked = new FButton().Construct(0, 0, Data.instance.SpriteButtonRightLocked);
+        scoreMissionModeButtonLocked = FlxNew.Create<FButton>();
+        scoreMissionModeButtonLocked.Construct(0, 0, Data.instance.SpriteButtonRightLocked);
         add(scoreMissionModeButtonLocked);
         scoreMissionModeButtonLocked.exists = false;
         scoreMissionModeButtonLocked.overlapZoneAddY = 220;
@@ -465,10 +475,12 @@ public class LevelSelectionScreen : FlxState
         mapBackground.scrollFactorX = mapBackground.scrollFactorY = 0;
         add(backgroundGroup);
 
-        mainMenuButton = new FButton().Construct(0, 0, Data.instance.SpriteMapUIOptionsButton, new System.Action(openMainMenu));
+        mainMenuButton = FlxNew.Create<FButton>();
+        mainMenuButton.Construct(0, 0, Data.instance.SpriteMapUIOptionsButton, new System.Action(openMainMenu));
         add(mainMenuButton);
        
-		upgradesButton = new FButton().Construct(0, 0, Data.instance.SpriteMapUIUpgradesButton, new System.Action(showInventory));
+		upgradesButton = FlxNew.Create<FButton>();
+		upgradesButton.Construct(0, 0, Data.instance.SpriteMapUIUpgradesButton, new System.Action(showInventory));
         add(upgradesButton);
 
         float startTransitionTime = 1;
@@ -499,18 +511,22 @@ public class LevelSelectionScreen : FlxState
         scrollComponent = mapBackground.gameObject.AddComponent<ScrollMapByDragging>();
         scrollComponent._target = mapBackground;
 
-        mapGroup = FlxNew.Create<FlxGroup>().Construct();
+        mapGroup = FlxNew.Create<FlxGroup>();
+        mapGroup.Construct();
         add(mapGroup);
 
-        topInfoGroup = FlxNew.Create<FlxGroup>().Construct();
+        topInfoGroup = FlxNew.Create<FlxGroup>();
+        topInfoGroup.Construct();
         mapGroup.add(topInfoGroup);
         
-        scoreText = FlxNew.CreateText<BlockyText>().Construct(0.75f * (FlxG.width - FlxG.realWidth), 4, FlxG.realWidth, "", 40, "right", 0xffbb00, Data.FontBombard);
+        scoreText = FlxNew.CreateText<BlockyText>();
+        scoreText.Construct(0.75f * (FlxG.width - FlxG.realWidth), 4, FlxG.realWidth, "", 40, "right", 0xffbb00, Data.FontBombard);
         scoreText.scrollFactorX = scoreText.scrollFactorY = 0;
         scoreText.addFilter(0, 90, 0x000000, 1, 0, 0, 1, 0.149f);
         scoreText.setBorderStyle(FlxText.OUTLINE, 0x000000, 1.3f, 1);
 
-        versionText = FlxNew.CreateText<BlockyText>().Construct(0, FlxG.height - 24, FlxG.width, "", 20, "center", 0xffbb00, Data.FontBombard);
+        versionText = FlxNew.CreateText<BlockyText>();
+        versionText.Construct(0, FlxG.height - 24, FlxG.width, "", 20, "center", 0xffbb00, Data.FontBombard);
         versionText.scrollFactorX = scoreText.scrollFactorY = 0;
         versionText.addFilter(0, 90, 0x000000, 1, 0, 0, 1, 0.149f);
         versionText.setBorderStyle(FlxText.OUTLINE, 0x000000, 1.3f, 1);
@@ -526,9 +542,12 @@ public class LevelSelectionScreen : FlxState
         rightCornerBKG.x = FlxG.camera.realCamera.upscaledX + FlxG.camera.realCamera.upscaledWidth - rightCornerBKG.width;
         rightCornerBKG.scrollFactorX = rightCornerBKG.scrollFactorY = 0;
 
-        lockExplosionEffect = FlxNew.Create<LockExplosionEffect>().Construct();
-        awardShiningEffect = FlxNew.Create<AwardShiningEffect>().Construct();
-		keySpawnedEffect = FlxNew.Create<KeySpawnedEffect>().Construct();
+        lockExplosionEffect = FlxNew.Create<LockExplosionEffect>();
+        lockExplosionEffect.Construct();
+        awardShiningEffect = FlxNew.Create<AwardShiningEffect>();
+        awardShiningEffect.Construct();
+		keySpawnedEffect = FlxNew.Create<KeySpawnedEffect>();
+		keySpawnedEffect.Construct();
 
         // The "possible" totals are zeroed again right before updateTotalCollectedTexts, so they
         // are recounted from nothing rather than added on top.
@@ -544,16 +563,20 @@ public class LevelSelectionScreen : FlxState
 
         // There is exactly one award-progress group per world, and the code needs at least four
         // worlds. Only the group for currentWorldIndex is shown (see update).
-        awardsProgressionsGroup1 = FlxNew.Create<AwardsProgressionsGroup>().Construct(allWorlds[0], 0);
+        awardsProgressionsGroup1 = FlxNew.Create<AwardsProgressionsGroup>();
+        awardsProgressionsGroup1.Construct(allWorlds[0], 0);
         add(awardsProgressionsGroup1);
 
-        awardsProgressionsGroup2 = FlxNew.Create<AwardsProgressionsGroup>().Construct(allWorlds[1], 1);
+        awardsProgressionsGroup2 = FlxNew.Create<AwardsProgressionsGroup>();
+        awardsProgressionsGroup2.Construct(allWorlds[1], 1);
         add(awardsProgressionsGroup2);
 
-        awardsProgressionsGroup3 = FlxNew.Create<AwardsProgressionsGroup>().Construct(allWorlds[2], 2);
+        awardsProgressionsGroup3 = FlxNew.Create<AwardsProgressionsGroup>();
+        awardsProgressionsGroup3.Construct(allWorlds[2], 2);
         add(awardsProgressionsGroup3);
 
-        awardsProgressionsGroup4 = FlxNew.Create<AwardsProgressionsGroup>().Construct(allWorlds[3], 3);
+        awardsProgressionsGroup4 = FlxNew.Create<AwardsProgressionsGroup>();
+        awardsProgressionsGroup4.Construct(allWorlds[3], 3);
         add(awardsProgressionsGroup4);
 
         awardsProgressionsGroups = new List<AwardsProgressionsGroup>() { awardsProgressionsGroup1 , awardsProgressionsGroup2, awardsProgressionsGroup3, awardsProgressionsGroup4};
@@ -574,7 +597,8 @@ public class LevelSelectionScreen : FlxState
 
         // The scrollbar's callback moves the map. update() feeds the camera position back into the
         // bar every frame.
-        scrollBar = FlxNew.Create<UISlideBar>().Construct(0, 0, Data.instance.SpriteScrollbar, Data.instance.SpriteScrollbar, Data.instance.SpriteScrollbarHelicopterHandle, 0, true, "", new Action<float>(scrollmapByTopScrollbar), 0, Data.instance.SpriteFilledScrollBar, Data.instance.SpriteFillingScrollBar);
+        scrollBar = FlxNew.Create<UISlideBar>();
+        scrollBar.Construct(0, 0, Data.instance.SpriteScrollbar, Data.instance.SpriteScrollbar, Data.instance.SpriteScrollbarHelicopterHandle, 0, true, "", new Action<float>(scrollmapByTopScrollbar), 0, Data.instance.SpriteFilledScrollBar, Data.instance.SpriteFillingScrollBar);
         topInfoGroup.add(scrollBar);
         scrollBar.x = FlxG.center - scrollBar.width * 0.5f;
         scrollBar.y = FlxG.height - scrollBar.height - 16 - 3;
@@ -584,18 +608,22 @@ public class LevelSelectionScreen : FlxState
 
         scrollBar.handleOffsetX = 10;
 
-        awardUnlockingLayer = FlxNew.Create<FlxGroup>().Construct();
+        awardUnlockingLayer = FlxNew.Create<FlxGroup>();
+        awardUnlockingLayer.Construct();
         add(awardUnlockingLayer);
 
-        inventory = FlxNew.Create<UpgradesInventoryList>().Construct(helicopterDataList);
+        inventory = FlxNew.Create<UpgradesInventoryList>();
+        inventory.Construct(helicopterDataList);
 
         inventory.exists = false;
 
-        settingsGroup = FlxNew.Create<SettingsGroup>().Construct(false);
+        settingsGroup = FlxNew.Create<SettingsGroup>();
+        settingsGroup.Construct(false);
         add(settingsGroup);
         settingsGroup.exists = false;
 
-        playerCursor = FlxNew.Create<PlayerCursor>().Construct(false);
+        playerCursor = FlxNew.Create<PlayerCursor>();
+        playerCursor.Construct(false);
         playerCursor.isMap = true;
 
         add(playerCursor);
@@ -1780,7 +1808,7 @@ public class LevelSelectionScreen : FlxState
         float mDiff = UMath.abs(targetScrollX - FlxG.camera.scrollX);
         float speed = (scaleclamp(mDiff, 1, 240, 10, 1000) * timeElapsed);
 
-        if (scrollComponent != null && scrollComponent.state == ScrollMapByDragging.PRESSED)
+        if (scrollComponent != null && scrollComponent.state == ScrollMapByDragging.DragState.PRESSED)
         {
             // Drag velocity is scaled to 60 frames per second and subtracted, so the map moves
             // with the pointer.

@@ -68,7 +68,7 @@ public class PlayerCursor : FlxSprite
     // shown flag.
     PlayerCursor.instance = this;
     this.isInGame = isInGame;
-    this.Construct(0.0f, 0.0f, (FlxSprite) null, false);
+    this.Construct(0.0f, 0.0f, (Sprite) null, false);
     this.loadGraphic(Data.instance.SpriteCursor, true, false, 0, 0);
     // One single-frame animation per ammo level, named "0".."8", so setState can play a level by
     // its index as a string.

@@ -44,9 +44,9 @@ public class ProgressIcon : FlxSprite
 
   public void Construct(UnityEngine.Sprite[] sprites)
   {
-    this.Construct(0.0f, 0.0f, (FlxSprite) null, false);
+    this.Construct(0.0f, 0.0f, (Sprite) null, false);
     this.sprites = sprites;
-    this.loadGraphic((object) sprites, true, false, 0, 0);
+    this.loadGraphic(sprites, true, false, 0, 0);
     this.animation.add(ProgressIcon.ANIMATION_EMPTY, (List<int>) new List<int>((IEnumerable<int>) new int[1]
     {
       1
@@ -62,9 +62,9 @@ public class ProgressIcon : FlxSprite
     }), 0, true);
     this.animation.play(ProgressIcon.ANIMATION_EMPTY, false, 0);
     this.completedIcon = FlxNew.Create<CompletedProgressIcon>(false);
-    this.completedIcon.Construct(0.0f, 0.0f, (FlxSprite) null, false);
+    this.completedIcon.Construct(0.0f, 0.0f, (Sprite) null, false);
     // The flying copy is cut into 16x16 frames. The slot icon uses the loader's default size.
-    this.completedIcon.loadGraphic((object) sprites, true, false, 16, 16);
+    this.completedIcon.loadGraphic(sprites, true, false, 16, 16);
     this.completedIcon.animation.add(ProgressIcon.ANIMATION_EMPTY, (List<int>) new List<int>((IEnumerable<int>) new int[1]
     {
       1
@@ -154,7 +154,7 @@ public class ProgressIcon : FlxSprite
     progressIcon.animation.play(ProgressIcon.ANIMATION_FAILED, false, 0);
     progressIcon._x = this._x;
     progressIcon._y = this._y;
-    this.game.menu.fallingProgressIconsGroup.add((FlxBasic) progressIcon);
+    this.game.menu.fallingProgressIconsGroup.add(progressIcon);
     progressIcon.dying = true;
     // Falls at a random 100..150 start speed. update() then speeds it up and ends it after 3 s.
     progressIcon.velocity.y = this.randomRange(100f, 150f);

@@ -19,7 +19,7 @@ public class ResetDataWarning : FlxGroup
     this.OnResetData = resetData;
     this.scrollFactorX = this.scrollFactorY = 0.0f;
     FlxSprite flxSprite = FlxNew.Create<FlxSprite>(false);
-    flxSprite.Construct(0.0f, 0.0f, (FlxSprite) null, false);
+    flxSprite.Construct(0.0f, 0.0f, (Sprite) null, false);
     flxSprite.loadGraphic(Data.instance.SpriteDotBlack, false, false, 0, 0);
     // A stretched black dot at 80% alpha dims the whole screen behind the dialog.
     flxSprite.scaleX = (float) FlxG.camera.realCamera.upscaledWidth;

@@ -121,7 +121,7 @@ public class SettingsGroup : FlxGroup
     // num is the shared width or offset passed to every sub-menu. Credits alone gets -50.
     int num = 170;
     this.blackBKG = FlxNew.Create<FlxSprite>(false);
-    this.blackBKG.Construct(0.0f, 0.0f, (FlxSprite) null, false);
+    this.blackBKG.Construct(0.0f, 0.0f, (Sprite) null, false);
     this.blackBKG.loadGraphic(Data.instance.SpriteDotBlack, false, false, 0, 0);
     this.blackBKG.scaleX = 2000f;
     this.blackBKG.scaleY = 2000f;
@@ -130,14 +130,14 @@ public class SettingsGroup : FlxGroup
     this.add((FlxBasic) this.blackBKG);
     this.blackBKG.scrollFactorX = this.blackBKG.scrollFactorY = 0.0f;
     this.blackBKG.alpha = 0.74f;
-    this.bkg = FlxNew.Create<FlxSprite>(false).Construct(0.0f, 0.0f, (FlxSprite) null, false);
+    this.bkg = FlxNew.Create<FlxSprite>(false).Construct(0.0f, 0.0f, (Sprite) null, false);
     this.bkg.loadGraphic(Data.instance.SpriteBackgroundSettings, false, false, 0, 0);
     this.add((FlxBasic) this.bkg);
     this.bkg.scrollFactorX = this.bkg.scrollFactorY = 0.0f;
     this.bkg._x = FlxG.center;
     this.bkg._y = FlxG.center;
     this.blackOverlay = FlxNew.Create<FlxSprite>(false);
-    this.blackOverlay.Construct(0.0f, 0.0f, (FlxSprite) null, false);
+    this.blackOverlay.Construct(0.0f, 0.0f, (Sprite) null, false);
     this.blackOverlay.loadGraphic(Data.instance.SpriteDotBlack, false, false, 0, 0);
     this.add((FlxBasic) this.blackOverlay);
     this.blackOverlay.scaleX = this.blackOverlay.scaleY = (float) FlxG.height;

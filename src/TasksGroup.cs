@@ -612,7 +612,7 @@ public class TasksGroup : FlxGroup
 
         bkg = FlxNew.Create<FlxSprite>();
         bkg.Construct(0, goalText.y);
-        bkg.loadGraphic(Data.instance.SpriteGoalBKG, animated: true);
+        bkg.loadGraphic(Data.instance.SpriteGoalBKG, isAnimated: true);
         bkg.animation.add("0", new List<int>() { 0 }, 30, true);
         bkg.animation.add("1", new List<int>() { 1 }, 30, true);
         bkg.animation.play("0");
@@ -1435,7 +1435,7 @@ public class TasksGroup : FlxGroup
         starsGroup.exists = false;
         tasksGroup.exists = false;
         // tasksGroup is removed without being destroyed.
-        remove(tasksGroup, destroy: false);
+        remove(tasksGroup, false);
         if (tabsGroup != null) {
             tabsGroup.exists = false;
         }
