@@ -1,0 +1,43 @@
+using Xunit;
+
+public class TitleTests
+{
+	[Fact]
+	public void TitleShowsItsMenuAndPlayOpensTheMap()
+	{
+		using (var run = new GameRun())
+		{
+			string output = run.Play("wait 60; screen; press Return; wait 60; screen");
+			string title = output.Substring(0, output.IndexOf("end screen"));
+			Assert.Contains("scene TitleState", title);
+			Assert.Contains("text \"PLAY\"", title);
+			Assert.Contains("text \"CREDITS\"", title);
+			Assert.Contains("text \"QUIT\"", title);
+			Assert.Contains("scene LevelSelectionScreen", output);
+			Assert.DoesNotContain("Exception", output);
+		}
+	}
+
+	[Fact]
+	public void CreditsOpenOnTheTitleAndEscapeClosesThem()
+	{
+		using (var run = new GameRun())
+		{
+			string output = run.Play("wait 60; press DownArrow; press Return; wait 30; screen; press Escape; wait 30; screen");
+			string[] screens = output.Split("end screen");
+			Assert.Contains("text \"A game by\"", screens[0]);
+			Assert.Contains("scene TitleState", screens[1]);
+			Assert.DoesNotContain("text \"A game by\"", screens[1]);
+		}
+	}
+
+	[Fact]
+	public void QuitEndsTheRun()
+	{
+		using (var run = new GameRun())
+		{
+			string output = run.Play("wait 60; press DownArrow; press DownArrow; press Return; wait 30; screen");
+			Assert.DoesNotContain("scene ", output);
+		}
+	}
+}
