@@ -8,11 +8,12 @@ using UnityEngine;
 public static class Placeholders
 {
 	/// <summary>
-	/// Frames in a blank animation; enough for the frame indices the code asks for.
+	/// Frames in a blank animation; a field that needs more gets its list in the scene values.
 	/// </summary>
 	public const int FRAMES = 32;
 	public const int SIZE = 32;
 
+	static readonly Texture2D blank = new Texture2D(SIZE, SIZE);
 	static readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
 	static readonly Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
 
@@ -38,7 +39,7 @@ public static class Placeholders
 	{
 		if (!sprites.TryGetValue(name, out Sprite sprite))
 		{
-			sprite = UnityEngine.Sprite.Create(new Texture2D(SIZE, SIZE), new Rect(0, 0, SIZE, SIZE), new Vector2(0.5f, 0.5f), 1f);
+			sprite = UnityEngine.Sprite.Create(blank, new Rect(0, 0, SIZE, SIZE), new Vector2(0.5f, 0.5f), 1f);
 			sprite.name = name;
 			sprites[name] = sprite;
 		}

@@ -268,9 +268,10 @@ namespace DG.Tweening
 
 	public static class TweenExtensions
 	{
-		public static T Play<T>(this T t) where T : Tween { t.isPlaying = true; return t; }
-		public static T Pause<T>(this T t) where T : Tween { t.isPlaying = false; return t; }
-		public static void Kill(this Tween t, bool complete = false) => t.DoKill(complete);
-		public static void Complete(this Tween t) => t.DoComplete();
+		// Like the package, a call on a tween that is null does nothing.
+		public static T Play<T>(this T t) where T : Tween { if (t != null) t.isPlaying = true; return t; }
+		public static T Pause<T>(this T t) where T : Tween { if (t != null) t.isPlaying = false; return t; }
+		public static void Kill(this Tween t, bool complete = false) => t?.DoKill(complete);
+		public static void Complete(this Tween t) => t?.DoComplete();
 	}
 }
