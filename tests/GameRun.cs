@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 
@@ -9,6 +10,10 @@ using System.IO;
 public sealed class GameRun : IDisposable
 {
 	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	/// <summary>
+	/// Settings for the run; the score server points at a closed loopback port unless a test sets it.
+	/// </summary>
+	public readonly Dictionary<string, string> Env = new Dictionary<string, string> { { "SCORE_SERVER_URL", "http://127.0.0.1:9/api/" } };
 
 	public string Play(string script, string scene = null)
 	{
@@ -25,6 +30,8 @@ public sealed class GameRun : IDisposable
 		if (scene != null)
 			start.ArgumentList.Add(scene);
 		start.Environment["GAME_DATA_DIR"] = DataDir;
+		foreach (KeyValuePair<string, string> setting in Env)
+			start.Environment[setting.Key] = setting.Value;
 		using (Process process = Process.Start(start))
 		{
 			process.StandardInput.Write(script.Replace("; ", "\n") + "\n");
