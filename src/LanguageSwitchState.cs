@@ -34,8 +34,8 @@ public class LanguageSwitchState : FlxState
         // Add order fixes both the left-to-right layout and each button's index; the overlap
         // handlers and the saved language index depend on it.
         addButton(Data.instance.SpriteLanguageIconEnglish, onEnglishSelected, onEnglishOverlapped);
-        addButton(Data.instance.SpriteLanguageIconGerman, onGermanSelected, onGermanOverlapped);
         addButton(Data.instance.SpriteLanguageIconSpanish, onSpanishSelected, onSpanishOverlapped);
+        addButton(Data.instance.SpriteLanguageIconGerman, onGermanSelected, onGermanOverlapped);
         addButton(Data.instance.SpriteLanguageIconRussian, onRussianSelected, onRussianOverlapped);
         addButton(Data.instance.SpriteLanguageIconFrench, onFrenchSelected, onFrenchOverlapped);
         addButton(Data.instance.SpriteLanguageIconChinese, onChineseSelected, onChineseOverlapped);
@@ -45,6 +45,7 @@ public class LanguageSwitchState : FlxState
         languageName.Construct(0, FlxG.center + 70, FlxG.height);
         languageName.color = 0xFFFFFF;
         languageName.alignment = "center";
+        add(languageName);
 
         arrowPointingAtSelectedRow = FlxNew.Create<FlxSprite>(false);
         arrowPointingAtSelectedRow.Construct(0, 0, null, false);
@@ -126,36 +127,36 @@ public class LanguageSwitchState : FlxState
     private void onGermanOverlapped()
     {
         languageName.text = TXT.Get(TXT.LANGUAGE_BUTTON_GERMAN);
-        arrowPointingAtSelectedRow._x = buttons[1]._x;
+        arrowPointingAtSelectedRow._x = buttons[2]._x;
     }
 
     private void onSpanishOverlapped()
     {
         languageName.text = TXT.Get(TXT.LANGUAGE_BUTTON_SPANISH);
-        arrowPointingAtSelectedRow._x = buttons[2]._x;
+        arrowPointingAtSelectedRow._x = buttons[1]._x;
     }
 
     private void onRussianOverlapped()
     {
-        languageName.text = TXT.Get(TXT.LANGUAGE_BUTTON_SPANISH);
+        languageName.text = TXT.Get(TXT.LANGUAGE_BUTTON_RUSSIAN);
         arrowPointingAtSelectedRow._x = buttons[3]._x;
     }
 
     private void onFrenchOverlapped()
     {
-        languageName.text = TXT.Get(TXT.LANGUAGE_BUTTON_SPANISH);
+        languageName.text = TXT.Get(TXT.LANGUAGE_BUTTON_FRENCH);
         arrowPointingAtSelectedRow._x = buttons[4]._x;
     }
 
     private void onChineseOverlapped()
     {
-        languageName.text = TXT.Get(TXT.LANGUAGE_BUTTON_SPANISH);
+        languageName.text = TXT.Get(TXT.LANGUAGE_BUTTON_CHINESE);
         arrowPointingAtSelectedRow._x = buttons[5]._x;
     }
 
     private void onJapaneseOverlapped()
     {
-        languageName.text = TXT.Get(TXT.LANGUAGE_BUTTON_SPANISH);
+        languageName.text = TXT.Get(TXT.LANGUAGE_BUTTON_JAPANESE);
         arrowPointingAtSelectedRow._x = buttons[6]._x;
     }
 

@@ -342,6 +342,7 @@ public class SaveData : MonoBehaviour
 	
 	public void setLanguage(int index)
     {
+		TXT.setLanguageByIndex(index);
     }
 	
 	public void setSaveDataSlot(int index)

@@ -32,6 +32,17 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void ClickingTheFlagOpensTheLanguageScene()
+	{
+		using (var run = new GameRun())
+		{
+			string output = run.Play("wait 60; click 865 570; wait 60; screen");
+			Assert.Contains("scene LanguageState", output);
+			Assert.Contains("sprite SpriteLanguageIconJapanese", output);
+		}
+	}
+
+	[Fact]
 	public void QuitEndsTheRun()
 	{
 		using (var run = new GameRun())
