@@ -33,7 +33,7 @@ public class AuthenticationState : FlxState
 
     private void onConfirmedName()
     {
-        
+        RPServer.AuthenticateUser(userName.text, AuthenticateUserCallback);
     }
 
     /// <summary>

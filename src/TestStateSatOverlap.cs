@@ -12,6 +12,8 @@ public class TestStateSatOverlap : FlxState {
     public override void create ()
     {
         base.create ();
+        Polygon.dots = FlxNew.Create<FlxGroup> (false);
+        Polygon.dots.Construct (0);
         
         hitEntity = FlxNew.Create<FlxSprite> (false);
         hitEntity.Construct (0, 0, null );

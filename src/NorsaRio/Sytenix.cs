@@ -72,6 +72,7 @@ namespace NorsaRio
 					AuthResponse res = new AuthResponse ();
 					res.authKey = m_authKey;
 					res.authUrl = m_authUrl;
+					res.success = true;
 					callback (res);
 				}
 				return;
@@ -109,6 +110,7 @@ namespace NorsaRio
 					AuthResponse res = new AuthResponse ();
 					res.authKey = m_authKey;
 					res.authUrl = m_authUrl;
+					res.success = true;
 					callback (res);
 				}
 				return;
