@@ -30,8 +30,8 @@ public sealed class ScoreServerRun : IDisposable
 		while ((line = process.StandardOutput.ReadLine()) != null && !line.Contains("listening"))
 		{
 		}
-		process.OutputDataReceived += (sender, e) => { if (e.Data != null) lock (Lines) Lines.Add(e.Data); };
-		process.BeginOutputReadLine();
+		// The rest is read on its own thread: a stream read synchronously can't be read with events too.
+		System.Threading.Tasks.Task.Run(() => { string l; while ((l = process.StandardOutput.ReadLine()) != null) lock (Lines) Lines.Add(l); });
 	}
 
 	public void Dispose()

@@ -1,6 +1,7 @@
 // Stand-in for Steamworks.NET (Steamworks) and its SteamManager: a running Steam client with one local user, whose
 // 64-bit Steam id and persona name come from the STEAM_USER_ID and STEAM_USER_NAME settings. Achievements set
-// through SteamUserStats are kept in memory and read back with SteamUserStats.GetAchievement.
+// through SteamUserStats are kept in memory and read back with SteamUserStats.GetAchievement; StoreStats prints
+// a line for each one it stores the first time, where the client would show its unlock.
 using System;
 using System.Collections.Generic;
 
@@ -53,6 +54,7 @@ namespace Steamworks
 	public static class SteamUserStats
 	{
 		static readonly HashSet<string> achieved = new HashSet<string>();
+		static readonly HashSet<string> stored = new HashSet<string>();
 
 		public static bool SetAchievement(string pchName)
 		{
@@ -64,10 +66,20 @@ namespace Steamworks
 			pbAchieved = achieved.Contains(pchName);
 			return true;
 		}
-		public static bool StoreStats() => true;
+		public static bool StoreStats()
+		{
+			foreach (string name in achieved)
+				if (stored.Add(name))
+					Console.WriteLine("Steam achievement stored: " + name);
+			return true;
+		}
 		public static bool ResetAllStats(bool bAchievementsToo)
 		{
-			if (bAchievementsToo) achieved.Clear();
+			if (bAchievementsToo)
+			{
+				achieved.Clear();
+				stored.Clear();
+			}
 			return true;
 		}
 	}
