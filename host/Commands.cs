@@ -11,6 +11,7 @@ using UnityEngine;
 public static class Commands
 {
 	static float mouseX, mouseY;
+	const int CLICK_FRAMES = 5;
 
 	public static void Run(TextReader input, TextWriter output)
 	{
@@ -59,8 +60,11 @@ public static class Commands
 					MoveMouse(Number(words[1]), Number(words[2]));
 					Frames(1);
 				}
+				// Held for a few frames, as a person clicks: the map hides its cursor on the press
+				// frame and shows it again the frame after, and its buttons read the release only
+				// while the cursor shows.
 				Input.SetMouseButton(0, true);
-				Frames(1);
+				Frames(CLICK_FRAMES);
 				Input.SetMouseButton(0, false);
 				Frames(1);
 				break;
@@ -109,12 +113,16 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// Prints what the renderer would draw this frame: the scene, then every visible text and
-	/// sprite, farthest first (the game hands lower z to what it draws later).
+	/// Prints what the renderer would draw this frame: the scene, the window (size, mode, vsync,
+	/// the scanlines effect), then every visible text and sprite, farthest first (the game hands
+	/// lower z to what it draws later).
 	/// </summary>
 	public static void Screen(TextWriter output)
 	{
 		output.WriteLine("scene " + EnginePlayer.CurrentSceneName);
+		ScanlinesEffect scanlines = Camera.main.GetComponent<ScanlinesEffect>();
+		output.WriteLine("window " + UnityEngine.Screen.width + "x" + UnityEngine.Screen.height + (UnityEngine.Screen.fullScreen ? " fullscreen" : " windowed") + " vsync " + QualitySettings.vSyncCount
+			+ " scanlines " + (scanlines.enabled ? Math.Round(scanlines.lineIntensity, 2).ToString(CultureInfo.InvariantCulture) : "off"));
 		foreach (string line in ScreenLines())
 			output.WriteLine(line);
 		output.WriteLine("end screen");
@@ -133,6 +141,9 @@ public static class Commands
 			TMPro.TextMeshPro text = g.GetComponent<TMPro.TextMeshPro>();
 			if (text != null && text.enabled && !string.IsNullOrEmpty(text.text) && TextShown(g))
 				drawn.Add((p.z, order++, "text \"" + text.text.Replace("\n", "\\n") + "\" at " + at));
+			UnityEngine.UI.Text label = g.GetComponent<UnityEngine.UI.Text>();
+			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+				drawn.Add((p.z, order++, "text \"" + label.text.Replace("\n", "\\n") + "\" at " + at));
 			SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
 			if (sprite != null && sprite.enabled && sprite.sprite != null && sprite.color.a > 0)
 			{

@@ -15,8 +15,28 @@ public static class Program
 		// address in RPServer is never called.
 		RPServer.SERVER_URL = Environment.GetEnvironmentVariable("SCORE_SERVER_URL") ?? "http://127.0.0.1:8787/api/";
 		Scenes.RegisterAll();
-		EnginePlayer.LoadScene(args.Length > 0 ? args[0] : FIRST_SCENE);
+		// A level named after the scene (`PlayState LevelSnowTurrets`) starts as its map button
+		// starts it, with its LevelData.
+		if (args.Length > 1)
+		{
+			EnginePlayer.LoadScene("LevelSelectionScreen");
+			EnginePlayer.Frame();
+			(LevelSelectionScreen.instance.buttonsList.Find(button => button.name == args[1]) ?? Unlisted(args[1])).startMission();
+		}
+		else
+			EnginePlayer.LoadScene(args.Length > 0 ? args[0] : FIRST_SCENE);
 		Commands.Run(Console.In, Console.Out);
 		return 0;
+	}
+
+	/// <summary>
+	/// A level with no button on the map (LevelTestingWeapons) gets one with its name only.
+	/// </summary>
+	static LevelButtonData Unlisted(string level)
+	{
+		LevelButtonData button = new GameObject(level).AddComponent<LevelButtonData>();
+		button.levelData = button.gameObject.AddComponent<LevelData>();
+		button.levelData.levelName = button.levelData.dataName = level;
+		return button;
 	}
 }

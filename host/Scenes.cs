@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public static readonly Dictionary<string, Type> States = new Dictionary<string, Type>
 	{
@@ -18,6 +18,7 @@ public static class Scenes
 		{ "TestState", typeof(TestState) },
 		{ "TestPointInPolygonState", typeof(TestPointInPolygonState) },
 		{ "TestStateSatOverlap", typeof(TestStateSatOverlap) },
+		{ "Testing", typeof(TestingState) },
 	};
 
 	static GameObject shared;
@@ -31,6 +32,7 @@ public static class Scenes
 			Type type = scene.Value;
 			EnginePlayer.RegisterScene(name, () => Build(name, type));
 		}
+		EnginePlayer.RegisterScene("GameSettings", BuildSettings);
 		EnginePlayer.RegisterPrefab("FlxTextPrefab", TextPrefab());
 	}
 

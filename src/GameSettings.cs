@@ -178,6 +178,8 @@ public class GameSettings : ScriptableObject
 
   private static void Save()
   {
+    PlayerPrefs.SetString(Defaults.playerPrefsKey, JsonUtility.ToJson(Current));
+    PlayerPrefs.Save();
   }
 
   #endregion

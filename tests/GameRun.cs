@@ -28,7 +28,8 @@ public sealed class GameRun : IDisposable
 		};
 		start.ArgumentList.Add(host);
 		if (scene != null)
-			start.ArgumentList.Add(scene);
+			foreach (string word in scene.Split(' '))
+				start.ArgumentList.Add(word);
 		start.Environment["GAME_DATA_DIR"] = DataDir;
 		foreach (KeyValuePair<string, string> setting in Env)
 			start.Environment[setting.Key] = setting.Value;

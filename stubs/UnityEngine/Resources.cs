@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Resources, TextAsset and JsonUtility: text assets are the files of the game's
 // Resources folder beside the running assembly; prefabs and other assets are the ones the host registers;
-// JsonUtility reads public fields with System.Text.Json.
+// JsonUtility reads and writes public fields with System.Text.Json.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,6 +61,10 @@ namespace UnityEngine
 			FromJsonOverwrite(json, o);
 			return (T)o;
 		}
+
+		/// The public fields, the ones FromJsonOverwrite reads back.
+		public static string ToJson(object obj) =>
+			JsonSerializer.Serialize(obj.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).ToDictionary(f => f.Name, f => f.GetValue(obj)), options);
 
 		/// Sets each public field named in the JSON; other fields keep their values.
 		public static void FromJsonOverwrite(string json, object target)
