@@ -42,9 +42,7 @@ public class LevelButtonAnimationGainingTrophies : LevelButtonAnimation
 
         isActive = true;
         
-        // This local hides the inherited finishedSequence, which is the one scrollToDestination
-        // appends to.
-        Sequence finishedSequence = DOTween.Sequence();
+        finishedSequence = DOTween.Sequence();
 
         scrollToDestination();
         

@@ -38,7 +38,7 @@ public class LevelButtonAnimationGotAward : LevelButtonAnimation
 		{
 			phase = AWARD_UNLOCKING_PHASE.BOX_FLYING_TO_ICON;
 
-			smallAwardBox = FlxNew.Create<FlxSprite>();
+			smallAwardBox = FlxNew.Create<FlxSprite>().Construct(0, 0);
 			smallAwardBox.loadGraphic(Data.instance.SpriteLSCardAwardIcon);
 
 			awardLayer.add(smallAwardBox);
@@ -73,6 +73,7 @@ public class LevelButtonAnimationGotAward : LevelButtonAnimation
 		if(phase == AWARD_UNLOCKING_PHASE.CREATE_CLAIM_BOX)
 		{
 			awardClaimBox = FlxNew.Create<AwardClaimBox>();
+			awardClaimBox.Construct();
 			awardLayer.add(awardClaimBox);
 			phase = AWARD_UNLOCKING_PHASE.WAITING_CLAIM_BOX_CONFIRMATION;
 			SFX.AwardBoxClaimButtonAppears();

@@ -54,7 +54,7 @@ public class LevelButtonAnimationUnlockedMission:LevelButtonAnimation
 			t = 1f;
 			keySpawnedEffect = LevelSelectionScreen.instance.keySpawnedEffect;
 			LevelSelectionScreen.instance.keyLayer.add(keySpawnedEffect);
-			key = FlxNew.Create<FlxSprite>();
+			key = FlxNew.Create<FlxSprite>().Construct(0, 0);
 			key.loadGraphic(Data.instance.SpriteLSSlotKey[1]);
 			LevelSelectionScreen.instance.keyLayer.add(key);
 			scrollStartX = FlxG.camera.scrollX;

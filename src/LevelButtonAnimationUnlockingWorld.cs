@@ -29,7 +29,7 @@ public class LevelButtonAnimationUnlockingWorld:LevelButtonAnimation
 		SFX.KeyFlyingTowardsMissionLock();
 		if (!button.unlockChecker.autoUnlocked) {
 			t = 1f;
-			key = FlxNew.Create<FlxSprite>();
+			key = FlxNew.Create<FlxSprite>().Construct(0, 0);
 			key.loadGraphic(Data.instance.SpriteLSSlotKey[1]);
 			LevelSelectionScreen.instance.keyLayer.add(key);
 			float scrollStartX = FlxG.camera.scrollX;
