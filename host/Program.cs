@@ -15,12 +15,17 @@ public static class Program
 		// address in RPServer is never called.
 		RPServer.SERVER_URL = Environment.GetEnvironmentVariable("SCORE_SERVER_URL") ?? "http://127.0.0.1:8787/api/";
 		Scenes.RegisterAll();
+		// GAME_CHEATS=1 turns on the game's developer keys (Controls: C+M immortal, C+V completes
+		// the goal, C+K kills the player), for scripted play.
+		Const.CHEATS_ENABLED = Environment.GetEnvironmentVariable("GAME_CHEATS") == "1";
 		// A level named after the scene (`PlayState LevelSnowTurrets`) starts as its map button
-		// starts it, with its LevelData.
+		// starts it, with its LevelData; a third word `ScoreMode` starts it as the SCORE MODE
+		// button does.
 		if (args.Length > 1)
 		{
 			EnginePlayer.LoadScene("LevelSelectionScreen");
 			EnginePlayer.Frame();
+			Level.isScoreMode = args.Length > 2 && args[2] == "ScoreMode";
 			(LevelSelectionScreen.instance.buttonsList.Find(button => button.name == args[1]) ?? Unlisted(args[1])).startMission();
 		}
 		else

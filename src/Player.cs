@@ -1637,7 +1637,8 @@ private void onPlayerResurrected() {
 		if (this.hurtState == 0) {
 			return;
 		}
-		// State 1 only raises the overlay alpha. Nothing in this method moves it on to state 2.
+		// State 1 only raises the overlay alpha; the end of the explosion (onExplosionFinished)
+		// leaves it.
 		if (this.hurtState == 1) {
 			hurtAlphaDecreaseSpeed = 0.8f;
 			this.damageOverlay.alpha = this.damageOverlay.alpha + hurtAlphaDecreaseSpeed * FlxG.unscaledElapsed;

@@ -42,6 +42,7 @@ public class PlayerExplosionEffect : FlxSprite
 		{
 			exists = false;
 			log("explosion destroyed!!!!");
+			player.onExplosionFinished();
 		}
 	}
 }
