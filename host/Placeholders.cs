@@ -35,12 +35,17 @@ public static class Placeholders
 		}
 	}
 
+	/// <summary>
+	/// A name in the scene values may end in the art's size in pixels ("NAME 948x32"), where the
+	/// play relies on it (a beam's length is its reach).
+	/// </summary>
 	public static Sprite Sprite(string name)
 	{
 		if (!sprites.TryGetValue(name, out Sprite sprite))
 		{
-			sprite = UnityEngine.Sprite.Create(blank, new Rect(0, 0, SIZE, SIZE), new Vector2(0.5f, 0.5f), 1f);
-			sprite.name = name;
+			string[] size = (name.Split(' ') is { Length: 2 } words ? words[1] : SIZE + "x" + SIZE).Split('x');
+			sprite = UnityEngine.Sprite.Create(blank, new Rect(0, 0, int.Parse(size[0]), int.Parse(size[1])), new Vector2(0.5f, 0.5f), 1f);
+			sprite.name = name.Split(' ')[0];
 			sprites[name] = sprite;
 		}
 		return sprite;

@@ -3,7 +3,7 @@
 // GameObject takes an object: {"name": "...", "components": {"Type": {fields}}, "children": [...]}
 // (one of the last two at least),
 // made as a child of the scene's object; "@name" refers to an object made so by its name, and a
-// Sprite field takes the name of a blank placeholder.
+// Sprite field takes the name of a blank placeholder ("NAME 948x32" gives it a size in pixels).
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -117,7 +117,7 @@ public class ShotgunBullet : PlayerBullet
 
     public override void killOffscreen(int dist = 0)
     {
-        if (!this.onScreen(null, 80, false))
+        if (!this.onScreen(null, -80, false))
         {
             this.kill();
         }
