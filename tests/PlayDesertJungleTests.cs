@@ -89,7 +89,7 @@ public class PlayDesertJungleTests
 		Parallel.ForEach(levels.Keys, new ParallelOptions { MaxDegreeOfParallelism = Environment.ProcessorCount }, level =>
 		{
 			using (var run = new GameRun())
-				outputs[level] = run.Play(Start + "wait 100; screen", "PlayState " + level);
+				outputs[level] = run.Play(Start + "wait 100; screen; wait 200; screen; wait 300; screen", "PlayState " + level);
 		});
 		foreach (KeyValuePair<string, string> level in levels)
 		{
@@ -97,7 +97,8 @@ public class PlayDesertJungleTests
 			Assert.False(output.Contains("Exception"), level.Key + ":\n" + output);
 			string play = LastScreen(output);
 			Assert.True(play.StartsWith("scene PlayState"), level.Key);
-			Assert.True(level.Value.Split('|').Any(sprite => play.Contains("sprite " + sprite)), level.Key + " shows no " + level.Value);
+			// Spawns are random, so any of the three screens may show them.
+			Assert.True(level.Value.Split('|').Any(sprite => output.Contains("sprite " + sprite)), level.Key + " shows no " + level.Value);
 		}
 	}
 
