@@ -1173,7 +1173,6 @@ public class FlxMover : FlxBasic
         base.destroy();
         velocity = null;
         acceleration = null;
-        drag = null;
         maxVelocity = null;
         _point = null;
     }
