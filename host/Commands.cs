@@ -144,6 +144,9 @@ public static class Commands
 			UnityEngine.UI.Text label = g.GetComponent<UnityEngine.UI.Text>();
 			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
 				drawn.Add((p.z, order++, "text \"" + label.text.Replace("\n", "\\n") + "\" at " + at));
+			UnityEngine.UI.Selectable part = g.GetComponent<UnityEngine.UI.Selectable>();
+			if (part != null && part.enabled)
+				drawn.Add((p.z, order++, (part is UnityEngine.UI.Slider slider ? "slider " + g.name + " " + Math.Round(slider.value, 2).ToString(CultureInfo.InvariantCulture) : "button " + g.name) + " at " + at + (part.interactable ? "" : " off")));
 			SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
 			if (sprite != null && sprite.enabled && sprite.sprite != null && sprite.color.a > 0)
 			{

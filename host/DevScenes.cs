@@ -21,35 +21,37 @@ public static partial class Scenes
 	{
 		if (shared == null)
 			BuildShared();
-		EnginePlayer.RegisterAsset("GameSettings", ScriptableObject.CreateInstance<GameSettings>());
+		GameSettings defaults = ScriptableObject.CreateInstance<GameSettings>();
+		defaults.soundVolume = defaults.musicVolume = 1f;
+		EnginePlayer.RegisterAsset("GameSettings", defaults);
 
 		GameObject canvas = new GameObject("Canvas");
 		TestResolutionManager resolution = canvas.AddComponent<TestResolutionManager>();
-		resolution.prevButton = Part<Button>(canvas, "ResolutionPrev");
-		resolution.nextButton = Part<Button>(canvas, "ResolutionNext");
-		resolution.applyButton = Part<Button>(canvas, "ResolutionApply");
-		resolution.resolutionText = Part<Text>(canvas, "Resolution", 40);
+		resolution.resolutionText = Part<Text>(canvas, "Resolution", 20, 40);
+		resolution.prevButton = Part<Button>(canvas, "ResolutionPrev", 20, 60);
+		resolution.nextButton = Part<Button>(canvas, "ResolutionNext", 130, 60);
+		resolution.applyButton = Part<Button>(canvas, "ResolutionApply", 240, 60);
 		TestTextureQualityManager quality = canvas.AddComponent<TestTextureQualityManager>();
-		quality.prevButton = Part<Button>(canvas, "QualityPrev");
-		quality.nextButton = Part<Button>(canvas, "QualityNext");
-		quality.valueText = Part<Text>(canvas, "Quality", 80);
+		quality.valueText = Part<Text>(canvas, "Quality", 20, 90);
+		quality.prevButton = Part<Button>(canvas, "QualityPrev", 20, 110);
+		quality.nextButton = Part<Button>(canvas, "QualityNext", 130, 110);
 		TestSoundManager sound = canvas.AddComponent<TestSoundManager>();
-		sound.soundSlider = Part<Slider>(canvas, "SoundVolume");
-		sound.musicSlider = Part<Slider>(canvas, "MusicVolume");
+		sound.soundSlider = Part<Slider>(canvas, "SoundVolume", 20, 140);
+		sound.musicSlider = Part<Slider>(canvas, "MusicVolume", 20, 170);
 		TestWindowModeManager window = canvas.AddComponent<TestWindowModeManager>();
-		window.fullscreenButton = Part<Button>(canvas, "Fullscreen");
-		window.windowedButton = Part<Button>(canvas, "Windowed");
-		Part<Text>(canvas, "Console", 120).gameObject.AddComponent<TestConsole>();
+		window.fullscreenButton = Part<Button>(canvas, "Fullscreen", 20, 200);
+		window.windowedButton = Part<Button>(canvas, "Windowed", 130, 200);
+		Part<Text>(canvas, "Console", 20, 240).gameObject.AddComponent<TestConsole>();
 	}
 
 	/// <summary>
-	/// A UI part under the canvas, y game units from the top.
+	/// A UI part under the canvas, at x, y game units from the top left.
 	/// </summary>
-	static T Part<T>(GameObject canvas, string name, float y = 0) where T : Component
+	static T Part<T>(GameObject canvas, string name, float x, float y) where T : Component
 	{
 		GameObject part = new GameObject(name);
 		part.transform.SetParent(canvas.transform);
-		part.transform.position = new Vector3(20 * FlxG.UPSCALE, FlxG.upscaleHeight - y * FlxG.UPSCALE, 0);
+		part.transform.position = new Vector3(x * FlxG.UPSCALE, FlxG.upscaleHeight - y * FlxG.UPSCALE, 0);
 		return part.AddComponent<T>();
 	}
 }

@@ -95,17 +95,22 @@ public class DevSceneTests
 	}
 
 	/// <summary>
-	/// The settings managers show the screen size and the quality level GameSettings reports.
+	/// The settings managers show what GameSettings reports, and their buttons and sliders change it:
+	/// the next resolution applied resizes the window, a lower quality shows, the sound follows its slider.
 	/// </summary>
 	[Fact]
-	public void SettingsManagersShowGameSettings()
+	public void SettingsManagersShowAndChangeGameSettings()
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play("wait 2; screen", "GameSettings");
-			Assert.Contains("text \"1280 x 720\"", output);
-			Assert.Contains("text \"Ultra\"", output);
+			string output = run.Play("wait 2; screen; click 150 70; wait 2; click 250 70; wait 2; click 30 120; click 60 150; wait 2; screen", "GameSettings");
 			Assert.DoesNotContain("Exception", output);
+			string[] screens = output.Split("end screen");
+			Assert.Contains("text \"1280 x 720\"", screens[0]);
+			Assert.Contains("text \"Ultra\"", screens[0]);
+			Assert.Contains("window 1920x1080", screens[1]);
+			Assert.Contains("text \"Very High\"", screens[1]);
+			Assert.Contains("slider SoundVolume 0.4", screens[1]);
 		}
 	}
 }
