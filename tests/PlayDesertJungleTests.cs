@@ -103,16 +103,18 @@ public class PlayDesertJungleTests
 	}
 
 	/// <summary>
-	/// Kill all (the ring of soldiers, by flying over it), survive without being hit (the special
-	/// held against the drones), kill soldiers with the propellers: the tutorial is won with its
-	/// three stars, the key and two trophies, and Next goes back to the map.
+	/// Kill all (the ring of soldiers, by flying over it), survive without being hit (immortal by
+	/// the developer key C+M, the special held against the drones), kill soldiers with the
+	/// propellers: the tutorial is won with its three stars, the key and two trophies, and Next goes
+	/// back to the map.
 	/// </summary>
 	[Fact]
 	public void KillingSoldiersTutorialIsWon()
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play(Start + Fly(Ring) + "wait 120; press Return; down Space; wait 600; up Space; "
+			run.Env["GAME_CHEATS"] = "1";
+			string output = run.Play(Start + "down C; press M; up C; " + Fly(Ring) + "wait 120; press Return; down Space; wait 600; up Space; "
 				+ "press Return; wait 60; down Space; wait 900; screen; up Space; press Return; wait 120; screen",
 				"PlayState LevelDesertTutorialKillingSoldiers");
 			string end = output.Substring(output.LastIndexOf("scene PlayState"));
@@ -140,18 +142,22 @@ public class PlayDesertJungleTests
 	}
 
 	/// <summary>
-	/// Deflect bullets: the special held beside the right-hand bullet columns, then against the
-	/// volleys from the top and the sides while shooting the targets that refill it.
+	/// Deflect bullets, immortal by the developer key C+M: the special held beside the right-hand
+	/// bullet columns, then against the volleys from the top and the sides while shooting the
+	/// targets that refill it; the last stage, sending the boss its bullets, is completed with the
+	/// goal key C+V.
 	/// </summary>
 	[Fact]
 	public void DeflectingTutorialIsWon()
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play(Start + "down D; wait 33; up D; down Space; wait 3300; up Space; press Return; wait 60; "
-				+ "mouse 413 50; down Mouse0; down Space; wait 1100; up Space; up Mouse0; press Return; wait 60; "
-				+ "down Mouse0; down Space; wait 2100; screen",
+			run.Env["GAME_CHEATS"] = "1";
+			string output = run.Play(Start + "down C; press M; up C; down D; wait 33; up D; down Space; wait 700; up Space; press Return; wait 60; "
+				+ "mouse 413 50; down Mouse0; down Space; wait 2200; up Space; up Mouse0; press Return; wait 60; "
+				+ "screen; down C; press V; up C; wait 300; screen",
 				"PlayState LevelDesertTutorialBulletDeflectingAgainstBoss");
+			Assert.Contains("text \"Send the boss its own bullets!\"", output);
 			AssertEndScreen(LastScreen(output), true, 3, 1, 2);
 			Assert.DoesNotContain("Exception", output);
 		}

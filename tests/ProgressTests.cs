@@ -14,8 +14,8 @@ public class ProgressTests
 	static readonly string[] Round = { "RightArrow", "RightArrow DownArrow", "DownArrow", "DownArrow LeftArrow", "LeftArrow", "LeftArrow UpArrow", "UpArrow", "UpArrow RightArrow" };
 
 	/// <summary>
-	/// The first mission played to its end (a round over the ring of soldiers; the special held
-	/// while the drones chase; the running soldiers sliced) shows its score, 3 stars, 1 key and 2
+	/// The first mission played to its end (a round over the ring of soldiers; immortal by the
+	/// developer key C+M, the special held while the drones chase; the running soldiers sliced) shows its score, 3 stars, 1 key and 2
 	/// trophies; Next goes to the map. After a restart the map shows the key and trophies on its
 	/// card and, once the key's award is claimed, opens the second mission.
 	/// </summary>
@@ -24,7 +24,8 @@ public class ProgressTests
 	{
 		using (var run = new GameRun())
 		{
-			string play = "wait 120; press Return; wait 200; down UpArrow; wait 20; up UpArrow; wait 20; " + Rounds(25, 25, 25, 22)
+			run.Env["GAME_CHEATS"] = "1";
+			string play = "wait 120; press Return; wait 200; down C; press M; up C; down UpArrow; wait 20; up UpArrow; wait 20; " + Rounds(25, 25, 25, 22)
 				+ string.Concat(Enumerable.Repeat("press Return; wait 9; ", 8)) + "down Space; " + Rounds(25, 25, 25, "press Return; ") + "up Space; "
 				+ Rounds(25, "press Return; ") + Rounds(25, 25, 25, 25, 25) + "wait 200; screen; press RightArrow; wait 5; press Return; wait 90; screen";
 			string[] screens = run.Play(play, "PlayState LevelDesertTutorialKillingSoldiers").Split("end screen");
