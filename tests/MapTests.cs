@@ -24,7 +24,7 @@ public class MapTests
 
 	/// <summary>
 	/// The second mission, chosen by keys and then clicked, keeps its lock and shows no start
-	/// button; Escape goes back to the title.
+	/// button; the locked second world says what opens it; Escape goes back to the title.
 	/// </summary>
 	[Fact]
 	public void ALockedMissionCannotBeStarted()
@@ -38,6 +38,7 @@ public class MapTests
 				Assert.Contains("scene LevelSelectionScreen", map);
 				Assert.Contains("sprite SpriteNewLock at 25 52 ", map);
 				Assert.DoesNotContain("MODE\"", map);
+				Assert.Contains("text \"DESTROY\\n<COLOR=#FF6700>\"MAMOOTH TANK\"\"", map);
 			}
 			Assert.Contains("scene TitleState", screens[2]);
 		}
