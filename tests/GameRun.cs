@@ -17,6 +17,23 @@ public sealed class GameRun : IDisposable
 
 	public string Play(string script, string scene = null)
 	{
+		using (Process process = Start(scene))
+		{
+			process.StandardInput.Write(script.Replace("; ", "\n") + "\n");
+			process.StandardInput.Close();
+			var error = process.StandardError.ReadToEndAsync();
+			string output = process.StandardOutput.ReadToEnd();
+			if (!process.WaitForExit(300000))
+				process.Kill();
+			return output + error.Result;
+		}
+	}
+
+	/// <summary>
+	/// The host started on the scene with the run's settings, its input and output redirected.
+	/// </summary>
+	public Process Start(string scene = null)
+	{
 		Directory.CreateDirectory(DataDir);
 		string host = typeof(Program).Assembly.Location;
 		var start = new ProcessStartInfo("dotnet")
@@ -33,16 +50,7 @@ public sealed class GameRun : IDisposable
 		start.Environment["GAME_DATA_DIR"] = DataDir;
 		foreach (KeyValuePair<string, string> setting in Env)
 			start.Environment[setting.Key] = setting.Value;
-		using (Process process = Process.Start(start))
-		{
-			process.StandardInput.Write(script.Replace("; ", "\n") + "\n");
-			process.StandardInput.Close();
-			var error = process.StandardError.ReadToEndAsync();
-			string output = process.StandardOutput.ReadToEnd();
-			if (!process.WaitForExit(300000))
-				process.Kill();
-			return output + error.Result;
-		}
+		return Process.Start(start);
 	}
 
 	public void Dispose()

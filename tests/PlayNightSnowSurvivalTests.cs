@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -84,18 +83,11 @@ public class PlayNightSnowSurvivalTests
 	{
 		using (var run = new GameRun())
 		{
-			Directory.CreateDirectory(run.DataDir);
-			var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-			start.ArgumentList.Add(typeof(Program).Assembly.Location);
-			start.ArgumentList.Add("PlayState");
-			start.ArgumentList.Add(level);
-			start.Environment["GAME_DATA_DIR"] = run.DataDir;
-			start.Environment["GAME_CHEATS"] = "1";
-			foreach (KeyValuePair<string, string> setting in run.Env)
-				start.Environment[setting.Key] = setting.Value;
+			run.Env["GAME_CHEATS"] = "1";
 			var output = new StringBuilder();
-			using (Process game = Process.Start(start))
+			using (Process game = run.Start("PlayState " + level))
 			{
+				var error = game.StandardError.ReadToEndAsync();
 				void Send(string lines) => game.StandardInput.Write(lines.Replace("; ", "\n") + "\n");
 				var held = new HashSet<char>();
 				Send(first);
@@ -126,7 +118,7 @@ public class PlayNightSnowSurvivalTests
 				}
 				Send(string.Concat(held.Select(k => "up " + k + "; ")) + last);
 				game.StandardInput.Close();
-				output.Append(game.StandardOutput.ReadToEnd());
+				output.Append(game.StandardOutput.ReadToEnd()).Append(error.Result);
 				game.WaitForExit();
 			}
 			return output.ToString();
