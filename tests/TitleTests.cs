@@ -42,6 +42,20 @@ public class TitleTests
 		}
 	}
 
+	/// <summary>
+	/// By the mouse: a click on CREDITS opens the credits and the run goes on; one on QUIT ends it.
+	/// </summary>
+	[Fact]
+	public void CreditsAndQuitAreClickedApart()
+	{
+		using (var run = new GameRun())
+		{
+			string[] screens = run.Play("wait 60; click -136 408; wait 30; screen; press Escape; wait 30; click -64 408; wait 30; screen").Split("end screen");
+			Assert.Contains("text \"A game by\"", screens[0]);
+			Assert.Equal(2, screens.Length);
+		}
+	}
+
 	[Fact]
 	public void QuitEndsTheRun()
 	{
