@@ -36,7 +36,7 @@ public class MapTests
 			foreach (string map in screens.Take(2))
 			{
 				Assert.Contains("scene LevelSelectionScreen", map);
-				Assert.Contains("sprite SpriteNewLock at 25 52 ", map);
+				Assert.Contains("sprite SpriteNewLock at 25 234 ", map);
 				Assert.DoesNotContain("MODE\"", map);
 				Assert.Contains("text \"DESTROY\\n<COLOR=#FF6700>\"MAMOOTH TANK\"\"", map);
 			}
@@ -72,12 +72,27 @@ public class MapTests
 		using (var run = new GameRun())
 		{
 			string clicks = string.Concat(Enumerable.Repeat("click; wait 40; ", 9));
-			string[] screens = run.Play(ToMap + "click -35 82; wait 30; click -35 72; wait 60; screen; " + clicks + "wait 300; screen").Split("end screen");
+			string[] screens = run.Play(ToMap + "click -35 82; wait 30; click -35 438; wait 60; screen; " + clicks + "wait 300; screen").Split("end screen");
 			Assert.Contains("scene LevelSelectionScreen", screens[0]);
 			Assert.Contains("General Wayne:", screens[0]);
 			Assert.Contains("scene PlayState", screens[1]);
 			Assert.Contains("text \"KILL THE SOLDIERS\"", screens[1]);
 			Assert.Contains("\"STORY_READ0\"", File.ReadAllText(Path.Combine(run.DataDir, "test_data_165.txt")));
+		}
+	}
+
+	/// <summary>
+	/// A finished story mission's card shows its story icon, and a click on it tells the story again.
+	/// </summary>
+	[Fact]
+	public void AFinishedMissionsStoryIconShowsItsStory()
+	{
+		using (var run = new GameRun())
+		{
+			Finish(run, "LevelDesertTutorialKillingSoldiers");
+			string map = run.Play(ToMap + "wait 300; click -35 82; wait 30; screen; click -37 65; wait 60; screen");
+			Assert.Contains("sprite SpriteDialogIcon at -37 65 ", map);
+			Assert.Contains("General Wayne:", map.Split("end screen")[1]);
 		}
 	}
 
@@ -127,21 +142,22 @@ public class MapTests
 	/// </summary>
 	static string[] OpenMissions(string map)
 	{
-		var locks = new HashSet<string>(Regex.Matches(map, "sprite SpriteNewLock at (-?\\d+) 52 ").Select(m => m.Groups[1].Value));
+		var locks = new HashSet<string>(Regex.Matches(map, "sprite SpriteNewLock at (-?\\d+) 234 ").Select(m => m.Groups[1].Value));
 		return Regex.Matches(map, "sprite screenshot_(\\w+) at (-?\\d+) ").Where(m => !locks.Contains(m.Groups[2].Value)).Select(m => m.Groups[1].Value).ToArray();
 	}
 
 	/// <summary>
 	/// Saves missions as finished the way Game.saveProgress does when a mission ends (FINISHED +
-	/// the button's name = 1), in the save a first start of the game has made.
+	/// the button's name = 1), in the save a first start of the game has made; the first mission's
+	/// story, read before any mission is played, is saved as read (STORY_READ0 = 1).
 	/// </summary>
 	static void Finish(GameRun run, params string[] missions)
 	{
 		run.Play("wait 1");
 		string file = Path.Combine(run.DataDir, "test_data_165.txt");
 		JsonObject save = JsonNode.Parse(File.ReadAllText(file)).AsObject();
-		foreach (string mission in missions)
-			save["FINISHED" + mission] = new JsonObject { ["type"] = typeof(int).AssemblyQualifiedName, ["value"] = 1 };
+		foreach (string tag in missions.Select(mission => "FINISHED" + mission).Append("STORY_READ0"))
+			save[tag] = new JsonObject { ["type"] = typeof(int).AssemblyQualifiedName, ["value"] = 1 };
 		File.WriteAllText(file, save.ToJsonString());
 	}
 }

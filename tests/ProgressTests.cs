@@ -37,7 +37,7 @@ public class ProgressTests
 			string map = run.Play("wait 60; press Return; wait 500; press Return; wait 120; press Return; wait 150; press Return; wait 300; screen");
 			Assert.Single(Regex.Matches(map, "sprite SpriteLSSlotKey\\[1\\] "));
 			Assert.Equal(2, Regex.Matches(map, "sprite SpriteLSSlotTrophy\\[1\\] ").Count);
-			var locks = Regex.Matches(map, "sprite SpriteNewLock at (-?\\d+) 52 ").Select(m => m.Groups[1].Value).ToList();
+			var locks = Regex.Matches(map, "sprite SpriteNewLock at (-?\\d+) 234 ").Select(m => m.Groups[1].Value).ToList();
 			Assert.Equal(new[] { "LevelDesertTutorialKillingSoldiers", "LevelDesertTutorialShootingEnemiesWhileDeflecting" },
 				Regex.Matches(map, "sprite screenshot_(\\w+) at (-?\\d+) ").Where(m => !locks.Contains(m.Groups[2].Value)).Select(m => m.Groups[1].Value));
 		}
