@@ -248,7 +248,6 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 						LevelSelectionScreen.TOTAL_CROWNS_POSSIBLE += 2;
 						totalKeys++;
 						LevelSelectionScreen.TOTAL_KEYS_POSSIBLE++;
-						totalKeysCollected += currentWorldMission.lastKeys;
 					}
 					else
 					{
@@ -289,7 +288,7 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 					LevelSelectionScreen.TOTAL_KEYS_POSSIBLE++;
 				}
 				// Trophies, stars and keys collected are added for every mission type, bosses
-				// included, so a boss key is added once above and once here.
+				// included.
 				totalTrophiesCollected += currentWorldMission.lastTrophies;
 				totalStarsCollected += currentWorldMission.lastStars;
 				totalKeysCollected += currentWorldMission.lastKeys;

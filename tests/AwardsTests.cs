@@ -39,6 +39,25 @@ public class AwardsTests
 	}
 
 	/// <summary>
+	/// A main boss's key counts once: with w1_key_1 claimed and two keys, one of them the Mamooth
+	/// boss's, the map offers no claim for w1_key_2, which needs three.
+	/// </summary>
+	[Fact]
+	public void ABossKeyCountsOnceTowardsTheNextAward()
+	{
+		using (var run = new GameRun())
+		{
+			const string tutorial = "LevelDesertTutorialKillingSoldiers", boss = "LevelDesertBossMamoothTank";
+			Write(run, ("FINISHED" + tutorial, 1), ("HIGHSCORE_KEYS_COUNT" + tutorial, 1), ("HIGHSCORE_KEYS_COUNT_LAST" + tutorial, 1),
+				("FINISHED" + boss, 1), ("HIGHSCORE_KEYS_COUNT" + boss, 1), ("HIGHSCORE_KEYS_COUNT_LAST" + boss, 1),
+				("TOTAL_KEYS", 2), ("TOTAL_KEYS_LAST", 2), ("AWARD_UNLOCKEDw1_key_1", 1));
+			string map = run.Play("wait 60; press Return; wait 500; screen");
+			Assert.Contains("scene LevelSelectionScreen", map);
+			Assert.DoesNotContain("text \"Claim\"", map);
+		}
+	}
+
+	/// <summary>
 	/// The hangar's right arrow picks the second skin; after a restart the first mission's
 	/// helicopter wears it.
 	/// </summary>
@@ -61,11 +80,19 @@ public class AwardsTests
 	/// </summary>
 	static void FinishFirstMissionWithThreeStars(GameRun run)
 	{
+		const string mission = "LevelDesertTutorialKillingSoldiers";
+		Write(run, ("FINISHED" + mission, 1), ("HIGHSCORE_TROPHIES_COUNT" + mission, 2), ("TOTAL_TROPHIES", 2),
+			("HIGHSCORE_KEYS_COUNT" + mission, 1), ("TOTAL_KEYS", 1));
+	}
+
+	/// <summary>
+	/// Writes the values into the save a first start has made.
+	/// </summary>
+	static void Write(GameRun run, params (string tag, int value)[] values)
+	{
 		run.Play("wait 1");
 		JsonObject save = Save(run);
-		const string mission = "LevelDesertTutorialKillingSoldiers";
-		foreach ((string tag, int value) in new[] { ("FINISHED" + mission, 1), ("HIGHSCORE_TROPHIES_COUNT" + mission, 2), ("TOTAL_TROPHIES", 2),
-			("HIGHSCORE_KEYS_COUNT" + mission, 1), ("TOTAL_KEYS", 1) })
+		foreach ((string tag, int value) in values)
 			save[tag] = new JsonObject { ["type"] = typeof(int).AssemblyQualifiedName, ["value"] = value };
 		File.WriteAllText(Path.Combine(run.DataDir, "test_data_165.txt"), save.ToJsonString());
 	}
