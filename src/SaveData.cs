@@ -284,10 +284,11 @@ public class SaveData : MonoBehaviour
         save(SFX_VOLUME, sfxVolume);
 		save(SCANLINE, scanLine);
         save(LANGUAGE, language);
+        save(SCREEN_MODE, fullscreenIndex);
+        save(V_SYNC, vSYNCIndex);
 
         setLanguage(language);        
-        // Screen mode and vsync are applied from the values read before the delete, but they are
-        // not written back here.
+        // Screen mode and vsync are applied from the values read before the delete.
         setFullScreenWindowedMode(fullscreenIndex);
         setVSYNC(vSYNCIndex);
 		

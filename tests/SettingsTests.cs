@@ -11,6 +11,7 @@ public class SettingsTests
 	const string Map = "wait 60; press Return; wait 60; ";
 	const string MapSettings = Map + "press O; wait 30; ";
 	const string NextPage = "press Escape; wait 10; press DownArrow; press Return; wait 10; screen; ";
+	static readonly string Reset = string.Concat(Enumerable.Repeat("press DownArrow; ", 5)) + "press Return; press Return; press Return; wait 5; ";
 	static readonly string Stats = "press O; wait 30; " + string.Concat(Enumerable.Repeat("press DownArrow; ", 4)) + "press Return; wait 10; screen; ";
 
 	[Fact]
@@ -46,7 +47,8 @@ public class SettingsTests
 	}
 
 	/// <summary>
-	/// Windowed, vsync off and the scanlines at 40% on the Visuals page are in force on the next start's title.
+	/// Windowed, vsync off and the scanlines at 40% on the Visuals page are in force on the next start's title,
+	/// and still after Reset save data.
 	/// </summary>
 	[Fact]
 	public void ScreenSettingsSurviveARestart()
@@ -56,6 +58,8 @@ public class SettingsTests
 			Assert.Contains("window 1280x720 fullscreen vsync 1 scanlines 0.2", run.Play("wait 60; screen"));
 			run.Play(MapSettings + "press Return; wait 10; press RightArrow; press Return; press DownArrow; press RightArrow; press Return; "
 				+ "press DownArrow; press RightArrow; press RightArrow; wait 5");
+			Assert.Contains("window 1280x720 windowed vsync 0 scanlines 0.4", run.Play("wait 60; screen"));
+			run.Play(MapSettings + Reset + "press Return; wait 120");
 			Assert.Contains("window 1280x720 windowed vsync 0 scanlines 0.4", run.Play("wait 60; screen"));
 		}
 	}
@@ -87,8 +91,7 @@ public class SettingsTests
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play(MapSettings + string.Concat(Enumerable.Repeat("press DownArrow; ", 5))
-				+ "press Return; press Return; press Return; wait 5; screen; press Return; wait 120; screen");
+			string output = run.Play(MapSettings + Reset + "screen; press Return; wait 120; screen");
 			string[] screens = output.Split("end screen");
 			Assert.Contains("text \"Click again to reset: 1\"", screens[0]);
 			Assert.StartsWith("scene TitleState", Scene(screens[1]));
