@@ -17,11 +17,13 @@ public class TestStateSatOverlap : FlxState {
         
         hitEntity = FlxNew.Create<FlxSprite> (false);
         hitEntity.Construct (0, 0, null );
+        hitEntity.makeGraphic (100, 100, 0xFFFF3333u );
         
         add (hitEntity );
         
         staticEntity = FlxNew.Create<FlxSprite> (false);
         staticEntity.Construct (100, 100, null );
+        staticEntity.makeGraphic (100, 100, 0xFF3333FFu );
         // hitMover keeps MoveWASD's default keys; only the second sprite is rebound to W, A, S and
         // D.
         MoveWASD hitMover = hitEntity.gameObject.AddComponent<MoveWASD>();

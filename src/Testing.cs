@@ -41,26 +41,25 @@ public class Testing : FlxGroup
 				TimelineEventText timelineEventText = FlxNew.CreateText<TimelineEventText>(false);
 				timelineEventText.Construct(eventObject.eventID);
 				add(timelineEventText);
-				timelineEventText.y = getVerticalPositionByEventType();
+				timelineEventText.y = getVerticalPositionByEventType(eventObject.eventID);
 			}
 			TimelineDotSprite timelineDotSprite = FlxNew.Create<TimelineDotSprite>(false);
 			timelineDotSprite.Construct();
 			add(timelineDotSprite);
 			// Times map onto eight screen widths after a 50-pixel margin.
 			timelineDotSprite.x = 50f + scaleclamp(eventObject.time, startTime, endTime, 0f, FlxG.width * 8f);
-			timelineDotSprite.y = getVerticalPositionByEventType();
+			timelineDotSprite.y = getVerticalPositionByEventType(eventObject.eventID);
 		}
 
 		return;
 	}
 
 	/// <summary>
-	/// Returns the row of the most recently added type, not the current event's own row. Rows are
-	/// spaced 30 pixels apart.
+	/// Returns the row of the event's own type. Rows are spaced 30 pixels apart.
 	/// </summary>
-	public float getVerticalPositionByEventType()
+	public float getVerticalPositionByEventType(string eventID)
 	{
-		return eventTypes[eventTypes.Count-1].index*30;
+		return eventTypes[eventNames.IndexOf(eventID)].index*30;
 	}
 
 	private List<TimeEventType> eventTypes = new List<TimeEventType>();

@@ -43,16 +43,19 @@ public class DevSceneTests
 	}
 
 	/// <summary>
-	/// The overlap check logs each frame with the hit sprite's position, which the arrows move; R
-	/// turns it without an exception.
+	/// The overlap check logs each frame with the hit sprite's position, which the arrows move: False
+	/// while it lies apart from the other sprite, True once moved onto it; R turns it without an exception.
 	/// </summary>
 	[Fact]
 	public void SatOverlapLogsTheMovingSprite()
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play("down RightArrow; wait 30; up RightArrow; down R; wait 10; up R", "TestStateSatOverlap");
-			string last = Lines(output).Last(line => line.StartsWith("False,"));
+			string output = run.Play("down LeftArrow; wait 30; up LeftArrow; down DownArrow; wait 30; up DownArrow; "
+				+ "down RightArrow; wait 60; up RightArrow; down R; wait 10; up R", "TestStateSatOverlap");
+			Assert.Contains(Lines(output), line => line.StartsWith("False,-"));
+			string last = Lines(output).Last(line => line.StartsWith("True,") || line.StartsWith("False,"));
+			Assert.StartsWith("True,", last);
 			Assert.InRange(float.Parse(last.Split(',')[1], System.Globalization.CultureInfo.InvariantCulture), 95f, 105f);
 			Assert.DoesNotContain("Exception", output);
 		}
@@ -77,8 +80,8 @@ public class DevSceneTests
 	}
 
 	/// <summary>
-	/// The timeline has a row label per event id and a dot per logged event; the entry with no
-	/// log id is left out.
+	/// The timeline has a row label per event id and a dot per logged event on its id's row; the entry
+	/// with no log id is left out.
 	/// </summary>
 	[Fact]
 	public void TestingShowsTheEventLogTimeline()
@@ -89,7 +92,10 @@ public class DevSceneTests
 			Assert.Contains("text \"page_changed\"", output);
 			Assert.Contains("text \"tool_selected\"", output);
 			Assert.Contains("text \"dot_added\"", output);
-			Assert.Equal(5, Lines(output).Count(line => line.StartsWith("sprite SpriteDotBlack")));
+			string[] rows = Lines(output).Where(line => line.StartsWith("sprite SpriteDotBlack")).Select(line => line.Split(' ')[4]).ToArray();
+			Assert.Equal(5, rows.Length);
+			Assert.Equal(rows[0], rows[4]);
+			Assert.NotEqual(rows[3], rows[4]);
 			Assert.Single(Lines(output), line => line.StartsWith("tool_selected:"));
 		}
 	}
