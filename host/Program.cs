@@ -20,13 +20,17 @@ public static class Program
 		Const.CHEATS_ENABLED = Environment.GetEnvironmentVariable("GAME_CHEATS") == "1";
 		// A level named after the scene (`PlayState LevelSnowTurrets`) starts as its map button
 		// starts it, with its LevelData; a third word `ScoreMode` starts it as the SCORE MODE
+		// button does; a locked score mode starts nothing and leaves the map open, as its locked
 		// button does.
 		if (args.Length > 1)
 		{
 			EnginePlayer.LoadScene("LevelSelectionScreen");
 			EnginePlayer.Frame();
 			Level.isScoreMode = args.Length > 2 && args[2] == "ScoreMode";
-			(LevelSelectionScreen.instance.buttonsList.Find(button => button.name == args[1]) ?? Unlisted(args[1])).startMission();
+			if (Level.isScoreMode && !(LevelSelectionScreen.instance.buttonsGroupsList.Find(group => group.name == args[1]) is LevelButtonGroupMission { unlockedScoreMode: true }))
+				Console.WriteLine("Score mode of " + args[1] + " is locked");
+			else
+				(LevelSelectionScreen.instance.buttonsList.Find(button => button.name == args[1]) ?? Unlisted(args[1])).startMission();
 		}
 		else
 			EnginePlayer.LoadScene(args.Length > 0 ? args[0] : FIRST_SCENE);

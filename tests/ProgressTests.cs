@@ -95,6 +95,22 @@ public class ProgressTests
 		}
 	}
 
+	/// <summary>
+	/// On a fresh save the level's score mode is still locked: started by name in score mode it does
+	/// not start, and the map stays open.
+	/// </summary>
+	[Fact]
+	public void ALockedScoreModeDoesNotStart()
+	{
+		using (var run = new GameRun())
+		{
+			string output = run.Play("wait 60; screen", "PlayState " + ScoreLevel + " ScoreMode");
+			Assert.Contains("Score mode of " + ScoreLevel + " is locked", output);
+			Assert.Contains("scene LevelSelectionScreen", output);
+			Assert.DoesNotContain("Exception", output);
+		}
+	}
+
 	// Closes the goal panel, then waits while the enemies take the one life of score mode.
 	static readonly string UntilTheEnd = "wait 200; " + string.Concat(Enumerable.Repeat("press Return; wait 20; ", 8)) + "wait 1000; screen; ";
 
