@@ -37,7 +37,7 @@ public static class Placeholders
 
 	/// <summary>
 	/// A name in the scene values may end in the art's size in pixels ("NAME 948x32"), where the
-	/// play relies on it (a beam's length is its reach).
+	/// play or a layout relies on it (a beam's length is its reach, a button's size is where it is clicked).
 	/// </summary>
 	public static Sprite Sprite(string name)
 	{
