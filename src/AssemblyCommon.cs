@@ -36,8 +36,8 @@ public static T shift<T> (this System.Collections.Generic.IList<T> ts) {
 			startIndex = 0;
 		}
 
-		if (endIndex > ts.Count - 1) {
-			endIndex = ts.Count - 1;
+		if (endIndex > ts.Count) {
+			endIndex = ts.Count;
 		}
 		for (int i = startIndex; i < endIndex; ++i) {
 			slice.Add (ts [i]);
