@@ -280,14 +280,14 @@ public class Boss1 : Enemy
     }
 
     /// <summary>
-    /// Score comes from the health left after the hit, or all current health if the hit would
+    /// Score comes from the damage dealt by the hit, or all current health if the hit would
     /// overkill.
     /// </summary>
     protected virtual void addScoreWhenHit(float dmg)
     {
-        // Example: health 100 with a 30 hit scores 7; with a 130 hit it scores 10.
-        float num = health - dmg;
-        if (num < 0f)
+        // Example: health 100 with a 30 hit scores 3; with a 130 hit it scores 10.
+        float num = dmg;
+        if (num > health)
         {
             num = health;
         }
