@@ -117,7 +117,7 @@ public class EnemyFactory : FlxBasic
 				if (spawnFromSameSpot)
 					setEnemyAtSameSpot(enemy);
 				if (haveDirection)
-					enemy.setVelocity(enemy.speed, enemy.direction);
+					enemy.setVelocity(enemy.speed, direction);
 
 
 
