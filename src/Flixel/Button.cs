@@ -302,7 +302,7 @@ namespace Flixel
 			// releasing does not count.
 			if (FlxG.mouse.justPressed)
 			{
-				if (this.overlapsMouse)
+				if (this.overlapsMouse && !this.pressed)
 				{
 					this.pressWhileSelected = true;
 				}
