@@ -71,7 +71,7 @@ namespace Flixel
 				for (int i = 0; i < this.game.fadeTextEffects.members.Count; i++)
 				{
 					FadeText fadeText2 = this.game.fadeTextEffects.members[i];
-					if (fadeText2 != null && fadeText2.exists)
+					if (fadeText2 != null && fadeText2.exists && fadeText2.isComboText)
 					{
 						if (fadeText == null || fadeText2.life > fadeText.life)
 						{
