@@ -96,9 +96,8 @@ namespace Flixel
 			this.percentage = percentage;
 			if (this.lastPercentage != percentage)
 			{
-				// scaleY is applied straight from the ratio, while AddOverlay sets it to 13, so 1
-				// maps to a one-pixel-high overlay.
-				this.progressOverlayText.scaleY = percentage;
+				// The ratio scales the 13 pixel bar height that AddOverlay sets, so 1 fills the bar.
+				this.progressOverlayText.scaleY = percentage * 13f;
 			}
 			this.lastPercentage = percentage;
 		}
