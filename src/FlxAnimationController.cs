@@ -107,8 +107,8 @@ public class FlxAnimationController
 		foreach (KeyValuePair<string, FlxAnimation> animation in controller._animations)
 		{
 			FlxAnimation value = animation.Value;
-			// Passes the same frame list, so both controllers share and can trim one list.
-			add(value.name, value._frames, value.frameRate, value.looped);
+			// Passes a copy of the frame list, so trimming here leaves the source list intact.
+			add(value.name, new List<int>(value._frames), value.frameRate, value.looped);
 		}
 		// Name is copied before frameIndex so playing the animation does not overwrite the copied
 		// frame index.
@@ -192,9 +192,10 @@ public class FlxAnimationController
 			_curAnim = null;
 			return;
 		}
-		// TryGetValue overwrites the current animation, leaving it null when the name is unknown.
-		_animations.TryGetValue(AnimName, out _curAnim);
-		if (_curAnim == null)
+		// TryGetValue looks up into a local, leaving the current animation untouched when the name is unknown.
+		FlxAnimation anim;
+		_animations.TryGetValue(AnimName, out anim);
+		if (anim == null)
 		{
 			Debug.LogWarning("No animation called \"" + AnimName + "\"");
 			return;
