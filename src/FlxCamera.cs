@@ -63,6 +63,8 @@ public class FlxCamera : MonoBehaviour
                 // The offsets are reset to exactly zero when the shake ends, which is the
                 // condition a non-forced shake() checks before it starts.
                 _fxShakeOffsetX = _fxShakeOffsetY = 0;
+                if (_fxShakeComplete != null)
+                    _fxShakeComplete();
             }
             else
             {
@@ -76,6 +78,11 @@ public class FlxCamera : MonoBehaviour
                 scrollChanged = true;
             }
         }
+    }
+
+    void OnPostRender()
+    {
+        update();
     }
 
     private void update()
