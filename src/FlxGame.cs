@@ -45,6 +45,11 @@ public class FlxGame : MonoBehaviour
         
     }
 
+    void Update()
+    {
+        update();
+    }
+
     void update()
     {
         if (requestedReset)
