@@ -61,6 +61,7 @@ public class Wave : FlxBasic
         this.maxEnemiesLimit = maxEnemiesLimit;
 
         this.pauseLength = pauseLength;
+        this.spawnNumberAtOnce = spawnNumberAtOnce;
         if (this.spawnNumberAtOnce > 1)
         {
             Debug.LogWarning("SPAWNING MORE THAN 1 AT ONCE = AS IT WASN'T BEFORE!!");
