@@ -143,6 +143,7 @@ public class FlxText : FlxMover
 				c.g = g;
 				c.b = b;
 				textField.color = c;
+				lastAlpha = 1f;
 			}
 			lastColor = value; 
 		}
@@ -167,6 +168,7 @@ public class FlxText : FlxMover
 				c.g = g;
 				c.b = b;
 				textField.color = c;
+				lastAlpha = 1f;
 			}
 			lastColorInt = value; 
 		}
@@ -592,7 +594,7 @@ public class FlxText : FlxMover
 	{
 		float checkX = renderedLeftX;
 		if (!InScreenSpace) {
-			return ((point.x > checkX + 0.5f*textWidth*(scaleX - 1f)) && (point.x < checkX + textWidth + 0.5f*textWidth*(scaleX - 1f)) && (point.y > y - 0.5f*textHeight*(scaleY - 1f)) &&
+			return ((point.x > checkX - 0.5f*textWidth*(scaleX - 1f)) && (point.x < checkX + textWidth + 0.5f*textWidth*(scaleX - 1f)) && (point.y > y - 0.5f*textHeight*(scaleY - 1f)) &&
 					(point.y < y + textHeight + 0.5f*textHeight*(scaleY - 1f)));
 		}
 
