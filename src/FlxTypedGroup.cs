@@ -128,15 +128,18 @@ public class FlxTypedGroup<T> : FlxBasic where T : FlxBasic
             }
             // Ring mode: walks from _marker looking for a member that does not exist. After more
             // than maxSize steps it returns the current member even if it still exists, so an
-            // active member can be handed out again. Null slots in a full group are skipped and
-            // the loop continues.
+            // active member can be handed out again. Null slots in a full group are skipped, and if
+            // only null slots remain after a full pass a new member is created in one.
             while(basic == null || basic.exists) {
                 basic = members[_marker++];
                 if(_marker >= maxSize)
                     _marker = 0;
                 ++c;
-                if(c > maxSize && basic != null)
-                    return basic;
+                if(c > maxSize) {
+                    if(basic != null)
+                        return basic;
+                    return type == 0 ? Create() : CreateText();
+                }
             }
             return basic;
         }
@@ -178,8 +181,13 @@ public class FlxTypedGroup<T> : FlxBasic where T : FlxBasic
                 if(_marker >= maxSize)
                     _marker = 0;
                 ++c;
-                if(c > maxSize && basic != null)
-                    return basic as U;
+                if(c > maxSize) {
+                    if(basic != null)
+                        return basic as U;
+                    if(type == 0)
+                        return add(FlxNew.Create<U>()) as U;
+                    return add(FlxNew.CreateText<U>()) as U;
+                }
             }
             return basic as U;
         }
@@ -276,9 +284,8 @@ public class FlxTypedGroup<T> : FlxBasic where T : FlxBasic
         //add it to the list
         if(_maxSize > 0) {
             if(members.Count >= _maxSize) {
-                // When the group is full, the member is not stored but the method still reports
-                // true, because the conversion checks only for null. add then counts it as added.
-                return Object as FlxBasic;
+                // When the group is full, the member is not stored and the method reports false.
+                return false;
             }
             else if (members.Count * 2 <= _maxSize)
             {
