@@ -2636,12 +2636,13 @@ public class Game : FlxGroup
                                         // live bullet strike. Both are restored after, and nothing
                                         // between them may read them expecting the saved values.
                                         float saveDamage = bullet.damage;
+                                        bool saveDeflected = bullet.deflected;
                                         bullet.damage = 5.0f;
                                         bullet.deflected = false;
                                         bullet.onHit(enemy);
                                         enemy.onHit(bullet);
                                         
-                                        bullet.deflected = false;
+                                        bullet.deflected = saveDeflected;
                                         bullet.damage = saveDamage;
                                     }
 
