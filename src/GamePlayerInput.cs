@@ -121,7 +121,8 @@ public class GamePlayerInput {
 
         UpdateGameInputType ();
 
-        // inputType is refreshed only here and on disconnect.
+        // inputType is refreshed only here and on connect or disconnect.
+        ReInput.ControllerConnectedEvent += OnControllerDisconnected;
         ReInput.ControllerDisconnectedEvent += OnControllerDisconnected;
     }
 

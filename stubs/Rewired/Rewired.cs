@@ -29,6 +29,7 @@ namespace Rewired
 	public static class ReInput
 	{
 		public static PlayerHelper players { get; } = new PlayerHelper();
+		public static event Action<ControllerStatusChangedEventArgs> ControllerConnectedEvent;
 		public static event Action<ControllerStatusChangedEventArgs> ControllerDisconnectedEvent;
 
 		public sealed class PlayerHelper
