@@ -84,6 +84,17 @@ public class GameSettings : ScriptableObject
       targetFullscreen = fullscreen;
     }
 
+    public void SetSize(int width, int height)
+    {
+      targetWidth = width;
+      targetHeight = height;
+    }
+
+    public void SetFullscreen(bool fullscreen)
+    {
+      targetFullscreen = fullscreen;
+    }
+
     public void SetQualityLevel(int level)
     {
       targetQualityLevel = level;
@@ -196,7 +207,7 @@ public class GameSettings : ScriptableObject
     }
     set
     {
-      Manager.SetResolution(value.width, value.height, Screen.fullScreen);
+      Manager.SetSize(value.width, value.height);
     }
   }
 
@@ -208,7 +219,7 @@ public class GameSettings : ScriptableObject
     }
     set
     {
-      Manager.SetResolution(Screen.width, Screen.height, value);
+      Manager.SetFullscreen(value);
     }
   }
 
