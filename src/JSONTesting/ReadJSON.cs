@@ -26,7 +26,7 @@ namespace JSONTesting
 			foreach (JSONTesting.ComponentEvent componentEvent in rootObject.data.componentEvents)
 			{
 				string component_event_id = componentEvent.entry.component_event_id;
-				if (componentEvent.log_id != null)
+				if (componentEvent.log_id != null && componentEvent.log_id.timestamp != 0)
 				{
 					string timestamp = componentEvent.log_id.timestamp.ToString();
 					Debug.Log(component_event_id + ":" + timestamp);
