@@ -43,6 +43,8 @@ public class LeaderboardData
 			for (int i = 0; i < amount; i++)
 				tempResults.Add(null);
 		}
+		else if (tempResults.Count > total)
+			tempResults.RemoveRange(total, tempResults.Count - total);
 
 		LeaderboardResult user = GetUsersResultData();
 
