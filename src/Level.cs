@@ -944,9 +944,12 @@ public class Level : FlxGroup
 					this.enemiesKilled += 1f;
 				}
 			}
-			else if (this.killingSoldiersOnlyCounts && enemy.isSoldier)
+			else if (this.killingSoldiersOnlyCounts)
 			{
-				this.enemiesKilled += 0.1f;
+				if (enemy.isSoldier)
+				{
+					this.enemiesKilled += 0.1f;
+				}
 			}
 			else
 			{
@@ -1611,9 +1614,6 @@ public class Level : FlxGroup
 		});
 		this.calculateDifficulty();
 		game.menu.setLawSprite(null);
-		// Spawn speed is raised again by the step after calculateDifficulty has already included
-		// it.
-		this.levelSpawnSpeedMulti += (float)this.survivalLevel * this.addSpawnMultiPerWave;
 		if (this.leaderboardData == null)
 		{
 			this.createLeaderboard();
