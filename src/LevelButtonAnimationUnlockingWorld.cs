@@ -49,9 +49,10 @@ public class LevelButtonAnimationUnlockingWorld:LevelButtonAnimation
 			seq.Join(DOTween.To((float newX) => { LevelSelectionScreen.instance.targetScrollX = newX; }, LevelSelectionScreen.instance.targetScrollX, keyTargetX - FlxG.center, t).SetEase(Ease.InOutCubic));
 			seq.AppendCallback(onKeyReachedLock);
 		}
-		// onFinished also runs when the sequence completes. This covers the auto-unlocked case,
-		// but with a key, onLockBreakingFinished calls onFinished a second time.
-		seq.OnComplete(onFinished);
+		// onFinished runs when the sequence completes only in the auto-unlocked case;
+		// with a key, onLockBreakingFinished calls onFinished.
+		if (button.unlockChecker.autoUnlocked)
+			seq.OnComplete(onFinished);
 		seq.Play();
 
 	}
