@@ -367,7 +367,7 @@ public class LevelButtonGroup : FlxGroup
     public void onDeselected(LevelButtonGroup button)
     {
         button.isOverlapped = false;
-        onMouseOutside();
+        button.onMouseOutside();
     }
 
     /// <summary>
