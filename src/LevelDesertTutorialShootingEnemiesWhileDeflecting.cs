@@ -123,7 +123,7 @@ public class LevelDesertTutorialShootingEnemiesWhileDeflecting : Tutorial
 			this.setGoal(Level.GOAL_KILL_SOLDIERS_WITH_PROPELLERS, 32f, true, string.Empty);
 			// Stops soldiers from shooting, so the bullet waves from the edges are the only
 			// bullets in this state.
-			this.level.shootSpeedMulti = 0f;
+			this.level.soldiersShootSpeedMulti = 0f;
 		}
 		else if (tutorialState == 2)
 		{
