@@ -37,7 +37,7 @@ public class LevelNightBossZepelin : Level {
 		EnemyFactory soldierFactory = FlxNew.Create<EnemyFactory>(false).Construct(typeof (Soldier), 32, 0.1f, true, false, 20f);
 		soldierFactory.infinite = true;
 		soldierFactory.infiniteFactoryDelay = 3;
-		addEnemySet(new List<object> { typeof(Chinook) });
+		addEnemySet(new List<object> { soldierFactory, typeof(Chinook) });
 		
 		
 		addWave(3, 1f, 1f, 1.6f);
