@@ -264,6 +264,7 @@ public class LevelSurvivalBase : Level
 
         addedThing.spawnSpeedMulti = spawnSpeedMulti;
         addedThing.spawnNumberAdd = spawnNumberAdd;
+        addAllyEdgeSpawner(addedThing);
     }
 
     protected void setupAddEnemySet(params object[] enemyTypes)
