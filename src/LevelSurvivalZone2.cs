@@ -580,6 +580,7 @@ public class LevelSurvivalZone2 : LevelSurvivalBase
             {
                 resetProgressWhenUseOverdrive = true;
                 setGoal(Level.GOAL_KILL_ALL, 12);
+                goalType = Level.GOAL_KILL_ALL;
             }
             specialEnviromentChargeMultiplier = 2;
 
