@@ -851,9 +851,9 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 				setupAddGoal(Level.GOAL_SAVE_PUSSIES, -40f);
 				if ((double)UMath.random() > 0.5)
 				{
-					// goalCondition already holds the reduced target, so adding minus half of it
-					// halves that target.
-					setupAddGoal(Level.GOAL_SAVE_PUSSIES, (0f - goalCondition) * 0.5f);
+					// goalCondition already holds the reduced target, so adding the same -40 plus
+					// minus half of it halves that target.
+					setupAddGoal(Level.GOAL_SAVE_PUSSIES, -40f + (0f - goalCondition) * 0.5f);
 					resetProgressWhenUseOverdrive = true;
 				}
 			}
