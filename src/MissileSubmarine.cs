@@ -83,9 +83,8 @@ public class MissileSubmarine : EnemyOnWater
 		m.x += 4 * sign(velocity.x) * UMath.cos(angle * PH.DEG_TO_RAD);
 		m.y += 4 * sign(velocity.y) * UMath.sin(angle * PH.DEG_TO_RAD);
 
-		// Walks the missile one unit at a time toward the point 280,280 until it is on screen;
-		// this loops forever if that point never brings it onto the screen.
-		float a = PH.angleTowards(280, 280, m._x, m._y);
+		// Walks the missile one unit at a time toward the screen centre until it is on screen.
+		float a = PH.angleTowards(FlxG.camera.scrollX + gameSize.x/2, FlxG.camera.scrollY + gameSize.y/2, m._x, m._y);
 		while (!m.onScreen())
 		{
 			m._x += 1f * UMath.cos(a * PH.DEG_TO_RAD);
@@ -119,6 +118,7 @@ public class MissileSubmarine : EnemyOnWater
 					
 					if (missileTimer < 0)
 					{
+						missileTimer = 0.3f*(0.5f + 0.5f*UMath.random());
 						fireMissile();
 					}
 					
