@@ -56,10 +56,10 @@ public class MissionBriefing {
 	}
 
 	public MissionBriefingObject GetPrev () {
-		if (currentIndex > 1) {
+		if (currentIndex > 0) {
 			currentIndex--;
 		}
-		return list [currentIndex];
+		return currentIndex >= 0 ? list [currentIndex] : null;
 	}
 }
 
