@@ -232,7 +232,7 @@ public class NarrativeUI : FlxGroup {
 			return;
 		}
 		typingTextTimer -= timeElapsed;
-		if(typingTextTimer < 0) {
+		if(typingTextTimer < 0 || forceComplete) {
 			// Characters added per tick come from scaleclamp over the current text length, mapping
 			// 10 to 50 characters onto 6 to 3, so long lines type more slowly per tick.
 			int charNumber = UMath.round (scaleclamp (dialogText.text.Length, 10, 50, 6, 3));
@@ -304,12 +304,13 @@ public class NarrativeUI : FlxGroup {
 		if (!isClosing && disabledInteractionTimer < 0) {
 			PlayerCursor.instance.isOverlapingButton = true;
 
-			// A click while a line is still typing completes it and then moves straight on to the
+			// A click while a line is still typing completes it; the next click moves on to the
 			// next entry.
 			if (FlxG.mouse.justPressed || Controls.MENU_ENTER || forceNextTimeAfterDialogBKGShownFirstTime) {
 				forceNextTimeAfterDialogBKGShownFirstTime = false;
 				SFX.DialogNext();
-				if (targetText != string.Empty) {
+				bool wasTyping = targetText != string.Empty;
+				if (wasTyping) {
 					typeText (true);
 				}
 
@@ -329,7 +330,9 @@ public class NarrativeUI : FlxGroup {
 					}
 				}
 
-				nextText();
+				if (!wasTyping) {
+					nextText();
+				}
 			}
 
 			typeText ();
