@@ -840,8 +840,8 @@ public class NewInGameMenu : FlxGroup {
 
 	protected void restartLevel() {
 		// Leaving the level turns slowdown off both here and on the player, and resets the time
-		// scale, so the next state does not start slowed. These methods read game.player before
-		// the null check that follows.
+		// scale, so the next state does not start slowed. The methods below touch game.player only
+		// when game is set.
 		canSlowDownFlag = game.player.canSlowDownFlag = false;
 		FlxG.timeScale = 1;
 		FlxG.nextClass = level.GetType();
@@ -849,7 +849,8 @@ public class NewInGameMenu : FlxGroup {
 	}
 
 	protected void goToTitle() {
-		canSlowDownFlag = game.player.canSlowDownFlag = false;
+		canSlowDownFlag = false;
+		if (game != null) game.player.canSlowDownFlag = false;
 		FlxG.timeScale = 1;
 			
 		if (game == null || game.exists == false) {
@@ -860,7 +861,8 @@ public class NewInGameMenu : FlxGroup {
 	}
 
 	protected void goToMap() {
-		canSlowDownFlag = game.player.canSlowDownFlag = false;
+		canSlowDownFlag = false;
+		if (game != null) game.player.canSlowDownFlag = false;
 		FlxG.timeScale = 1;
 		if (game == null || game.exists == false) {
 			FlxG.switchState("LevelSelectionScreen");
@@ -870,7 +872,8 @@ public class NewInGameMenu : FlxGroup {
 	}
 
 	protected void goToShop() {
-		canSlowDownFlag = game.player.canSlowDownFlag = false;
+		canSlowDownFlag = false;
+		if (game != null) game.player.canSlowDownFlag = false;
 		FlxG.timeScale = 1;
 		if (game == null || game.exists == false) {
 			FlxG.switchState("NewShopState", false);
