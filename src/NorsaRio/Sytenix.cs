@@ -87,6 +87,9 @@ namespace NorsaRio
             
 			instance.Request (url, data, (bool success, string json) => {
 				AuthResponse response = new AuthResponse ();
+				if (!success) {
+					response.error = "Request failed.";
+				}
 				if (success) {
 					try {
 						JsonUtility.FromJsonOverwrite (json, response);
@@ -127,6 +130,9 @@ namespace NorsaRio
             
 			instance.Request (url, data, (bool success, string json) => {
 				AuthResponse response = new AuthResponse ();
+				if (!success) {
+					response.error = "Request failed.";
+				}
 				if (success) {
 					try {
 						JsonUtility.FromJsonOverwrite (json, response);
@@ -162,6 +168,9 @@ namespace NorsaRio
             
 			instance.Request (m_authUrl, data, (bool success, string json) => {
 				PostScoreResponse response = new PostScoreResponse ();
+				if (!success) {
+					response.error = "Request failed.";
+				}
 				if (success) {
 					try {
 						JsonUtility.FromJsonOverwrite (json, response);
@@ -197,6 +206,9 @@ namespace NorsaRio
             
 			instance.Request (m_authUrl, data, (bool success, string json) => {
 				Response response = new Response ();
+				if (!success) {
+					response.error = "Request failed.";
+				}
 				if (success) {
 					try {
 						JsonUtility.FromJsonOverwrite (json, response);
@@ -215,7 +227,7 @@ namespace NorsaRio
         
 		public static void GetScoresAroundPlayer (string scoreboard, ScoreTime time, DateTime date, Platform platform, Action<GetScoresResponse> callback = null)
 		{
-			GetScoresAroundPlayer (scoreboard, time, DateTime.Today, platform, callback);
+			GetScoresAroundPlayer (scoreboard, time, platform, callback);
 		}
         
 		public static void GetScoresAroundPlayer (string scoreboard, ScoreTime time, Platform platform, Action<GetScoresResponse> callback = null)
@@ -249,6 +261,9 @@ namespace NorsaRio
             
 			instance.Request (m_authUrl, data, (bool success, string json) => {
 				GetScoresResponse response = new GetScoresResponse ();
+				if (!success) {
+					response.error = "Request failed.";
+				}
 				if (success) {
 					try {
 						JsonUtility.FromJsonOverwrite (json, response);
@@ -283,6 +298,9 @@ namespace NorsaRio
 
 			instance.Request (m_authUrl, data, (bool success, string json) => {
 				GetUsersForNextTaskResponse response = new GetUsersForNextTaskResponse ();
+				if (!success) {
+					response.error = "Request failed.";
+				}
 				if (success) {
 					try {
 						JsonUtility.FromJsonOverwrite (json, response);
@@ -317,6 +335,9 @@ namespace NorsaRio
 
 			instance.Request (m_authUrl, data, (bool success, string json) => {
 				GetUsersForNextTaskResponse2 response = new GetUsersForNextTaskResponse2 ();
+				if (!success) {
+					response.error = "Request failed.";
+				}
 				if (success) {
 					try {
 						JsonUtility.FromJsonOverwrite (json, response);
