@@ -215,7 +215,9 @@ public static class PH
         
         if (angleMin < angleMax)
         {
-            if (angle >= angleMin && angle <= angleMax)
+            if ((angle >= angleMin && angle <= angleMax) ||
+                (angle + 360 >= angleMin && angle + 360 <= angleMax) ||
+                (angle - 360 >= angleMin && angle - 360 <= angleMax))
                 return true;
             else
                 return false;
@@ -1252,7 +1254,7 @@ public class UMath
         foreach(Flixel.Button s in sprites)
         {
             s.x = leftPos;
-            leftPos+= s.width+floorSpacing;
+            leftPos+= s.width*s.scaleX+floorSpacing;
         }
     }
     
