@@ -230,6 +230,7 @@ public class Player : FlxSprite {
 	private bool wasShooting;
 	private Point pos = new Point(0f, 0f, 0f, 0);
 	public bool spreadPropellersLastFrame;
+	private bool widePropellerApplied;
 
 	protected void pickAllias() {
 		for (int i = 0; i < game.allias.Count; i++) {
@@ -436,6 +437,7 @@ protected void InitWeapons() {
 		WeaponBox.weaponNames.addChance(Weapon.MISSILES);
 		equippedWeaponTypes.Add(typeof(Shotgun));
 		WeaponBox.weaponNames.addChance(Weapon.SHOTGUN);
+		equippedWeaponTypes.Add(typeof(FireGun));
 	}
 
 	private void addHelicopterDataPowerToList(HelicopterData data) {
@@ -758,14 +760,14 @@ public void updatePowerAmmo() {
 				consumeMulti *= 1f;
 			}
 			powerAmmo = powerAmmo - mainWeapon.ammoConsumeSpeed * consumeMulti * timeElapsed;
-			// When power ammo runs out, upgrades are reset and the minigun comes back at level 0.
+			// When power ammo runs out, upgrades are rebuilt from the permanent ones and the minigun comes back at level 0.
 			// The level is set both before and after the switch, since the switch re-equips with
 			// its default level.
 			if (powerAmmo <= 0f) {
 				if (lastSelectedPowerUp != null && nextPowerUp.selectedPowerUp.powerUpType == lastSelectedPowerUp.powerUpType) {
 
 				}
-				resetUpgrades();
+				setPowersFromUpgrade(false);
 				mainWeapon.weaponLevel = 0;
 				switchWeapon(Weapon.MINIGUN);
 				mainWeapon.weaponLevel = 0;
@@ -852,6 +854,11 @@ public void updatePowerAmmo() {
 		spawnsSmoke = false;
 		spawnsSmokeWhenGrinding = false;
 		enemiesCreateExplosionOnDeath = false;
+		if (widePropellerApplied) {
+			propeler.propelerMaximumSize -= 40f;
+			propeler.damageBalanceTweak /= 0.75f;
+			widePropellerApplied = false;
+		}
 	}
 	/// <summary>
 	/// Reports true whenever an unlocked next level exists. Otherwise it is a coin flip, so
@@ -1221,11 +1228,14 @@ public void updatePowerAmmo() {
 					case "upgrade_all_enemies_explode":
 						this.enemiesCreateExplosionOnDeath = true;
 						break;
-					// This is cumulative: each reapply widens the propeller by another 40 and
-					// multiplies its damage tweak by 0.75 again.
+					// Applied once: widens the propeller by 40 and multiplies its damage tweak
+					// by 0.75. resetUpgrades undoes it.
 					case "upgrade_wide_propeller":
-						this.propeler.propelerMaximumSize += 40f;
-						this.propeler.damageBalanceTweak *= 0.75f;
+						if (!this.widePropellerApplied) {
+							this.propeler.propelerMaximumSize += 40f;
+							this.propeler.damageBalanceTweak *= 0.75f;
+							this.widePropellerApplied = true;
+						}
 						break;
 				}
 			}
