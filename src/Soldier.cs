@@ -64,6 +64,7 @@ public class Soldier : SoldierBase
 		timePassedSinceSpawn = 0;
 		
 		isRunner = false;
+		RUNAWAY_DISTANCE = 170;
 	}
 	
 	protected void followAndRunFromPlayer()
