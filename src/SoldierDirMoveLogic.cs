@@ -58,7 +58,7 @@ public class SoldierDirMoveLogic : MoveLogic  {
 		float _y = distanceFromEdge + (gameSize.y - distanceFromEdge*2)*UMath.random();	
 		float dist = PH.distance(_x,_y,soldier._x,soldier._y);
 		// Far points are pulled back to maxDist. Note that angleTowards here is measured from the
-		// target to the soldier.
+		// soldier to the target.
 		if(dist>maxDist)
 		{
 			float  angle = PH.angleTowards(_x,_y,soldier._x,soldier._y);
