@@ -2026,7 +2026,7 @@ public class TasksGroup : FlxGroup
                         targetTaskButton = createTargetTaskButton(result.rank.ToString(), result.name, result.score.ToString(), null);
                         taskGroup = targetTaskButton;
                     }
-                    else if (result.rank == usersResult.rank) {
+                    else if (usersResult != null && result.rank == usersResult.rank) {
                         taskGroup = createCompletedTaskButton(result.rank.ToString(), result.name, result.score.ToString(), null, true);
                     }
                     else if (result.rank == firstResult.rank) {
