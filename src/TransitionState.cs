@@ -67,6 +67,7 @@ public class TransitionState : FlxGroup
 
         this.blackSprite._x = FlxG.width * 0.5f;
         this.blackSprite._y = FlxG.center;
+        this.add(this.blackSprite);
 
         this.upGate = FlxNew.Create<FlxSprite>();
         this.upGate.Construct(0, 0, Data.instance.SpriteGateUp);

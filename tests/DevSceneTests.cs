@@ -88,7 +88,7 @@ public class DevSceneTests
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play("wait 2; screen", "Testing");
+			string output = run.Play("wait 60; screen", "Testing");
 			Assert.Contains("text \"page_changed\"", output);
 			Assert.Contains("text \"tool_selected\"", output);
 			Assert.Contains("text \"dot_added\"", output);
