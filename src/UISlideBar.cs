@@ -106,9 +106,10 @@ public class UISlideBar : FlxGroup
 			if (FlxG.mouse.pressed)
 			{
 				// The pointer x across the background maps linearly onto the min..max range.
+				float previousPercentage = _percentage;
 				m_percentage = scaleclamp(FlxG.mouse.screenX, background.screenX, background.screenX + background.width, m_percentage_min, m_percentage_max);
 				updateText();
-				if (_lastPercentage != _percentage)
+				if (previousPercentage != _percentage)
 				{
 					SFX.SlideBarChangingValue();
 				}
