@@ -72,6 +72,7 @@ public class SoldierAlien : SoldierBase
 		timePassedSinceSpawn = 0;
 		
 		isRunner = false;
+		RUNAWAY_DISTANCE = 170;
 		
 		difficulty = 0;
 	}
