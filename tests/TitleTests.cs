@@ -7,8 +7,9 @@ public class TitleTests
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play("wait 60; screen; press Return; wait 60; screen");
+			string output = run.Play("wait 60; screen; press Return; wait 20; screen; wait 40; screen");
 			string title = output.Substring(0, output.IndexOf("end screen"));
+			Assert.Contains("sprite SpriteDotBlack at 360 290 size 22400 22400", output.Split("end screen")[1]);
 			Assert.Contains("scene TitleState", title);
 			Assert.Contains("text \"PLAY\"", title);
 			Assert.Contains("text \"CREDITS\"", title);
