@@ -82,7 +82,8 @@ public class MapTests
 	}
 
 	/// <summary>
-	/// A finished story mission's card shows its story icon, and a click on it tells the story again.
+	/// A finished story mission's card shows its story icon, and a click on it tells the story again;
+	/// Return while a line is typing shows that line whole.
 	/// </summary>
 	[Fact]
 	public void AFinishedMissionsStoryIconShowsItsStory()
@@ -90,9 +91,10 @@ public class MapTests
 		using (var run = new GameRun())
 		{
 			Finish(run, "LevelDesertTutorialKillingSoldiers");
-			string map = run.Play(ToMap + "wait 300; click -35 82; wait 30; screen; click -37 65; wait 60; screen");
+			string map = run.Play(ToMap + "wait 300; click -35 82; wait 30; screen; click -37 65; wait 60; screen; press Return; wait 3; press Return; wait 1; screen");
 			Assert.Contains("sprite SpriteDialogIcon at -37 65 ", map);
 			Assert.Contains("General Wayne:", map.Split("end screen")[1]);
+			Assert.Contains("Pilot:</color>\\nThen I had better get in the air.\"", map.Split("end screen")[2]);
 		}
 	}
 
