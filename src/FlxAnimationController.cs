@@ -192,7 +192,7 @@ public class FlxAnimationController
 			_curAnim = null;
 			return;
 		}
-		// TryGetValue looks up into a local, leaving the current animation untouched when the name is unknown.
+		// The lookup goes into a local, so an unknown name leaves the current animation as it is.
 		FlxAnimation anim;
 		_animations.TryGetValue(AnimName, out anim);
 		if (anim == null)

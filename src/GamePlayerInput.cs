@@ -114,7 +114,7 @@ public class GamePlayerInput {
     public void Initialize () {
         rewiredPlayer = ReInput.players.GetPlayer ( rewiredPlayerId );
 
-        // Without a player, no disconnect handler is attached and inputType stays as it was.
+        // Without a player, no connect or disconnect handler is attached and inputType stays as it was.
         if ( rewiredPlayer == null ) {
             return;
         }
@@ -122,8 +122,8 @@ public class GamePlayerInput {
         UpdateGameInputType ();
 
         // inputType is refreshed only here and on connect or disconnect.
-        ReInput.ControllerConnectedEvent += OnControllerDisconnected;
-        ReInput.ControllerDisconnectedEvent += OnControllerDisconnected;
+        ReInput.ControllerConnectedEvent += OnControllerConnectedOrDisconnected;
+        ReInput.ControllerDisconnectedEvent += OnControllerConnectedOrDisconnected;
     }
 
     private void UpdateGameInputType () {
@@ -147,7 +147,7 @@ public class GamePlayerInput {
         }
     }
 
-    private void OnControllerDisconnected ( Rewired.ControllerStatusChangedEventArgs args ) {
+    private void OnControllerConnectedOrDisconnected ( Rewired.ControllerStatusChangedEventArgs args ) {
         UpdateGameInputType ();
     }
 

@@ -840,8 +840,8 @@ public class NewInGameMenu : FlxGroup {
 
 	protected void restartLevel() {
 		// Leaving the level turns slowdown off both here and on the player, and resets the time
-		// scale, so the next state does not start slowed. The methods below touch game.player only
-		// when game is set.
+		// scale, so the next state does not start slowed. goToTitle, goToMap and goToShop touch
+		// game.player only when game is set.
 		canSlowDownFlag = game.player.canSlowDownFlag = false;
 		FlxG.timeScale = 1;
 		FlxG.nextClass = level.GetType();
