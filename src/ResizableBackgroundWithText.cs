@@ -21,8 +21,8 @@ public class ResizableBackgroundWithText : FlxGroup
 		{
 			font = Data.FontBombard;
 		}
-		float num = _x + 4f;
-		float num2 = _y + 4f;
+		float textX = _x + 4f;
+		float textY = _y + 4f;
 		descriptionBKG = FlxNew.Create<FlxSprite>();
 		descriptionBKG.Construct(2f, 2f);
 		descriptionBKG.loadGraphic(Data.instance.SpriteDot261A14);
@@ -34,7 +34,7 @@ public class ResizableBackgroundWithText : FlxGroup
 		descriptionText = FlxNew.CreateText<GameText>();
 		// The text box starts 4 pixels in from the given position and is 460 wide; setText narrows
 		// it afterwards.
-		descriptionText.Construct(num, num2, 460f, description.ToUpper(), size, align, _color, font);
+		descriptionText.Construct(textX, textY, 460f, description.ToUpper(), size, align, _color, font);
 		descriptionText.blend = null;
 		descriptionText.addFilter(4f, 90f, 0u, 1f, 0f, 0f, 1f);
 		// Added in this order so the frame draws behind the fill and the text draws on top of
@@ -63,11 +63,11 @@ public class ResizableBackgroundWithText : FlxGroup
 		textHeight = descriptionText.textHeight;
 		// Uses the narrower of the rendered text and the box, so the fill never grows past the
 		// text box; 0 keeps the previous width.
-		float num = UMath.min(descriptionText.textWidth, descriptionText.width);
-		if (num > 0f)
+		float textWidth = UMath.min(descriptionText.textWidth, descriptionText.width);
+		if (textWidth > 0f)
 		{
 			// 16 pixels of padding, for example a 100 wide text gives a fill 116 wide.
-			descriptionBKG.scaleX = num + 16f;
+			descriptionBKG.scaleX = textWidth + 16f;
 		}
 		descriptionBKG.scaleY = textHeight;
 		descriptionBKG.x = FlxG.center - descriptionBKG.scaleX * 0.5f;
