@@ -73,35 +73,35 @@ public class PlayerCursor : FlxSprite
     // One single-frame animation per ammo level, named "0".."8", so setState can play a level by
     // its index as a string.
     for (int index = 0; index < this.totalFrames; ++index)
-      this.animation.add(index.ToString(), (List<int>) new List<int>((IEnumerable<int>) new int[1]
+      this.animation.add(index.ToString(), new List<int>((IEnumerable<int>) new int[1]
       {
         index
       }), 30, true);
-    this.animation.add(PlayerCursor.MOUSE_NORMAL, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.animation.add(PlayerCursor.MOUSE_NORMAL, new List<int>((IEnumerable<int>) new int[1]
     {
       this.totalFrames + 1
     }), 30, true);
-    this.animation.add(PlayerCursor.MOUSE_LEFT_BUTTON_CLICKABLE, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.animation.add(PlayerCursor.MOUSE_LEFT_BUTTON_CLICKABLE, new List<int>((IEnumerable<int>) new int[1]
     {
       this.totalFrames + 2
     }), 30, true);
-    this.animation.add(PlayerCursor.MOUSE_LEFT_BUTTON_CLICKABLE_ACCEPT, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.animation.add(PlayerCursor.MOUSE_LEFT_BUTTON_CLICKABLE_ACCEPT, new List<int>((IEnumerable<int>) new int[1]
     {
       this.totalFrames + 3
     }), 30, true);
-    this.animation.add(PlayerCursor.MOUSE_LEFT_BUTTON_CLICKABLE_BACK, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.animation.add(PlayerCursor.MOUSE_LEFT_BUTTON_CLICKABLE_BACK, new List<int>((IEnumerable<int>) new int[1]
     {
       this.totalFrames + 4
     }), 30, true);
-    this.animation.add(PlayerCursor.MOUSE_LEFT_BUTTON_CLICKABLE_DRAGGABLE, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.animation.add(PlayerCursor.MOUSE_LEFT_BUTTON_CLICKABLE_DRAGGABLE, new List<int>((IEnumerable<int>) new int[1]
     {
       this.totalFrames + 5
     }), 30, true);
-    this.animation.add(PlayerCursor.MOUSE_DRAGGING, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.animation.add(PlayerCursor.MOUSE_DRAGGING, new List<int>((IEnumerable<int>) new int[1]
     {
       this.totalFrames + 6
     }), 30, true);
-    this.animation.add(PlayerCursor.MOUSE_LEFT_BUTTON_CLICK_TO_START, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.animation.add(PlayerCursor.MOUSE_LEFT_BUTTON_CLICK_TO_START, new List<int>((IEnumerable<int>) new int[1]
     {
       this.totalFrames + 7
     }), 30, true);
@@ -129,17 +129,16 @@ public class PlayerCursor : FlxSprite
     {
       // With forceCursorVisible the pointer is tinted white; otherwise the color is 0.
       this.color = !this.game.forceCursorVisible ? 0U : 16777215U;
-      float num1 = this.normalScale;
-      this.scaleY = this.scaleX = num1;
+      this.scaleY = this.scaleX = this.normalScale;
       // Full ammo gives frame 0 and empty gives frame 8. Example: 4 of 8 ammo gives 8 -
       // round(8*0.5) = 4. The clamps below catch a ratio outside 0..1.
-      int num2 = this.totalFrames - 1 - UMath.round((float) (this.totalFrames - 1) * (this.player.powerAmmo / this.player.maxPowerAmmo));
-      if (num2 < 0)
-        num2 = 0;
-      if (num2 > this.totalFrames - 1)
-        num2 = this.totalFrames - 1;
-      this.lastAnimationIndex = num2;
-      this.animation.play(num2.ToString(), false, 0);
+      int ammoFrameIndex = this.totalFrames - 1 - UMath.round((float) (this.totalFrames - 1) * (this.player.powerAmmo / this.player.maxPowerAmmo));
+      if (ammoFrameIndex < 0)
+        ammoFrameIndex = 0;
+      if (ammoFrameIndex > this.totalFrames - 1)
+        ammoFrameIndex = this.totalFrames - 1;
+      this.lastAnimationIndex = ammoFrameIndex;
+      this.animation.play(ammoFrameIndex.ToString(), false, 0);
     }
     else if (mouseState == MOUSE_STATE.MOUSE_LEFT_BUTTON_CLICKABLE)
     {
@@ -181,8 +180,7 @@ public class PlayerCursor : FlxSprite
     if (this.lastMouseState == MOUSE_STATE.MOUSE_LEFT_BUTTON_CLICKABLE && mouseState != this.lastMouseState)
     {
       this.growAndShrinkOnOverlap.Pause<DG.Tweening.Sequence>();
-      float num = this.normalScale;
-      this.scaleY = this.scaleX = num;
+      this.scaleY = this.scaleX = this.normalScale;
       this.lastAnimationIndex = 10000;
     }
     this.lastMouseState = mouseState;
