@@ -72,13 +72,13 @@ public class LevelDesertTutorialKillingSoldiers : Tutorial
 
 	private void spawnCameras()
 	{
-		float single = (float)FlxG.height * 0.64f;
-		float single1 = UMath.random() * 360f;
+		float spawnDistance = FlxG.height * 0.64f;
+		float spawnAngle = UMath.random() * 360f;
 		for (int i = 0; i < 3; i++)
 		{
 			BasicCameraEnemy basicCameraEnemy = base.level.spawnEnemy(typeof(BasicCameraEnemy), true) as BasicCameraEnemy;
-			basicCameraEnemy._x = this.player._x + lengthdir_x(single, single1) + this.randomRange(30f, -30f);
-			basicCameraEnemy._y = this.player._y + lengthdir_y(single, single1) + this.randomRange(30f, -30f);
+			basicCameraEnemy._x = this.player._x + lengthdir_x(spawnDistance, spawnAngle) + this.randomRange(30f, -30f);
+			basicCameraEnemy._y = this.player._y + lengthdir_y(spawnDistance, spawnAngle) + this.randomRange(30f, -30f);
 			basicCameraEnemy.faceTowardsPlayer();
 			basicCameraEnemy.avoidMulti = 0f;
 			basicCameraEnemy.avoidDistMulti = 0f;
@@ -110,15 +110,15 @@ public class LevelDesertTutorialKillingSoldiers : Tutorial
 		}
 		if (this.tutorialState == 0)
 		{
-			float single1 = 80f;
+			float angleStepCount = 80f;
 			// 124 soldiers over 80 angle steps of 4.5 degrees each, so the last 44 wrap past 360
 			// and overlap the first part of the ring.
 			for (int i = 0; i < 124; i++)
 			{
 				SoldierKamikazeBasic soldierKamikazeBasic = base.level.spawnEnemy(typeof(SoldierKamikazeBasic), true) as SoldierKamikazeBasic;
-				soldierKamikazeBasic._x = (float)FlxG.center + lengthdir_x(220f, (float)i * (360f / single1));
+				soldierKamikazeBasic._x = FlxG.center + lengthdir_x(220f, (float)i * (360f / angleStepCount));
 				// Each soldier sits 220 units from the centre, shifted 20 units down.
-				soldierKamikazeBasic._y = (float)FlxG.center + lengthdir_y(220f, (float)i * (360f / single1)) + 20f;
+				soldierKamikazeBasic._y = FlxG.center + lengthdir_y(220f, (float)i * (360f / angleStepCount)) + 20f;
 				// Soldiers stay in place rather than running at the player, so the ring stays a
 				// static target.
 				soldierKamikazeBasic.runIntoPlayer = false;
@@ -132,8 +132,8 @@ public class LevelDesertTutorialKillingSoldiers : Tutorial
 		int num1;
 		int num2;
 		int num3;
-		Ref<float> @ref;
-		Ref<float> @ref1;
+		Ref<float> killGoal;
+		Ref<float> surviveSeconds;
 		// The flags below are reset on every state change, so each branch sets only what differs
 		// from these defaults.
 		base.SetState(tutorialState);
@@ -145,37 +145,37 @@ public class LevelDesertTutorialKillingSoldiers : Tutorial
 		{
 			this.enabledShooting = false;
 			this.disabledAmmoSpawning = true;
-			@ref = new Ref<float>();
-			@ref.v1 = 0f;
+			killGoal = new Ref<float>();
+			killGoal.v1 = 0f;
 			// Adds 0.1 once per soldier, giving a goal of about 12.4 (124 x 0.1) that tracks the
 			// 124 soldiers spawned in state 0.
 			for (int i = 0; i < 124; i = num)
 			{
-				float v = @ref.v1;
-				@ref.v1 = v + 0.1f;
+				float previousTotal = killGoal.v1;
+				killGoal.v1 = previousTotal + 0.1f;
 				num = i + 1;
 			}
-			this.setGoal(Level.GOAL_KILL_ALL, @ref.v1, true, string.Empty);
+			this.setGoal(Level.GOAL_KILL_ALL, killGoal.v1, true, string.Empty);
 		}
 		else if (tutorialState == 1)
 		{
 			this.enabledShooting = false;
 			this.disabledAmmoSpawning = true;
-			@ref1 = new Ref<float>();
-			@ref1.v1 = 0f;
+			surviveSeconds = new Ref<float>();
+			surviveSeconds.v1 = 0f;
 			// Adds 0.1 once per entry in Data.allEdgesCoordinages; the floor keeps only whole
 			// seconds, so 25 entries make 2.5, which floors to 2.
 			for (int j = 0; j < Data.allEdgesCoordinages.Count; j = num1)
 			{
 				for (int k = 0; k < 1; k = num2)
 				{
-					float v1 = @ref1.v1;
-					@ref1.v1 = v1 + 0.1f;
+					float previousTotal = surviveSeconds.v1;
+					surviveSeconds.v1 = previousTotal + 0.1f;
 					num2 = k + 1;
 				}
 				num1 = j + 1;
 			}
-			this.setGoal(Level.GOAL_SURVIVE_X_SECONDS, (float)UMath.floor(@ref1.v1), true, string.Empty);
+			this.setGoal(Level.GOAL_SURVIVE_X_SECONDS, (float)UMath.floor(surviveSeconds.v1), true, string.Empty);
 			// Being hit resets survival progress only in this state; SetState clears the flag
 			// again on every change.
 			this.resetProgressWhenHit = true;
@@ -207,22 +207,22 @@ public class LevelDesertTutorialKillingSoldiers : Tutorial
 			// at speed 500; pooled bullets that are not alive get their flags cleared for reuse.
 			for (int l = 0; l < this.game.soldierBullets.members.Count; l = num3)
 			{
-				SoldierBullet item = this.game.soldierBullets.members[l];
-				if (item != null)
+				SoldierBullet bullet = this.game.soldierBullets.members[l];
+				if (bullet != null)
 				{
-					if (item.exists)
+					if (bullet.exists)
 					{
-						if (!item.wasDeflected)
+						if (!bullet.wasDeflected)
 						{
-							item.wasDeflected = true;
-							item.setVelocity(500f, this.player.angleTowards(item._x, item._y));
-							item.homingAndAvoiding = false;
+							bullet.wasDeflected = true;
+							bullet.setVelocity(500f, this.player.angleTowards(bullet._x, bullet._y));
+							bullet.homingAndAvoiding = false;
 						}
 					}
 					else
 					{
-						item.wasDeflected = false;
-						item.homingAndAvoiding = false;
+						bullet.wasDeflected = false;
+						bullet.homingAndAvoiding = false;
 					}
 				}
 				num3 = l + 1;
