@@ -557,10 +557,10 @@ public class Level : FlxGroup
 		{
 			player.addComboNew(amount);
 		}
-		float num = 12f;
+		float comboThreshold = 12f;
 		// A combo above 12 releases the next powerup and resets the static combo, but only once
 		// the powerup cooldown is below zero and the player has unlocked powerups.
-		if (game.timeSinceLastPowerUpSpawned < 0f && Level.combo > num && player.unlockedPowerupsList.Count > 0 && Level._level.spawnPowerUpsEnabled)
+		if (game.timeSinceLastPowerUpSpawned < 0f && Level.combo > comboThreshold && player.unlockedPowerupsList.Count > 0 && Level._level.spawnPowerUpsEnabled)
 		{
 			Level.combo = 0;
 			game.timeSinceLastPowerUpSpawned = 1f;
@@ -579,20 +579,20 @@ public class Level : FlxGroup
 	/// </summary>
 	public static int GetLevelIndex(int i)
 	{
-		int num = i;
-		if (num > 10)
+		int compactedIndex = i;
+		if (compactedIndex > 10)
 		{
-			num -= 3;
+			compactedIndex -= 3;
 		}
-		else if (num >= 6)
+		else if (compactedIndex >= 6)
 		{
-			num -= 2;
+			compactedIndex -= 2;
 		}
-		else if (num > 2)
+		else if (compactedIndex > 2)
 		{
-			num--;
+			compactedIndex--;
 		}
-		return num;
+		return compactedIndex;
 	}
 
 	public void addGameStar(int starsCount)
@@ -685,100 +685,100 @@ public class Level : FlxGroup
 		{
 			return null;
 		}
-		bool flag = false;
+		bool mergesIntoLastText = false;
 		float velocityY = 0f;
-		float num = mx;
-		float num2 = my;
-		if (num < FadeText.MIN_START_X)
+		float startX = mx;
+		float startY = my;
+		if (startX < FadeText.MIN_START_X)
 		{
-			num = FadeText.MIN_START_X;
+			startX = FadeText.MIN_START_X;
 		}
-		if (num2 < FadeText.MIN_START_Y)
+		if (startY < FadeText.MIN_START_Y)
 		{
-			num2 = FadeText.MIN_START_Y;
+			startY = FadeText.MIN_START_Y;
 		}
-		float num3 = num;
-		float num4 = num2;
+		float mergedTextX = startX;
+		float mergedTextY = startY;
 		foreach (FadeText fadeText in game.fadeTextEffects.members)
 		{
-			if (fadeText != null && fadeText.exists && fadeText.distanceTo(num, num2) < 200f)
+			if (fadeText != null && fadeText.exists && fadeText.distanceTo(startX, startY) < 200f)
 			{
 				this.lastScoreText = fadeText;
 				break;
 			}
 		}
-		FadeText fadeText2;
-		if (this.lastScoreText == null || !this.lastScoreText.exists || this.lastScoreText.distanceTo(num, num2) > 200f)
+		FadeText scoreText;
+		if (this.lastScoreText == null || !this.lastScoreText.exists || this.lastScoreText.distanceTo(startX, startY) > 200f)
 		{
-			fadeText2 = game.fadeTextEffects.recycleFromThis(Tags.CREATE_TEXT);
+			scoreText = game.fadeTextEffects.recycleFromThis(Tags.CREATE_TEXT);
 			this.lastScoreText = null;
 		}
 		else
 		{
 			velocityY = this.lastScoreText.velocity.y;
-			num3 = this.lastScoreText._x;
-			num4 = this.lastScoreText._y;
-			fadeText2 = this.lastScoreText;
-			flag = true;
+			mergedTextX = this.lastScoreText._x;
+			mergedTextY = this.lastScoreText._y;
+			scoreText = this.lastScoreText;
+			mergesIntoLastText = true;
 		}
-		if (num3 < FadeText.MIN_START_X)
+		if (mergedTextX < FadeText.MIN_START_X)
 		{
-			num3 = FadeText.MIN_START_X;
+			mergedTextX = FadeText.MIN_START_X;
 		}
-		if (num4 < FadeText.MIN_START_Y)
+		if (mergedTextY < FadeText.MIN_START_Y)
 		{
-			num4 = FadeText.MIN_START_Y;
+			mergedTextY = FadeText.MIN_START_Y;
 		}
-		if (!fadeText2._constructed)
+		if (!scoreText._constructed)
 		{
-			fadeText2.Construct();
+			scoreText.Construct();
 		}
-		fadeText2.reset();
-		fadeText2.width = 400f;
-		if (!flag)
+		scoreText.reset();
+		scoreText.width = 400f;
+		if (!mergesIntoLastText)
 		{
-			fadeText2.text = ("+" + totalPoints.ToString() + string.Empty);
-			fadeText2.size = 40f;
-			fadeText2._x = num;
-			fadeText2._y = num2;
+			scoreText.text = ("+" + totalPoints.ToString() + string.Empty);
+			scoreText.size = 40f;
+			scoreText._x = startX;
+			scoreText._y = startY;
 		}
 		else
 		{
-			float num6 = 0f;
+			float shownPoints = 0f;
 			// A merge adds onto the number already shown. If that text is not a plain number, only
 			// the new points are shown.
-			bool flag2 = float.TryParse(this.lastScoreText.text, out num6);
-			if (flag2)
+			bool shownIsNumber = float.TryParse(this.lastScoreText.text, out shownPoints);
+			if (shownIsNumber)
 			{
-				float num7 = totalPoints + num6;
-				fadeText2.text = "+" + num7.ToString();
+				float mergedPoints = totalPoints + shownPoints;
+				scoreText.text = "+" + mergedPoints.ToString();
 			}
 			else
 			{
-				fadeText2.text = ("+" + totalPoints.ToString() + string.Empty);
+				scoreText.text = ("+" + totalPoints.ToString() + string.Empty);
 			}
-			fadeText2.velocity.y = velocityY;
+			scoreText.velocity.y = velocityY;
 			// Each merge grows the text by 1 point, up to 52. A new text starts at 40.
-			fadeText2.size = this.lastSize + 1f;
-			if (fadeText2.size > 52f)
+			scoreText.size = this.lastSize + 1f;
+			if (scoreText.size > 52f)
 			{
-				fadeText2.size = 52f;
+				scoreText.size = 52f;
 			}
-			fadeText2._x = num3;
-			fadeText2._y = num4;
+			scoreText._x = mergedTextX;
+			scoreText._y = mergedTextY;
 		}
 		this.lastScoreText = null;
-		this.lastScoreText = fadeText2;
-		this.lastSize = fadeText2.size;
-		if (fadeText2.renderedLeftX < FadeText.MIN_START_X)
+		this.lastScoreText = scoreText;
+		this.lastSize = scoreText.size;
+		if (scoreText.renderedLeftX < FadeText.MIN_START_X)
 		{
-			fadeText2.renderedLeftX = FadeText.MIN_START_X;
+			scoreText.renderedLeftX = FadeText.MIN_START_X;
 		}
-		if (fadeText2.renderedRightX > FlxG.height - 4f)
+		if (scoreText.renderedRightX > FlxG.height - 4f)
 		{
-			fadeText2.renderedRightX = FlxG.height - 4f;
+			scoreText.renderedRightX = FlxG.height - 4f;
 		}
-		return fadeText2;
+		return scoreText;
 	}
 
 	/// <summary>
@@ -787,16 +787,16 @@ public class Level : FlxGroup
 	/// </summary>
 	public int calculateScore(float points)
 	{
-		int num = 0;
+		int score = 0;
 		// With points 0.5, scoreMulti 0.1 and combo 3, this is round(15) = 15, which the next step
 		// makes 16. A combo of 0 always yields 0.
-		num = UMath.round(points * this.scoreMulti * 100f * (float)player.combo);
+		score = UMath.round(points * this.scoreMulti * 100f * player.combo);
 		// Odd results are bumped up by one, so every amount awarded through this method is even.
-		if (equal(num % 2, 1f, 0.0001f))
+		if (equal(score % 2, 1f, 0.0001f))
 		{
-			num++;
+			score++;
 		}
-		return num;
+		return score;
 	}
 
 	public void increaseDifficultyByHealth(float damage)
@@ -852,13 +852,13 @@ public class Level : FlxGroup
 		{
 			for (int i = 0; i < this.startWaves.Count; i++)
 			{
-				FlxBasic flxBasic = this.startWaves[i];
-				flxBasic.reset();
+				FlxBasic startWave = this.startWaves[i];
+				startWave.reset();
 			}
 			this.waves = this.startWaves.copy<FlxBasic>();
 		}
-		FlxBasic flxBasic2 = this.waves.shift<FlxBasic>();
-		return flxBasic2;
+		FlxBasic nextEntry = this.waves.shift<FlxBasic>();
+		return nextEntry;
 	}
 
 	/// <summary>
@@ -867,33 +867,33 @@ public class Level : FlxGroup
 	/// </summary>
 	protected virtual FlxBasic nextWave()
 	{
-		FlxBasic flxBasic = this.GetWave();
-		while (!(flxBasic is Wave))
+		FlxBasic entry = this.GetWave();
+		while (!(entry is Wave))
 		{
-			if (flxBasic is EnemyLimit)
+			if (entry is EnemyLimit)
 			{
-				bool flag = false;
+				bool typeAlreadyLimited = false;
 				for (int i = 0; i < this.enemyLimits.Count; i++)
 				{
 					EnemyLimit enemyLimit = this.enemyLimits[i];
-					EnemyLimit y = flxBasic as EnemyLimit;
+					EnemyLimit newLimit = entry as EnemyLimit;
 					// A limit for a type that is already known only updates its cap, so
 					// enemyLimits holds at most one entry per type.
-					if (enemyLimit.type == y.type)
+					if (enemyLimit.type == newLimit.type)
 					{
-						flag = true;
-						enemyLimit.maxLimit = y.maxLimit;
+						typeAlreadyLimited = true;
+						enemyLimit.maxLimit = newLimit.maxLimit;
 					}
 				}
-				if (!flag)
+				if (!typeAlreadyLimited)
 				{
-					this.enemyLimits.Add(flxBasic as EnemyLimit);
+					this.enemyLimits.Add(entry as EnemyLimit);
 				}
 			}
-			else if (flxBasic is EnemyFactory)
+			else if (entry is EnemyFactory)
 			{
-				this.enemyFactories.Add(flxBasic as EnemyFactory);
-				EnemyFactory enemyFactory = flxBasic as EnemyFactory;
+				this.enemyFactories.Add(entry as EnemyFactory);
+				EnemyFactory enemyFactory = entry as EnemyFactory;
 				enemyFactory.reset();
 				// A factory that does not stop normal spawning forces both timers just below zero,
 				// so spawning resumes on the next update.
@@ -905,21 +905,21 @@ public class Level : FlxGroup
 			}
 			else
 			{
-				if (flxBasic is EnemyList)
+				if (entry is EnemyList)
 				{
-					EnemyList enemyList = flxBasic as EnemyList;
+					EnemyList enemyList = entry as EnemyList;
 					this.addEnemySet(enemyList.list);
 				}
 				else
 				{
 					// Any other entry is cast to a list of spawn types, so only EnemyList or
 					// List<object> values may be queued here.
-					this.addEnemySet((List<object>)(object)flxBasic);
+					this.addEnemySet((List<object>)(object)entry);
 				}
 			}
-			flxBasic = this.GetWave();
+			entry = this.GetWave();
 		}
-		return flxBasic;
+		return entry;
 	}
 
 	public virtual void enemyKilledSignal(Enemy enemy)
@@ -986,12 +986,12 @@ public class Level : FlxGroup
 		if (this.spawnAmmoTimer < 0f)
 		{
 			this.spawnAmmoTimer = 2f + randomRange(0f, 2f);
-			float num = UMath.random() * 360f;
-			int num2 = 3;
-			float num3 = 10f;
-			float num4 = FlxG.center + lengthdir_x(FlxG.center - 40f, num);
-			float num5 = FlxG.center + lengthdir_y(FlxG.center - 40f, num);
-			for (int i = 0; i < num2; i++)
+			float ringAngle = UMath.random() * 360f;
+			int ammoCount = 3;
+			float boxDistance = 10f;
+			float ringPointX = FlxG.center + lengthdir_x(FlxG.center - 40f, ringAngle);
+			float ringPointY = FlxG.center + lengthdir_y(FlxG.center - 40f, ringAngle);
+			for (int i = 0; i < ammoCount; i++)
 			{
 				Ammo ammo = game.ammoBoxes.recycleFromThis(0);
 				if (!ammo._constructed)
@@ -999,8 +999,8 @@ public class Level : FlxGroup
 					ammo.Construct();
 				}
 				ammo.reset();
-				ammo.setPositionOfAmmo(num4 + lengthdir_x(num3, num + (float)i * (360f / (float)num2)), num5 + lengthdir_y(num3, num + (float)i * (360f / (float)num2)));
-				num3 += UMath.random() * 5f;
+				ammo.setPositionOfAmmo(ringPointX + lengthdir_x(boxDistance, ringAngle + (float)i * (360f / (float)ammoCount)), ringPointY + lengthdir_y(boxDistance, ringAngle + (float)i * (360f / (float)ammoCount)));
+				boxDistance += UMath.random() * 5f;
 			}
 		}
 	}
@@ -1080,21 +1080,14 @@ public class Level : FlxGroup
 	/// </summary>
 	protected void resetAllGoalConditions()
 	{
-		Level level = this;
-		bool flag = false;
-		this.reduceProgressWhenAllyDies = flag;
-		flag = flag;
-		this.resetProgressWhenAllyDies = flag;
-		flag = flag;
-		this.resetProgressWhenUseOverdrive = flag;
-		level.resetProgressWhenTowerDestroyed = (flag = flag);
-		flag = flag;
-		this.resetProgressWhenShooting = flag;
-		flag = flag;
-		this.resetProgressWhenNotShooting = flag;
-		flag = flag;
-		this.resetProgressWhenHit = flag;
-		this.resetProgressWhenAllyDies = flag;
+		this.reduceProgressWhenAllyDies = false;
+		this.resetProgressWhenAllyDies = false;
+		this.resetProgressWhenUseOverdrive = false;
+		this.resetProgressWhenTowerDestroyed = false;
+		this.resetProgressWhenShooting = false;
+		this.resetProgressWhenNotShooting = false;
+		this.resetProgressWhenHit = false;
+		this.resetProgressWhenAllyDies = false;
 	}
 
 	/// <summary>
@@ -1282,7 +1275,7 @@ public class Level : FlxGroup
 				}
 			}
 		}
-		float num = this.wave.spawnSpeed;
+		float waveSpawnSpeed = this.wave.spawnSpeed;
 		if (!this.wave.isPeak)
 		{
 			// Normal waves slow down when health is low: full health gives 1, empty health gives
@@ -1291,55 +1284,55 @@ public class Level : FlxGroup
 			this.balanceSpawnSpeedMulti *= scaleclamp(this.totalDamageReceivedInLevel, 0f, 200f, 1f, 0.8f);
 			// Being ahead of schedule speeds spawning up. A completion-to-time ratio of 0.8 or
 			// less gives 1, and 1.25 or more gives 1.25.
-			float num2 = scaleclamp(this.percentageComplete / (this.timePassed / this.totalLevelTime), 0.8f, 1.25f, 1f, 1.25f);
-			this.balanceSpawnSpeedMulti *= num2;
-			int num3 = 0;
-			if (num2 > 1.2f)
+			float aheadOfScheduleMultiplier = scaleclamp(this.percentageComplete / (this.timePassed / this.totalLevelTime), 0.8f, 1.25f, 1f, 1.25f);
+			this.balanceSpawnSpeedMulti *= aheadOfScheduleMultiplier;
+			int enemyCapReduction = 0;
+			if (aheadOfScheduleMultiplier > 1.2f)
 			{
-				num3--;
+				enemyCapReduction--;
 			}
 			if (player.health < 33f || this.totalDamageReceivedInLevel > 100f)
 			{
-				num3++;
+				enemyCapReduction++;
 			}
-			num3 = 0;
+			enemyCapReduction = 0;
 			// Once the live difficulty reaches the wave's cap plus the loop count, the spawn rate
 			// drops to 0.24, or to 0.4 on timed levels.
-			if ((float)this.currentDifficulty >= (float)this.wave.maxEnemiesLimit + (float)this.waveLoopsCounter - (float)num3)
+			if (this.currentDifficulty >= this.wave.maxEnemiesLimit + (float)this.waveLoopsCounter - (float)enemyCapReduction)
 			{
 				if (!this.isTimedLevel)
 				{
-					num *= 0.24f;
+					waveSpawnSpeed *= 0.24f;
 				}
 				else
 				{
-					num *= 0.4f;
+					waveSpawnSpeed *= 0.4f;
 				}
 			}
 		}
 		else
 		{
-			int num4 = 0;
+			int enemyCapReduction = 0;
 			if (player.health < 33f)
 			{
-				num4++;
+				enemyCapReduction++;
 			}
 			if (this.totalDamageReceivedInLevel > 80f)
 			{
-				num4++;
+				enemyCapReduction++;
 			}
-			num4 = 0;
-			if ((float)this.currentDifficulty >= (float)this.wave.maxEnemiesLimit + (float)this.waveLoopsCounter - (float)num4)
+			enemyCapReduction = 0;
+			if (this.currentDifficulty >= this.wave.maxEnemiesLimit + (float)this.waveLoopsCounter - (float)enemyCapReduction)
 			{
-				num *= 0.25f;
+				waveSpawnSpeed *= 0.25f;
 			}
 		}
-		bool flag = true;
+		bool canSpawn = true;
 		if (this.isTesting && enemies.countLiving() > 0)
 		{
-			flag = false;
+			canSpawn = false;
 		}
-		if (!flag)
+		if (!canSpawn)
 		{
 			return;
 		}
@@ -1370,8 +1363,8 @@ public class Level : FlxGroup
 			if (this.allowEnemySpawning())
 			{
 				// The timer only drains while the player is alive. The final rate is the product
-				// of all the speed multipliers, including the wave rate num.
-				this.spawnTimer -= 0.8f * player.upgradeSpawningMulti * this.balanceSpawnSpeedMulti * this.extraSpawnSpeedMulti * this.globalSpawnSpeedMulti * (this.levelSpawnSpeedMulti + this.comboLevelSpawnSpeedMulti) * num * num5 * timeElapsed;
+				// of all the speed multipliers, including the wave rate waveSpawnSpeed.
+				this.spawnTimer -= 0.8f * player.upgradeSpawningMulti * this.balanceSpawnSpeedMulti * this.extraSpawnSpeedMulti * this.globalSpawnSpeedMulti * (this.levelSpawnSpeedMulti + this.comboLevelSpawnSpeedMulti) * waveSpawnSpeed * num5 * timeElapsed;
 			}
 		}
 		if (this.spawnTimer <= 0f)
@@ -1416,7 +1409,7 @@ public class Level : FlxGroup
 		this.forceGoalText = forceGoalText;
 		if (resetMenuProgress && game.menu != null)
 		{
-			GoalType goalType2 = GoalType.TASKS;
+			GoalType panelGoalType = GoalType.TASKS;
 			if (!this.isTutorial)
 			{
 				// After three tasks, score mode shows the leaderboard-climb goal style instead of
@@ -1425,11 +1418,11 @@ public class Level : FlxGroup
 				{
 					if (Level.isScoreMode)
 					{
-						goalType2 = GoalType.CLIMB_LEADERBOARDS;
+						panelGoalType = GoalType.CLIMB_LEADERBOARDS;
 					}
 				}
 			}
-			this.showGoalOnTop(true, resetMenuProgress, goalType2);
+			this.showGoalOnTop(true, resetMenuProgress, panelGoalType);
 		}
 		this.DCTforceGoalText = forceGoalText;
 		this.sinceSetGoalTextWasSetLastTimeTimer = 0f;
@@ -1448,7 +1441,7 @@ public class Level : FlxGroup
 	{
 		if (this.boss != null)
 		{
-			this.currentProgressOfGoal = 1f - (float)this.boss.health / this.boss.startHealth;
+			this.currentProgressOfGoal = 1f - this.boss.health / this.boss.startHealth;
 		}
 		else
 		{
@@ -1466,7 +1459,7 @@ public class Level : FlxGroup
 		{
 			this.lastProgressValue = this.currentProgressOfGoal;
 		}
-		float num = this.goalCondition;
+		float goalTarget = this.goalCondition;
 		if (this.goalType == Level.GOAL_KILL_ALL)
 		{
 			this.currentProgressOfGoal = this.enemiesKilled;
@@ -1493,7 +1486,7 @@ public class Level : FlxGroup
 		}
 		else if (this.goalType == Level.GOAL_RAISE_COMBO)
 		{
-			this.currentProgressOfGoal = (float)player.combo;
+			this.currentProgressOfGoal = player.combo;
 		}
 		else if (this.goalType == Level.GOAL_REDUCE_COMBO_WITH_GODMODE)
 		{
@@ -1520,7 +1513,7 @@ public class Level : FlxGroup
 			// Score goals count only the score made since goalScoreReduction. The target is
 			// lowered by the same amount, so the fraction covers this step alone.
 			this.currentProgressOfGoal = (float)(saveData.levelScore - this.goalScoreReduction);
-			num -= (float)this.goalScoreReduction;
+			goalTarget -= (float)this.goalScoreReduction;
 		}
 		else if (this.goalType == Level.GOAL_BLOW_OFF_POISON)
 		{
@@ -1532,7 +1525,7 @@ public class Level : FlxGroup
 		}
 		else if (this.goalType == Level.GOAL_USE_SPECIAL)
 		{
-			this.currentProgressOfGoal = (float)game.player.propeler.totalSpecialUsed;
+			this.currentProgressOfGoal = game.player.propeler.totalSpecialUsed;
 		}
 		else if (this.goalType == Level.GOAL_FILL_SPECIAL)
 		{
@@ -1551,10 +1544,10 @@ public class Level : FlxGroup
 		// The cheat flag completes the current goal once, then clears itself.
 		if (this.autoCompleteFlag)
 		{
-			this.currentProgressOfGoal = num;
+			this.currentProgressOfGoal = goalTarget;
 			this.autoCompleteFlag = false;
 		}
-		if (this.currentProgressOfGoal >= num)
+		if (this.currentProgressOfGoal >= goalTarget)
 		{
 			this.endOfProgressHandler();
 		}
@@ -1562,7 +1555,7 @@ public class Level : FlxGroup
 		{
 			 // With a goalCondition of zero and progress below it, this division has no finite
 			 // result.
-			 return this.currentProgressOfGoal / num;
+			 return this.currentProgressOfGoal / goalTarget;
 		}
 		return 1f;
 	}
@@ -1597,19 +1590,19 @@ public class Level : FlxGroup
 		this.starsCollected = 3;
 		this.totalStarsRecord = 3;
 
-		int num = saveData.read<int>(SaveData.MAX_SURVIVAL_LEVEL_REACHED + Level.buttonName);
+		int startSurvivalLevel = saveData.read<int>(SaveData.MAX_SURVIVAL_LEVEL_REACHED + Level.buttonName);
 		// This setting restarts at step 3 whatever step was saved.
 		if (Const.SCORE_MODE_ALWAYS_STARTS_FROM_FIRST_CROWN)
 		{
-			num = 3;
+			startSurvivalLevel = 3;
 		}
-		this.survivalLevel = (this.goalsCompletedCount = (this.tasksCompletedCount = num));
-		int num2 = saveData.read<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName);
-		saveData.levelScore = (this.lastSurvivalScore = num2);
+		this.survivalLevel = (this.goalsCompletedCount = (this.tasksCompletedCount = startSurvivalLevel));
+		int savedScoreTarget = saveData.read<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName);
+		saveData.levelScore = (this.lastSurvivalScore = savedScoreTarget);
 		game.menu.scoreText.text = Convert.ToString(saveData.levelScore);
 		log(new object[]
 		{
-			num2,
+			savedScoreTarget,
 			"maxsurvival reached"
 		});
 		this.calculateDifficulty();
@@ -1618,10 +1611,10 @@ public class Level : FlxGroup
 		{
 			this.createLeaderboard();
 		}
-		int num3 = this.calculateCurrentSurvivalScore(0, 0);
-		this.setGoal(Level.GOAL_SCORE, (float)num3, false, this.getLeaderboardsGoalTargetText());
+		int scoreTarget = this.calculateCurrentSurvivalScore(0, 0);
+		this.setGoal(Level.GOAL_SCORE, (float)scoreTarget, false, this.getLeaderboardsGoalTargetText());
 		game.menu.ResetProgress(TXT.Get(TXT.CLIMB_THE_LEADERBOARDS), 12);
-		this.lastSurvivalScore = num3;
+		this.lastSurvivalScore = scoreTarget;
 		this.goalScoreReduction = saveData.levelScore;
 	}
 
@@ -1641,23 +1634,21 @@ public class Level : FlxGroup
 	/// </summary>
 	private int calculateCurrentSurvivalScore(int add = 0, int fix = 0)
 	{
-		int num = this.lastSurvivalScore;
-		int num2 = Level.scoreStep;
-		int num3 = this.survivalLevel + fix;
+		int step = this.survivalLevel + fix;
 		// A positive add ignores survivalLevel and starts from step 3. The loop then adds add
 		// further steps, each larger by one scoreStep.
 		if (add > 0)
 		{
-			num3 = 3;
+			step = 3;
 		}
 		// Example with add = 7, lastSurvivalScore 0 and scoreStep 50000: the base is 50000, and
 		// the loop adds 50000 * (1 + 2 + ... + 7) = 1400000, giving 1450000.
-		int num4 = num + num2 * (num3 - 2);
+		int targetScore = this.lastSurvivalScore + Level.scoreStep * (step - 2);
 		if (add > 0)
 		{
 			for (int i = 0; i < add; i++)
 			{
-				num4 += num2 * (num3 + i - 2);
+				targetScore += Level.scoreStep * (step + i - 2);
 			}
 		}
 		log(new object[]
@@ -1665,10 +1656,10 @@ public class Level : FlxGroup
 			"TESTING SURVIVAL MAX SCORE",
 			this.survivalLevel,
 			this.lastSurvivalScore,
-			num4,
+			targetScore,
 			Level.scoreStep
 		});
-		return num4;
+		return targetScore;
 	}
 
 	/// <summary>
@@ -1678,12 +1669,12 @@ public class Level : FlxGroup
 	/// </summary>
 	public string getLeaderboardsGoalTargetText()
 	{
-		int num = this.calculateCurrentSurvivalScore(0, 0);
-		this.targetLeaderboardScore = num;
-		this.targetLeaderboardResultData = this.leaderboardData.GetResultDataByRankBelowTargetScore(num);
+		int targetScore = this.calculateCurrentSurvivalScore(0, 0);
+		this.targetLeaderboardScore = targetScore;
+		this.targetLeaderboardResultData = this.leaderboardData.GetResultDataByRankBelowTargetScore(targetScore);
 		// The target entry's score is overwritten with the computed target, so the shown number
 		// matches the goal.
-		this.targetLeaderboardResultData.score = num;
+		this.targetLeaderboardResultData.score = targetScore;
 		log(new object[]
 		{
 			" leaderboard data ",
@@ -1702,7 +1693,7 @@ public class Level : FlxGroup
 					"\n",
 					TXT.Get(TXT.CLIMB_LEADERBOARDS_GOAL_TEXT_PART_2),
 					"\n",
-					num.ToString(),
+					targetScore.ToString(),
 					" ",
 					TXT.Get(TXT.CLIMB_LEADERBOARDS_GOAL_TEXT_PART_3)
 				});
@@ -1713,7 +1704,7 @@ public class Level : FlxGroup
 				{
 					TXT.Get(TXT.GOAL_TEXT_GET_SCORE_PART_1),
 					" ",
-					num.ToString(),
+					targetScore.ToString(),
 					" ",
 					TXT.Get(TXT.GOAL_TEXT_GET_SCORE_PART_2)
 				});
@@ -1725,12 +1716,12 @@ public class Level : FlxGroup
 			{
 				TXT.Get(TXT.CLIMB_LEADERBOARDS_GOAL_TEXT_BEAT_OWN_RECORD_PART_1),
 				"\n",
-				num.ToString(),
+				targetScore.ToString(),
 				" ",
 				TXT.Get(TXT.CLIMB_LEADERBOARDS_GOAL_TEXT_BEAT_OWN_RECORD_PART_2)
 			});
 		}
-		this.wantedTargetScore = num;
+		this.wantedTargetScore = targetScore;
 		return this.targetLeaderboardResultText;
 	}
 
@@ -1852,9 +1843,9 @@ public class Level : FlxGroup
 		// only when the step beats the stored one.
 		if (Level._level.tasksCompletedCount == 3)
 		{
-			int num = saveData.read<int>(SaveData.MAX_SURVIVAL_LEVEL_REACHED + Level.buttonName);
-			int num2 = saveData.read<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName);
-			if (this.survivalLevel > num)
+			int maxSurvivalLevelReached = saveData.read<int>(SaveData.MAX_SURVIVAL_LEVEL_REACHED + Level.buttonName);
+			int maxScoreTargetAchieved = saveData.read<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName);
+			if (this.survivalLevel > maxSurvivalLevelReached)
 			{
 				saveData.save<int>(SaveData.MAX_SURVIVAL_LEVEL_REACHED + Level.buttonName, this.survivalLevel);
 				saveData.save<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName, UMath.round(this.goalCondition));
@@ -1873,8 +1864,8 @@ public class Level : FlxGroup
 		if (this.survivalLevel == 2)
 		{
 			this.setGoal(Level.GOAL_SCORE, (float)Level.starScore3, true, string.Empty);
-			int num3 = saveData.read<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName);
-			if (Level.starScore3 > num3)
+			int maxScoreTargetAchieved = saveData.read<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName);
+			if (Level.starScore3 > maxScoreTargetAchieved)
 			{
 				saveData.save<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName, Level.starScore3);
 			}
@@ -1882,16 +1873,16 @@ public class Level : FlxGroup
 		else if (this.survivalLevel > 2)
 		{
 			Level._level.leaderboardsRankingTaskCompletedCount++;
-			int num4 = saveData.read<int>(SaveData.MAX_SURVIVAL_LEVEL_REACHED + Level.buttonName);
-			int num5 = saveData.read<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName);
-			if (this.survivalLevel > num4)
+			int maxSurvivalLevelReached = saveData.read<int>(SaveData.MAX_SURVIVAL_LEVEL_REACHED + Level.buttonName);
+			int maxScoreTargetAchieved = saveData.read<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName);
+			if (this.survivalLevel > maxSurvivalLevelReached)
 			{
 				saveData.save<int>(SaveData.MAX_SURVIVAL_LEVEL_REACHED + Level.buttonName, this.survivalLevel);
 				saveData.save<int>(SaveData.MAX_SURVIVAL_SCORETARGET_ACHIEVED + Level.buttonName, UMath.round(this.goalCondition));
 			}
-			int num6 = this.calculateCurrentSurvivalScore(0, 0);
-			this.setGoal(Level.GOAL_SCORE, (float)num6, true, this.getLeaderboardsGoalTargetText());
-			this.lastSurvivalScore = num6;
+			int scoreTarget = this.calculateCurrentSurvivalScore(0, 0);
+			this.setGoal(Level.GOAL_SCORE, (float)scoreTarget, true, this.getLeaderboardsGoalTargetText());
+			this.lastSurvivalScore = scoreTarget;
 			// The new goal counts from the current score, because checkGoal subtracts
 			// goalScoreReduction.
 			this.goalScoreReduction = saveData.levelScore;
@@ -1904,28 +1895,28 @@ public class Level : FlxGroup
 			{
 				this.showNextWaveTransitionEffects(TXT.Get(TXT.ENEMIES_RANK_UP) + "\nSCORE X" + Convert.ToString(this.survivalLevel + 1));
 			}
-			int num7 = saveData.read<int>(SaveData.HIGHSCORE_STARS_COUNT + Level.buttonName);
+			int storedCrowns = saveData.read<int>(SaveData.HIGHSCORE_STARS_COUNT + Level.buttonName);
 			// Crowns equal the step minus 3, capped at Const.MAX_STARS_PER_LEVEL. At step 6 with 1
 			// crown stored, 3 crowns are earned and 2 are added to the totals.
-			int num8 = this.survivalLevel - 3;
+			int earnedCrowns = this.survivalLevel - 3;
 			// The gain is taken before the cap is applied, so it uses the uncapped count.
-			int num9 = num8 - num7;
-			if (num8 > Const.MAX_STARS_PER_LEVEL)
+			int crownsGained = earnedCrowns - storedCrowns;
+			if (earnedCrowns > Const.MAX_STARS_PER_LEVEL)
 			{
-				num8 = Const.MAX_STARS_PER_LEVEL;
+				earnedCrowns = Const.MAX_STARS_PER_LEVEL;
 			}
-			int num10 = saveData.read<int>(SaveData.TOTAL_STARS);
-			if (num8 > num7)
+			int totalStars = saveData.read<int>(SaveData.TOTAL_STARS);
+			if (earnedCrowns > storedCrowns)
 			{
-				this.starsGainedInThisRun += num9;
-				saveData.save<int>(SaveData.HIGHSCORE_STARS_COUNT + Level.buttonName, num8);
-				saveData.save<int>(SaveData.TOTAL_STARS, num10 + num9);
+				this.starsGainedInThisRun += crownsGained;
+				saveData.save<int>(SaveData.HIGHSCORE_STARS_COUNT + Level.buttonName, earnedCrowns);
+				saveData.save<int>(SaveData.TOTAL_STARS, totalStars + crownsGained);
 			}
-			if (num8 >= 5)
+			if (earnedCrowns >= 5)
 			{
 				Achievements.SendAchievement(Achievements.ACHIEVEMENT_CROWNS_5_ANY);
 			}
-			if (num10 + num9 >= 25)
+			if (totalStars + crownsGained >= 25)
 			{
 				Achievements.SendAchievement(Achievements.ACHIEVEMENT_CROWNS_25);
 			}
@@ -2137,7 +2128,7 @@ public class Level : FlxGroup
 			this.goalText = TXT.Get(TXT.GOAL_TEXT_KILL_WITH_OVERDRIVE);
 			this.goalVoices.Add(new Func<AudioSource>(Voices.PlayVoiceGoalDestroyEnemiesWithOverdrive));
 		}
-		string str = "\n";
+		string lineBreak = "\n";
 		this.goalText += this.addAtEndOfGoalText;
 		if (this.forceGoalText != string.Empty)
 		{
@@ -2153,41 +2144,41 @@ public class Level : FlxGroup
 			}
 			if (this.resetProgressWhenShooting)
 			{
-				this.goalText = this.goalText + str + TXT.Get(TXT.GOAL_TEXT_CONDITION_WITHOUT_SHOOTING);
+				this.goalText = this.goalText + lineBreak + TXT.Get(TXT.GOAL_TEXT_CONDITION_WITHOUT_SHOOTING);
 				this.goalVoices.Add(new Func<AudioSource>(Voices.PlayVoiceGoalWithoutShooting));
 			}
 			if (this.resetProgressWhenNotShooting)
 			{
-				this.goalText = this.goalText + str + TXT.Get(TXT.GOAL_TEXT_CONDITION_WHILE_SHOOTING_NON_STOP);
+				this.goalText = this.goalText + lineBreak + TXT.Get(TXT.GOAL_TEXT_CONDITION_WHILE_SHOOTING_NON_STOP);
 				this.goalVoices.Add(new Func<AudioSource>(Voices.PlayVoiceGoalWhileShootingNonStop));
 			}
 			if (this.resetProgressWhenAllyDies)
 			{
-				this.goalText = this.goalText + str + TXT.Get(TXT.GOAL_TEXT_CONDITION_WITHOUT_SINGLE_ALLY_DEAD);
+				this.goalText = this.goalText + lineBreak + TXT.Get(TXT.GOAL_TEXT_CONDITION_WITHOUT_SINGLE_ALLY_DEAD);
 			}
 			if (this.resetProgressWhenTowerDestroyed)
 			{
-				this.goalText = this.goalText + str + TXT.Get(TXT.GOAL_TEXT_CONDITION_WITHOUT_DESTROYING_TOWERS);
+				this.goalText = this.goalText + lineBreak + TXT.Get(TXT.GOAL_TEXT_CONDITION_WITHOUT_DESTROYING_TOWERS);
 			}
 			if (this.resetProgressWhenHit)
 			{
-				this.goalText = this.goalText + str + TXT.Get(TXT.GOAL_TEXT_CONDITION_RESET_WHEN_HIT);
+				this.goalText = this.goalText + lineBreak + TXT.Get(TXT.GOAL_TEXT_CONDITION_RESET_WHEN_HIT);
 				this.goalVoices.Add(new Func<AudioSource>(Voices.PlayVoiceGoalWithoutLosingLife));
 			}
 			if (this.resetProgressWhenUseOverdrive)
 			{
-				this.goalText = this.goalText + str + TXT.Get(TXT.GOAL_TEXT_CONDITION_WITHOUT_USING_OVERDRIVE);
+				this.goalText = this.goalText + lineBreak + TXT.Get(TXT.GOAL_TEXT_CONDITION_WITHOUT_USING_OVERDRIVE);
 				this.goalVoices.Add(new Func<AudioSource>(Voices.PlayVoiceGoalWithoutUsingOverdrive));
 			}
 			if (this.reduceProgressWhenAllyDies)
 			{
 				if (this.goalType == Level.GOAL_SAVE_PUSSIES)
 				{
-					this.goalText = this.goalText + str + TXT.Get(TXT.GOAL_TEXT_CONDITION_DONT_ALLOW_ALIES_TO_DIE_WHEN_SAVING_ALLIES);
+					this.goalText = this.goalText + lineBreak + TXT.Get(TXT.GOAL_TEXT_CONDITION_DONT_ALLOW_ALIES_TO_DIE_WHEN_SAVING_ALLIES);
 				}
 				else
 				{
-					this.goalText = this.goalText + str + TXT.Get(TXT.GOAL_TEXT_CONDITION_DONT_ALLOW_ALIES_TO_DIE_WHEN_OTHER_GOALS_ACTIVE);
+					this.goalText = this.goalText + lineBreak + TXT.Get(TXT.GOAL_TEXT_CONDITION_DONT_ALLOW_ALIES_TO_DIE_WHEN_OTHER_GOALS_ACTIVE);
 				}
 			}
 		}
@@ -2328,11 +2319,11 @@ public class Level : FlxGroup
 			if (enemyType == enemyLimit.type)
 			{
 				FlxTypedGroup<Enemy> group = enemies;
-				int num = (int)group.GetType().GetMethod("countLivingOfType").MakeGenericMethod(new System.Type[]
+				int livingCount = (int)group.GetType().GetMethod("countLivingOfType").MakeGenericMethod(new System.Type[]
 				{
 					enemyType
 				}).Invoke(group, null);
-				if (num >= enemyLimit.maxLimit)
+				if (livingCount >= enemyLimit.maxLimit)
 				{
 					bool result = true;
 					return result;
@@ -2373,11 +2364,11 @@ public class Level : FlxGroup
 				if (this.wave.enemiesToSpawn < 1.2f && rndElement == enemyLimit.type)
 				{
 					FlxTypedGroup<Enemy> group = enemies;
-					int num = (int)group.GetType().GetMethod("countLivingOfType").MakeGenericMethod(new System.Type[]
+					int livingCount = (int)group.GetType().GetMethod("countLivingOfType").MakeGenericMethod(new System.Type[]
 					{
 						type
 					}).Invoke(group, null);
-					if (num >= enemyLimit.maxLimit)
+					if (livingCount >= enemyLimit.maxLimit)
 					{
 						// When a type is capped, the timer is left just below zero so the next
 						// frame tries again with another pick, instead of waiting a full interval.
@@ -2392,14 +2383,14 @@ public class Level : FlxGroup
 		{
 			// Factory picks act as templates: a fresh factory is built from their settings, so the
 			// shared template is never run itself.
-			EnemyFactory enemyFactory = rndElement as EnemyFactory;
-			EnemyFactory enemyFactory2 = null;
-			if (enemyFactory is EnemyFactory)
+			EnemyFactory templateFactory = rndElement as EnemyFactory;
+			EnemyFactory newFactory = null;
+			if (templateFactory is EnemyFactory)
 			{
-				enemyFactory2 = FlxNew.Create<EnemyFactory>(false);
+				newFactory = FlxNew.Create<EnemyFactory>(false);
 			}
-			enemyFactory2.Construct(enemyFactory.enemyType, enemyFactory.numberOfEnemiesToSpawn, enemyFactory.spawnDelay, enemyFactory.spawnFromSameSpot, enemyFactory.stopNormalSpawn, enemyFactory.spawnRadius, null, -1000f, null);
-			this.enemyFactories.Add(enemyFactory2);
+			newFactory.Construct(templateFactory.enemyType, templateFactory.numberOfEnemiesToSpawn, templateFactory.spawnDelay, templateFactory.spawnFromSameSpot, templateFactory.stopNormalSpawn, templateFactory.spawnRadius, null, -1000f, null);
+			this.enemyFactories.Add(newFactory);
 		}
 		// Every spawn restarts the interval at 1. The spawn rate in update scales how fast this
 		// drains.
@@ -2427,10 +2418,10 @@ public class Level : FlxGroup
 			{
 				if (this.lastSpawnSpot != null && enemy.waterZone == null)
 				{
-					float num = PH.angleTowards(FlxG.center, FlxG.center, this.lastSpawnSpot.x, this.lastSpawnSpot.y) + 180f + randomRange(70f, -70f);
-					float num2 = 20f + UMath.random() * 40f;
-					enemy._x = this.lastSpawnSpot.x + lengthdir_x(num2, num);
-					enemy._y = this.lastSpawnSpot.y + lengthdir_y(num2, num);
+					float spawnAngle = PH.angleTowards(FlxG.center, FlxG.center, this.lastSpawnSpot.x, this.lastSpawnSpot.y) + 180f + randomRange(70f, -70f);
+					float spawnDistance = 20f + UMath.random() * 40f;
+					enemy._x = this.lastSpawnSpot.x + lengthdir_x(spawnDistance, spawnAngle);
+					enemy._y = this.lastSpawnSpot.y + lengthdir_y(spawnDistance, spawnAngle);
 				}
 				else
 				{
@@ -2465,8 +2456,8 @@ public class Level : FlxGroup
 		{
 			for (int i = 0; i < this.startWaves.Count; i++)
 			{
-				FlxBasic flxBasic = this.startWaves[i];
-				flxBasic.reset();
+				FlxBasic startWave = this.startWaves[i];
+				startWave.reset();
 			}
 			this.waves = this.startWaves.copy<FlxBasic>();
 			return;
@@ -2722,13 +2713,13 @@ public class Level : FlxGroup
 		}
 		if (enemyType == typeof(LaserSubmarineArmored))
 		{
-			LaserSubmarineArmored laserSubmarineArmored2 = LaserSubmarineArmored.group.recycleFromThis(0);
-			if (!laserSubmarineArmored2._constructed)
+			LaserSubmarineArmored laserSubmarineArmored = LaserSubmarineArmored.group.recycleFromThis(0);
+			if (!laserSubmarineArmored._constructed)
 			{
-				laserSubmarineArmored2.Construct();
+				laserSubmarineArmored.Construct();
 			}
-			laserSubmarineArmored2.reset();
-			return laserSubmarineArmored2;
+			laserSubmarineArmored.reset();
+			return laserSubmarineArmored;
 		}
 		if (enemyType == typeof(SoldierSwimmerArmored))
 		{
@@ -3231,11 +3222,10 @@ public class Level : FlxGroup
 
 	public void spawnFormation(System.Type _enemyFormation)
 	{
-		FlxGroup flxGroup = game.enemyFormations;
-		EnemyFormation enemyFormation = flxGroup.GetType().GetMethod("recycle").MakeGenericMethod(new System.Type[]
+		EnemyFormation enemyFormation = game.enemyFormations.GetType().GetMethod("recycle").MakeGenericMethod(new System.Type[]
 		{
 			_enemyFormation
-		}).Invoke(flxGroup, null) as EnemyFormation;
+		}).Invoke(game.enemyFormations, null) as EnemyFormation;
 		enemyFormation.reset();
 	}
 
