@@ -142,8 +142,8 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 				// Extra airships equal bossCounter / 2, using integer division. For bossCounter 0
 				// or 1 the loop does not run, so the division by bossCounter below never sees
 				// zero. Example: bossCounter 4 gives 2 extras with 90 / 4 = 22.5 health each.
-				int val = bossCounter / 2;
-				for (int i = 0; i < val; i++)
+				int extraAirshipCount = bossCounter / 2;
+				for (int i = 0; i < extraAirshipCount; i++)
 				{
 					Enemy enemy = spawnEnemy(typeof(ZepelinBig), false);
 					(enemy as ZepelinBig).difficulty = 0f;
@@ -201,8 +201,8 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 		if (spawnAllyTimer > 0.03f)
 		{
 			spawnAllyTimer -= 0.03f;
-			float num = 140f;
-			float num2 = 80f;
+			float edgeMargin = 140f;
+			float targetInset = 80f;
 			Ally ally = game.basicAllias.recycleFromThis(0);
 			// Recycled allies may never have been constructed, so Construct must run before reset.
 			if (!ally._constructed)
@@ -214,30 +214,30 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			ally.haveSwimoutTarget = true;
 			if (allySide == 0)
 			{
-				ally._x = randomRange(num, FlxG.height - num);
+				ally._x = randomRange(edgeMargin, FlxG.height - edgeMargin);
 				ally._y = FlxG.height + ally.height;
 				ally.targetX = ally._x;
-				ally.targetY = FlxG.height - num2;
+				ally.targetY = FlxG.height - targetInset;
 			}
 			else if (allySide == 1)
 			{
-				ally._x = randomRange(num, FlxG.height - num);
+				ally._x = randomRange(edgeMargin, FlxG.height - edgeMargin);
 				ally._y = -ally.height;
 				ally.targetX = ally._x;
-				ally.targetY = num2;
+				ally.targetY = targetInset;
 			}
 			else if (allySide == 2)
 			{
 				ally._x = -ally.width;
-				ally._y = randomRange(num, FlxG.height - num);
-				ally.targetX = num2;
+				ally._y = randomRange(edgeMargin, FlxG.height - edgeMargin);
+				ally.targetX = targetInset;
 				ally.targetY = ally._y;
 			}
 			else if (allySide == 3)
 			{
 				ally._x = FlxG.height + ally.width;
-				ally._y = randomRange(num, FlxG.height - num);
-				ally.targetX = FlxG.height - num2;
+				ally._y = randomRange(edgeMargin, FlxG.height - edgeMargin);
+				ally.targetX = FlxG.height - targetInset;
 				ally.targetY = ally._y;
 			}
 			// After more than 50 counted saves, a new spawn edge is drawn from allySides and the
@@ -264,8 +264,8 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 				// 2.7 at 90% progress or more. It then drains at nukeTankSpawnSpeed per second.
 				spawnCamerasTimer = 6f * scaleclamp(getGoalProgress(), 0f, 0.9f, 0.9f, 0.45f);
 				spawnPeakCamerasCounter--;
-				int num = 2;
-				bool flag = false;
+				int tankCount = 2;
+				bool isPeakBurst = false;
 				float num2 = FlxG.height * 0.64f;
 				// A peak burst spawns 4 tanks instead of 2 and is followed by a longer 8 second
 				// wait.
@@ -273,12 +273,12 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 				{
 					spawnPeakCamerasCounter = 4;
 					spawnCamerasTimer = 8f;
-					num = 4;
+					tankCount = 4;
 					num2 = FlxG.center;
-					flag = true;
+					isPeakBurst = true;
 				}
 				float initAngle = UMath.random() * 360f;
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < tankCount; i++)
 				{
 					PoisonNukeTank poisonNukeTank = level.spawnEnemy(typeof(PoisonNukeTank), true) as PoisonNukeTank;
 					poisonNukeTank.difficulty = 0f;
@@ -298,117 +298,117 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 		{
 			spawnTanksTimer = 4f;
 			float groupAngle = UMath.random() * 360f;
-			Enemy enemy = null;
-			int num = 1;
-			float num2 = 1f;
+			Enemy previousTank = null;
+			int tankCount = 1;
+			float healthFactor = 1f;
 			if (tankNumberCounter < 2)
 			{
-				num = 2;
-				num2 = 0.75f;
+				tankCount = 2;
+				healthFactor = 0.75f;
 			}
 			else if (tankNumberCounter < 4)
 			{
-				num = 3;
-				num2 = 0.5f;
+				tankCount = 3;
+				healthFactor = 0.5f;
 			}
 			else if (tankNumberCounter < 6)
 			{
-				num = 4;
-				num2 = 0.4f;
+				tankCount = 4;
+				healthFactor = 0.4f;
 			}
 			else if (tankNumberCounter < 9)
 			{
-				num = 6;
-				num2 = 0.3f;
+				tankCount = 6;
+				healthFactor = 0.3f;
 			}
 			else if (tankNumberCounter < 12)
 			{
-				num = 7;
-				num2 = 0.3f;
+				tankCount = 7;
+				healthFactor = 0.3f;
 			}
 			else if (tankNumberCounter < 15)
 			{
-				num = 8;
-				num2 = 0.3f;
+				tankCount = 8;
+				healthFactor = 0.3f;
 			}
 			else if (tankNumberCounter < 18)
 			{
-				num = 9;
-				num2 = 0.3f;
+				tankCount = 9;
+				healthFactor = 0.3f;
 			}
 			else if (tankNumberCounter < 22)
 			{
-				num = 10;
-				num2 = 0.3f;
+				tankCount = 10;
+				healthFactor = 0.3f;
 			}
 			else if (tankNumberCounter < 27)
 			{
-				num = 11;
-				num2 = 0.3f;
+				tankCount = 11;
+				healthFactor = 0.3f;
 			}
 			else if (tankNumberCounter < 32)
 			{
-				num = 12;
-				num2 = 0.3f;
+				tankCount = 12;
+				healthFactor = 0.3f;
 			}
 			else if (tankNumberCounter < 37)
 			{
-				num = 13;
-				num2 = 0.3f;
+				tankCount = 13;
+				healthFactor = 0.3f;
 			}
 			else
 			{
 				// Past 37 convoys, one tank is added for every 4 further convoys. For example,
 				// counter 41 gives 13 + 1 = 14 before the +2 below.
-				num = 13 + UMath.floor((tankNumberCounter - 37) / 4);
-				num2 = 0.3f;
+				tankCount = 13 + UMath.floor((tankNumberCounter - 37) / 4);
+				healthFactor = 0.3f;
 			}
 			// Every size gets 2 more tanks, and every health factor is scaled by 0.75. Counter 0
 			// gives 4 tanks at 0.5625 health factor.
-			num += 2;
-			num2 *= 0.75f;
+			tankCount += 2;
+			healthFactor *= 0.75f;
 			tankNumberCounter++;
-			int num3 = sides.getRndElement(true, false);
-			float num4 = 0f;
-			float num5 = 0f;
+			int spawnSide = sides.getRndElement(true, false);
+			float anchorX = 0f;
+			float anchorY = 0f;
 			int groupEnemyIndex = Enemy.increaseAndGetGroupEnemyIndex();
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < tankCount; i++)
 			{
-				Enemy enemy2 = spawnEnemy(typeof(BasicTank), true);
-				float num6 = 70f;
-				if (num3 == 0)
+				Enemy tank = spawnEnemy(typeof(BasicTank), true);
+				float groupSpacing = 70f;
+				if (spawnSide == 0)
 				{
-					enemy2._x = FlxG.center + randomRange(100f, -100f);
-					enemy2.y = -120f;
+					tank._x = FlxG.center + randomRange(100f, -100f);
+					tank.y = -120f;
 				}
 				else
 				{
-					enemy2._x = FlxG.center + randomRange(100f, -100f);
-					enemy2.y = FlxG.height + 120f;
+					tank._x = FlxG.center + randomRange(100f, -100f);
+					tank.y = FlxG.height + 120f;
 				}
 				// The first tank's position becomes the anchor that later tanks cluster around.
-				if (enemy == null)
+				if (previousTank == null)
 				{
-					num4 = enemy2._x;
-					num5 = enemy2._y;
+					anchorX = tank._x;
+					anchorY = tank._y;
 				}
 				// Health ramps from 1x at survivalLevel 4 or below to 1.3x at level 8 or above.
 				// Example: factor 0.5625 at level 4 gives 1.5 * 0.5625 = 0.84 of startHealth.
-				enemy2.health = 1.5f * enemy2.startHealth * num2 * scaleclamp(survivalLevel, 4f, 8f, 1f, 1.3f);
-				enemy2.enemyGroupIndex = groupEnemyIndex;
-				enemy2.spawnPoint.zoneHeightAdd = enemy2.spawnPoint.zoneWidthAdd = 100f;
-				enemy2.ammoSpawnNumber = 2;
+				tank.health = 1.5f * tank.startHealth * healthFactor * scaleclamp(survivalLevel, 4f, 8f, 1f, 1.3f);
+				tank.enemyGroupIndex = groupEnemyIndex;
+				tank.spawnPoint.zoneHeightAdd = tank.spawnPoint.zoneWidthAdd = 100f;
+				tank.ammoSpawnNumber = 2;
 				// Followers spread within ±63 of the anchor. They copy the previous tank's heading
 				// and speed so the convoy moves together.
-				if (enemy != null)
+				if (previousTank != null)
 				{
-					enemy2._x = num4 + randomRange(num6 * 0.9f, 0f - num6 * 0.9f);
-					enemy2._y = num5 + randomRange(num6 * 0.9f, 0f - num6 * 0.9f);
-					enemy2.direction = enemy.angle;
-					enemy2.angle = enemy2.direction;
-					enemy2.setVelocity(enemy.speed, enemy2.direction);
+					tank._x = anchorX + randomRange(groupSpacing * 0.9f, 0f - groupSpacing * 0.9f);
+					tank._y = anchorY + randomRange(groupSpacing * 0.9f, 0f - groupSpacing * 0.9f);
+					tank.direction = previousTank.angle;
+					tank.angle = tank.direction;
+					tank.setVelocity(previousTank.speed, tank.direction);
 				}
-				enemy = enemy2;
+				previousTank = tank;
 			}
 		}
 	}
@@ -555,7 +555,7 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 		setWeather();
 		clearWaves();
 		// Difficulty step grows by one every 3 survival levels, starting at 3.
-		int num = 3 + survivalLevel / 3;
+		int difficultyStep = 3 + survivalLevel / 3;
 		// Every third level (2, 5, 8, ...) is a boss round.
 		if (survivalLevel % 3 == 2)
 		{
@@ -567,19 +567,19 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 		}
 		counterCurrentSet = countersRandomSets.getRndElement(true, false);
 		currentSpawnCountType = SpawnCountType.NORMAL;
-		int num2 = 0;
+		int backgroundIndex = 0;
 		int goalType = goals.getRndElement(true, false);
 		if (goalType == Level.GOAL_KILL_ALL)
 		{
-			setupAddGoal(Level.GOAL_KILL_ALL, num * 2);
+			setupAddGoal(Level.GOAL_KILL_ALL, difficultyStep * 2);
 		}
 		else if (goalType == Level.GOAL_KILL_WITH_PROPELLERS)
 		{
-			setupAddGoal(Level.GOAL_KILL_WITH_PROPELLERS, num * 1);
+			setupAddGoal(Level.GOAL_KILL_WITH_PROPELLERS, difficultyStep * 1);
 		}
 		else if (goalType == Level.GOAL_DEFLECT_BULLETS)
 		{
-			setupAddGoal(Level.GOAL_DEFLECT_BULLETS, num * 10);
+			setupAddGoal(Level.GOAL_DEFLECT_BULLETS, difficultyStep * 10);
 		}
 		else if (goalType == Level.GOAL_SCORE)
 		{
@@ -596,9 +596,9 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 		if (counterCurrentSet == 1)
 		{
 			currentSpawnCountType = SpawnCountType.LOTS_OF_AT_SAME_PLACE;
-			num2 = 0;
-			setBackgroundByIndex(num2);
-			setWaterZones(num2);
+			backgroundIndex = 0;
+			setBackgroundByIndex(backgroundIndex);
+			setWaterZones(backgroundIndex);
 			addWave(3f, 1f, 1f, 1.6f);
 			addWave(5f, 2f, 0.6f, 0.9f);
 			addWave(3f, 3f, 1.5f, -1f);
@@ -609,15 +609,15 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			List<object> list = new List<object>();
 			list.Add(typeof(TankEdgeSpreadShoot));
 			addEnemySet(list);
-			EnemyFactory enemyFactory = FlxNew.Create<EnemyFactory>(false);
-			enemyFactory.Construct(typeof(NukeTank), 1, 0.3f, false, false, 20f, null, -1000f, null);
-			enemyFactory.setupInfiniteSpawn(4f, true);
-			enemyFactory.healthMulti = 0.2f;
-			enemyFactories.Add(enemyFactory);
-			EnemyFactory enemyFactory2 = FlxNew.Create<EnemyFactory>(false);
-			enemyFactory2.Construct(typeof(Chinook), 1, 0.3f, false, false, 20f, null, -1000f, null);
-			enemyFactory2.setupInfiniteSpawn(4.5f, true);
-			enemyFactories.Add(enemyFactory2);
+			EnemyFactory nukeTankFactory = FlxNew.Create<EnemyFactory>(false);
+			nukeTankFactory.Construct(typeof(NukeTank), 1, 0.3f, false, false, 20f, null, -1000f, null);
+			nukeTankFactory.setupInfiniteSpawn(4f, true);
+			nukeTankFactory.healthMulti = 0.2f;
+			enemyFactories.Add(nukeTankFactory);
+			EnemyFactory chinookFactory = FlxNew.Create<EnemyFactory>(false);
+			chinookFactory.Construct(typeof(Chinook), 1, 0.3f, false, false, 20f, null, -1000f, null);
+			chinookFactory.setupInfiniteSpawn(4.5f, true);
+			enemyFactories.Add(chinookFactory);
 			autonukeTargetSpawnsShields = true;
 			nukeSpawner = FlxNew.Create<NukeSpawner>(false);
 			nukeSpawner.Construct();
@@ -630,9 +630,9 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			forcingEnemySpawnWithoutEntryTimerAllowed = false;
 			addSpeedMultiPerWave = 0.01f;
 			addSpawnMultiPerWave = 0.1f;
-			// num 3 scales to 1 + 5 * 3 / 14 ≈ 2.07. This rounds to 2, giving 8. The value caps at
-			// 6 * 4 = 24 from num 14.
-			spawnCounter = UMath.round(scaleclamp(num, 0f, 14f, 1f, 6f)) * 4;
+			// difficultyStep 3 scales to 1 + 5 * 3 / 14 ≈ 2.07. This rounds to 2, giving 8. The value caps at
+			// 6 * 4 = 24 from difficultyStep 14.
+			spawnCounter = UMath.round(scaleclamp(difficultyStep, 0f, 14f, 1f, 6f)) * 4;
 			// This set always ends with a survive goal. One branch resets progress on overdrive
 			// use, the other resets it on shooting.
 			if ((double)UMath.random() > 0.5)
@@ -650,9 +650,9 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 		}
 		else if (counterCurrentSet == 2)
 		{
-			num2 = backgroundsIndexes.getRndElement(true, false);
-			setBackgroundByIndex(num2);
-			setWaterZones(num2);
+			backgroundIndex = backgroundsIndexes.getRndElement(true, false);
+			setBackgroundByIndex(backgroundIndex);
+			setWaterZones(backgroundIndex);
 			poisonNukeTrucksGasCountPerSpawn = 12;
 			List<object> list = new List<object>();
 			list.Add(typeof(PoisonNukeTank));
@@ -666,47 +666,47 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			addWave(3f, 3f, 2f, -1f);
 			setStartLevelSpawningSpeed(2.5f);
 			globalSpawnSpeedMulti = 1f;
-			speedMulti = 0.8f + 0.01f * (float)num;
-			levelSpawnSpeedMulti = startLevelSpawnSpeed + 0.1f * (float)num;
+			speedMulti = 0.8f + 0.01f * (float)difficultyStep;
+			levelSpawnSpeedMulti = startLevelSpawnSpeed + 0.1f * (float)difficultyStep;
 			destroyGas();
 			poisonGasesBlownOffCount = 0;
 			if (goalType == Level.GOAL_KILL_ALL)
 			{
-				setupAddGoal(Level.GOAL_KILL_ALL, num * 1 - 5);
+				setupAddGoal(Level.GOAL_KILL_ALL, difficultyStep * 1 - 5);
 			}
 			if (goalType == Level.GOAL_KILL_WITH_PROPELLERS)
 			{
-				setupAddGoal(Level.GOAL_KILL_WITH_PROPELLERS, (float)num * 0.5f - 1f);
+				setupAddGoal(Level.GOAL_KILL_WITH_PROPELLERS, (float)difficultyStep * 0.5f - 1f);
 			}
 			if (goalType == Level.GOAL_SAVE_PUSSIES || goalType == Level.GOAL_DEFLECT_BULLETS || goalType == Level.GOAL_BLOW_OFF_POISON || (double)UMath.random() > 0.7)
 			{
-				// This add goes on top of the base 80. For num 3 with 10 living gases, the target
+				// This add goes on top of the base 80. For difficultyStep 3 with 10 living gases, the target
 				// is 80 - 70 + 6 + 7 = 23.
-				setupAddGoal(Level.GOAL_BLOW_OFF_POISON, -70 + num * 2 + (float)game.gases.countLiving() * 0.7f);
+				setupAddGoal(Level.GOAL_BLOW_OFF_POISON, -70 + difficultyStep * 2 + (float)game.gases.countLiving() * 0.7f);
 			}
 			else if (goalType == Level.GOAL_SCORE)
 			{
-				setupAddGoal(Level.GOAL_SCORE, 60000 + 10000 * num);
+				setupAddGoal(Level.GOAL_SCORE, 60000 + 10000 * difficultyStep);
 			}
 			else if ((double)UMath.random() > 0.8)
 			{
-				setupAddGoal(Level.GOAL_COLLECT_POWERUPS, 40 + num * 3);
+				setupAddGoal(Level.GOAL_COLLECT_POWERUPS, 40 + difficultyStep * 3);
 			}
-			EnemyFactory enemyFactory3 = FlxNew.Create<EnemyFactory>(false);
-			enemyFactory3.Construct(typeof(AirPlane), 1, 0.02f, true, false, 50f, null, -1000f, null);
-			enemyFactory3.setupInfiniteSpawn(4f, true);
-			enemyFactories.Add(enemyFactory3);
+			EnemyFactory airPlaneFactory = FlxNew.Create<EnemyFactory>(false);
+			airPlaneFactory.Construct(typeof(AirPlane), 1, 0.02f, true, false, 50f, null, -1000f, null);
+			airPlaneFactory.setupInfiniteSpawn(4f, true);
+			enemyFactories.Add(airPlaneFactory);
 			if (goalType == Level.GOAL_SURVIVE_X_SECONDS)
 			{
-				enemyFactory3.setupInfiniteSpawn(1f, true);
+				airPlaneFactory.setupInfiniteSpawn(1f, true);
 				setupAddGoal(Level.GOAL_SURVIVE_X_SECONDS);
 			}
 		}
 		else if (counterCurrentSet == 3)
 		{
-			num2 = backgroundsIndexes.getRndElement(true, false);
-			setBackgroundByIndex(num2);
-			setWaterZones(num2);
+			backgroundIndex = backgroundsIndexes.getRndElement(true, false);
+			setBackgroundByIndex(backgroundIndex);
+			setWaterZones(backgroundIndex);
 			addWave(3f, 1f, 1f, 1.6f);
 			addWave(5f, 2f, 0.6f, 0.9f);
 			addWave(3f, 3f, 1.5f, -1f);
@@ -729,37 +729,37 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			list.Add(typeof(MIG));
 			list.Add(typeof(Chinook));
 			addEnemySet(list);
-			EnemyFactory enemyFactory4 = FlxNew.Create<EnemyFactory>(false);
-			enemyFactory4.Construct(typeof(Zepelin), 2, 0.25f, false, false, 20f, null, -1000f, null);
-			enemyFactory4.setupInfiniteSpawn(6f, true);
-			enemyFactory4.healthMulti = 0.25f;
-			enemyFactories.Add(enemyFactory4);
+			EnemyFactory zepelinFactory = FlxNew.Create<EnemyFactory>(false);
+			zepelinFactory.Construct(typeof(Zepelin), 2, 0.25f, false, false, 20f, null, -1000f, null);
+			zepelinFactory.setupInfiniteSpawn(6f, true);
+			zepelinFactory.healthMulti = 0.25f;
+			enemyFactories.Add(zepelinFactory);
 			tempHealthMulti = 0.5f;
 			setStartLevelSpawningSpeed(1.1f);
 			setStartShootSpeedMulti(1f);
-			levelSpawnSpeedMulti = startLevelSpawnSpeed + 0.1f * (float)num;
-			speedMulti = startSpeedMulti + 0.01f * (float)num;
+			levelSpawnSpeedMulti = startLevelSpawnSpeed + 0.1f * (float)difficultyStep;
+			speedMulti = startSpeedMulti + 0.01f * (float)difficultyStep;
 			nukeTankHealthMulti = 20f;
 			nukeTankSpawnSpeed = 0.05f;
-			// Starting high means later rounds spawn larger Chinook groups. num 3 gives 18, so 18
+			// Starting high means later rounds spawn larger Chinook groups. difficultyStep 3 gives 18, so 18
 			// / 4 = 4 extra Chinooks.
-			chinookCounter = num * 6;
+			chinookCounter = difficultyStep * 6;
 			shootSpeedMulti = startShootSpeedMulti + 0.1f;
 			if (goalType == Level.GOAL_SAVE_PUSSIES)
 			{
-				setupAddGoal(Level.GOAL_DEFLECT_BULLETS, 10 * num);
+				setupAddGoal(Level.GOAL_DEFLECT_BULLETS, 10 * difficultyStep);
 			}
 		}
 		else if (counterCurrentSet == 4)
 		{
-			num2 = PH.choose(new List<int>()
+			backgroundIndex = PH.choose(new List<int>()
 			{
 				6,
 				7,
 				8
 			});
-			setBackgroundByIndex(num2);
-			setWaterZones(num2);
+			setBackgroundByIndex(backgroundIndex);
+			setWaterZones(backgroundIndex);
 			addWave(8f, 2f, 0.7f, 1f);
 			addWave(3f, 3f, 1.5f, -1f);
 			addWave(6f, 2f, 0.7f, 1f);
@@ -819,32 +819,32 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			allyEdgeSpawner.spawnNumberAdd = 36;
 			game.backgroundLayer.add(allyEdgeSpawner);
 			addAllyEdgeSpawner(allyEdgeSpawner);
-			EnemyFactory value = FlxNew.Create<EnemyFactory>(false).Construct(typeof(PoisonNukeTank), 1, 0.2f, false, false, 0f, null, -1000f, null);
-			value.setupInfiniteSpawn(4.4f, true);
-			enemyFactories.Add(value);
-			EnemyFactory enemyFactory5 = FlxNew.Create<EnemyFactory>(false).Construct(typeof(LaserSubmarine), 1, 0.2f, false, false, 0f, null, -1000f, null);
-			enemyFactory5.setupInfiniteSpawn(4.4f, true);
-			enemyFactories.Add(enemyFactory5);
+			EnemyFactory poisonNukeTankFactory = FlxNew.Create<EnemyFactory>(false).Construct(typeof(PoisonNukeTank), 1, 0.2f, false, false, 0f, null, -1000f, null);
+			poisonNukeTankFactory.setupInfiniteSpawn(4.4f, true);
+			enemyFactories.Add(poisonNukeTankFactory);
+			EnemyFactory laserSubmarineFactory = FlxNew.Create<EnemyFactory>(false).Construct(typeof(LaserSubmarine), 1, 0.2f, false, false, 0f, null, -1000f, null);
+			laserSubmarineFactory.setupInfiniteSpawn(4.4f, true);
+			enemyFactories.Add(laserSubmarineFactory);
 			nukeSpawner.nukeSpawnSpeed = 5f;
 			setStartLevelSpawningSpeed(levelSpawnSpeedMulti + 0.2f);
 			setStartShootSpeedMulti(1f);
-			shootSpeedMulti = startShootSpeedMulti + (float)num * 0.02f;
-			levelSpawnSpeedMulti = startLevelSpawnSpeed + 0.05f * (float)num;
+			shootSpeedMulti = startShootSpeedMulti + (float)difficultyStep * 0.02f;
+			levelSpawnSpeedMulti = startLevelSpawnSpeed + 0.05f * (float)difficultyStep;
 			nukeSpawner.pauseSpawningFlag = true;
-			// Convoy sizing starts further along the table in later rounds. num 3 starts at
+			// Convoy sizing starts further along the table in later rounds. difficultyStep 3 starts at
 			// counter 12, so each convoy has 8 + 2 = 10 tanks.
-			tankNumberCounter = num * 4;
+			tankNumberCounter = difficultyStep * 4;
 			if (goalType == Level.GOAL_SCORE)
 			{
-				setupAddGoal(Level.GOAL_SCORE, 40000 + 8000 * num);
+				setupAddGoal(Level.GOAL_SCORE, 40000 + 8000 * difficultyStep);
 			}
 			if (goalType == Level.GOAL_KILL_ALL)
 			{
-				setupAddGoal(Level.GOAL_KILL_ALL, -4 + num * 6);
+				setupAddGoal(Level.GOAL_KILL_ALL, -4 + difficultyStep * 6);
 			}
 			if (goalType == Level.GOAL_KILL_WITH_PROPELLERS)
 			{
-				setupAddGoal(Level.GOAL_KILL_WITH_PROPELLERS, -6 + num * 6);
+				setupAddGoal(Level.GOAL_KILL_WITH_PROPELLERS, -6 + difficultyStep * 6);
 			}
 			if (goalType == Level.GOAL_SAVE_PUSSIES)
 			{
@@ -861,21 +861,21 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 		else if (counterCurrentSet == 5)
 		{
 			clearWaves();
-			num2 = 8;
-			setBackgroundByIndex(num2);
-			setWaterZones(num2);
+			backgroundIndex = 8;
+			setBackgroundByIndex(backgroundIndex);
+			setWaterZones(backgroundIndex);
 			autonukeTargetSpawnsShields = true;
 			nukeSpawner = FlxNew.Create<NukeSpawner>(false);
 			nukeSpawner.Construct();
 			nukeSpawner.spawnGasBullets = false;
 			nukeSpawner.spawnGasShields = true;
-			EnemyFactory enemyFactory6 = FlxNew.Create<EnemyFactory>(false);
-			enemyFactory6.Construct(typeof(NukeTankBullets), 2, 0f, false, false, 20f, null, -1000f, null);
-			enemyFactory6.infinite = true;
-			enemyFactories.Add(enemyFactory6);
-			EnemyFactory enemyFactory7 = FlxNew.Create<EnemyFactory>(false).Construct(typeof(LaserSubmarine), 1, 0.2f, false, false, 0f, null, -1000f, null);
-			enemyFactory7.infinite = true;
-			enemyFactories.Add(enemyFactory7);
+			EnemyFactory nukeTankBulletsFactory = FlxNew.Create<EnemyFactory>(false);
+			nukeTankBulletsFactory.Construct(typeof(NukeTankBullets), 2, 0f, false, false, 20f, null, -1000f, null);
+			nukeTankBulletsFactory.infinite = true;
+			enemyFactories.Add(nukeTankBulletsFactory);
+			EnemyFactory laserSubmarineFactory = FlxNew.Create<EnemyFactory>(false).Construct(typeof(LaserSubmarine), 1, 0.2f, false, false, 0f, null, -1000f, null);
+			laserSubmarineFactory.infinite = true;
+			enemyFactories.Add(laserSubmarineFactory);
 			List<object> list = new List<object>();
 			list.Add(typeof(LaserSubmarine));
 			addEnemySet(list);
@@ -887,22 +887,22 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			addWave(7f, 2f, 0.9f, 1.2f);
 			addWave(3f, 3f, 2f, -1f);
 			forcingEnemySpawnWithoutEntryTimerAllowed = false;
-			enemyFactory6.setupInfiniteSpawn(5f, true);
-			enemyFactory6.startNumberOfEnemiesToSpawn = (enemyFactory6.numberOfEnemiesToSpawn = 2);
-			enemyFactory7.setupInfiniteSpawn(4.4f, true);
+			nukeTankBulletsFactory.setupInfiniteSpawn(5f, true);
+			nukeTankBulletsFactory.startNumberOfEnemiesToSpawn = (nukeTankBulletsFactory.numberOfEnemiesToSpawn = 2);
+			laserSubmarineFactory.setupInfiniteSpawn(4.4f, true);
 			nukeSpawner.nukeSpawnSpeed = 4f;
 			// Spawning speed is based on the previous round's levelSpawnSpeedMulti. That value is
 			// read before it is overwritten two lines below.
 			setStartLevelSpawningSpeed(levelSpawnSpeedMulti * 0.2f);
 			setStartShootSpeedMulti(shootSpeedMulti);
-			levelSpawnSpeedMulti = startLevelSpawnSpeed + 0.06f * (float)num;
-			speedMulti = startSpeedMulti + 0.01f * (float)num;
+			levelSpawnSpeedMulti = startLevelSpawnSpeed + 0.06f * (float)difficultyStep;
+			speedMulti = startSpeedMulti + 0.01f * (float)difficultyStep;
 			laserSubmarineHealthMulti = 0.5f;
 			nukeSpawner.nukeSpawnSpeed = 1f;
-			// Delays shrink geometrically with num. For num 3, this gives 0.93^3 ≈ 0.80 and 0.95^3
+			// Delays shrink geometrically with difficultyStep. For difficultyStep 3, this gives 0.93^3 ≈ 0.80 and 0.95^3
 			// ≈ 0.86 of the start delay.
-			enemyFactory6.infiniteFactoryDelay = enemyFactory6.startInfiniteFactoryDelay * UMath.pow(0.93f, num);
-			enemyFactory7.infiniteFactoryDelay = enemyFactory7.startInfiniteFactoryDelay * UMath.pow(0.95f, num);
+			nukeTankBulletsFactory.infiniteFactoryDelay = nukeTankBulletsFactory.startInfiniteFactoryDelay * UMath.pow(0.93f, difficultyStep);
+			laserSubmarineFactory.infiniteFactoryDelay = laserSubmarineFactory.startInfiniteFactoryDelay * UMath.pow(0.95f, difficultyStep);
 			shootSpeedMulti = startShootSpeedMulti + 0.5f;
 			if (goalType == Level.GOAL_SCORE)
 			{
@@ -988,9 +988,9 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 		{
 			return;
 		}
-		// The boss goal becomes more likely as num grows. At num 3 the threshold is 0.6, a 40%
-		// chance. From num 15 on, the boss goal is always chosen.
-		if ((double)UMath.random() > 0.75 - (float)num * 0.05f)
+		// The boss goal becomes more likely as difficultyStep grows. At difficultyStep 3 the threshold is 0.6, a 40%
+		// chance. From difficultyStep 15 on, the boss goal is always chosen.
+		if ((double)UMath.random() > 0.75 - (float)difficultyStep * 0.05f)
 		{
 			setGoal(Level.GOAL_KILL_BOSS, 1f, true, string.Empty);
 			goalType = Level.GOAL_KILL_BOSS;
@@ -1027,54 +1027,54 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			return;
 		}
 		float groupAngle = UMath.random() * 360f;
-		Enemy enemy = null;
-		int num = 1;
-		float num2 = 0.5f;
+		Enemy previousEnemy = null;
+		int groupSize = 1;
+		float healthFactor = 0.5f;
 		if (enemyType2 == typeof(Chinook))
 		{
 			// The group size is a weighted draw plus one extra Chinook per 4 spawns so far. Level
 			// 1 adds 4 more.
-			num = chinookCounterChance.getRndElement(true, false) + UMath.floor(chinookCounter / 4);
+			groupSize = chinookCounterChance.getRndElement(true, false) + UMath.floor(chinookCounter / 4);
 			if (survivalLevel == 1)
 			{
-				num += 4;
+				groupSize += 4;
 			}
 		}
 		// This counts every set 3 spawn, not only Chinooks, so MIG spawns also enlarge later
 		// Chinook groups.
 		chinookCounter++;
 		int groupEnemyIndex = Enemy.increaseAndGetGroupEnemyIndex();
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < groupSize; i++)
 		{
-			Enemy enemy2 = spawnEnemy(enemyType2, true);
-			float num3 = 70f;
+			Enemy enemy = spawnEnemy(enemyType2, true);
+			float groupSpacing = 70f;
 			// Each new enemy is pushed 70 units toward the screen center from its spawn point.
-			float b = enemy2.angleTowards(FlxG.center, FlxG.center);
-			enemy2.x += lengthdir_x(num3, b);
-			enemy2.y += lengthdir_y(num3, b);
-			enemy2.health = 1.5f * enemy2.startHealth * num2 * scaleclamp(survivalLevel, 4f, 8f, 1f, 1.3f);
-			enemy2.enemyGroupIndex = groupEnemyIndex;
-			enemy2.spawnPoint.zoneHeightAdd = enemy2.spawnPoint.zoneWidthAdd = 100f;
-			if (enemy2 != null)
+			float angleToCenter = enemy.angleTowards(FlxG.center, FlxG.center);
+			enemy.x += lengthdir_x(groupSpacing, angleToCenter);
+			enemy.y += lengthdir_y(groupSpacing, angleToCenter);
+			enemy.health = 1.5f * enemy.startHealth * healthFactor * scaleclamp(survivalLevel, 4f, 8f, 1f, 1.3f);
+			enemy.enemyGroupIndex = groupEnemyIndex;
+			enemy.spawnPoint.zoneHeightAdd = enemy.spawnPoint.zoneWidthAdd = 100f;
+			if (enemy != null)
 			{
 				// Every enemy in the group is reported to the wave, so a large group can finish a
 				// wave and advance to the next one partway through the loop.
-				waveFinished = wave.signalEnemySpawn(enemy2);
+				waveFinished = wave.signalEnemySpawn(enemy);
 				if (waveFinished)
 				{
 					selectNextWave();
 				}
 			}
-			enemy2.ammoSpawnNumber = 2;
-			if (enemy != null)
+			enemy.ammoSpawnNumber = 2;
+			if (previousEnemy != null)
 			{
-				enemy2._x = enemy._x + randomRange(num3 * 0.9f, 0f - num3 * 0.9f);
-				enemy2._y = enemy._y + randomRange(num3 * 0.9f, 0f - num3 * 0.9f);
-				enemy2.direction = enemy.angle;
-				enemy2.angle = enemy2.direction;
-				enemy2.setVelocity(enemy.speed, enemy2.direction);
+				enemy._x = previousEnemy._x + randomRange(groupSpacing * 0.9f, 0f - groupSpacing * 0.9f);
+				enemy._y = previousEnemy._y + randomRange(groupSpacing * 0.9f, 0f - groupSpacing * 0.9f);
+				enemy.direction = previousEnemy.angle;
+				enemy.angle = enemy.direction;
+				enemy.setVelocity(previousEnemy.speed, enemy.direction);
 			}
-			enemy = enemy2;
+			previousEnemy = enemy;
 		}
 	}
 
