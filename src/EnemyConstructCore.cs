@@ -23,11 +23,11 @@ public class EnemyConstructCore : Boss1
 
 	static EnemyConstructCore()
 	{
-		List<int> nums = new List<int>();
-		nums.Add(Boss1.PHASE_1);
-		nums.Add(Boss1.PHASE_2);
-		nums.Add(Boss1.PHASE_3);
-		EnemyConstructCore.randomPhases = new ChanceStruct<int>(nums, true);
+		List<int> phases = new List<int>();
+		phases.Add(Boss1.PHASE_1);
+		phases.Add(Boss1.PHASE_2);
+		phases.Add(Boss1.PHASE_3);
+		EnemyConstructCore.randomPhases = new ChanceStruct<int>(phases, true);
 		EnemyConstructCore.SEPARATE_DISTANCE = 60;
 	}
 
@@ -109,10 +109,10 @@ public class EnemyConstructCore : Boss1
 
 	public override void hurt(float dmg)
 	{
-		float single = this.health - dmg;
-		if (single < 0f)
+		float remainingHealth = this.health - dmg;
+		if (remainingHealth < 0f)
 		{
-			single = this.health;
+			remainingHealth = this.health;
 		}
 		base.hurt(dmg);
 	}
@@ -160,28 +160,28 @@ public class EnemyConstructCore : Boss1
 		}
 		// Within 100 units of an edge, only outward velocity is cut, by 240 per second (about 4
 		// per frame at 60 fps).
-		float single = 240f * this.timeElapsed;
+		float edgeBrake = 240f * this.timeElapsed;
 		if (this._x < 100f)
 		{
 			if (this.velocity.x < 0f)
 			{
-				this.velocity.x = this.velocity.x + single;
+				this.velocity.x = this.velocity.x + edgeBrake;
 			}
 		}
 		else if (this._x > this.gameSize.x - 100f && this.velocity.x > 0f)
 		{
-			this.velocity.x = this.velocity.x - single;
+			this.velocity.x = this.velocity.x - edgeBrake;
 		}
 		if (this._y < 100f)
 		{
 			if (this.velocity.y < 0f)
 			{
-				this.velocity.y = this.velocity.y + single;
+				this.velocity.y = this.velocity.y + edgeBrake;
 			}
 		}
 		else if (this._y > this.gameSize.y - 100f && this.velocity.y > 0f)
 		{
-			this.velocity.y = this.velocity.y - single;
+			this.velocity.y = this.velocity.y - edgeBrake;
 		}
 		this.limitVelocity(this.maxSpeed);
 	}
@@ -212,61 +212,61 @@ public class EnemyConstructCore : Boss1
 			int num = 1;
 			int num1 = 0;
 			// Pooled bubbles are constructed only once and reset on every reuse.
-			Boss1Bubble boss1Bubble = this.basicBubbles.recycleFromThis(0);
-			if (!boss1Bubble._constructed)
+			Boss1Bubble newBubble = this.basicBubbles.recycleFromThis(0);
+			if (!newBubble._constructed)
 			{
-				(boss1Bubble as Boss1BubbleNormal).Construct();
+				(newBubble as Boss1BubbleNormal).Construct();
 			}
-			(boss1Bubble as Boss1BubbleNormal).reset();
-			float single1 = Boss1.spawnAngles.getRndElement(true, false) + 0f * this.randomRange(10f, -10f);
+			(newBubble as Boss1BubbleNormal).reset();
+			float slotAngle = Boss1.spawnAngles.getRndElement(true, false) + 0f * this.randomRange(10f, -10f);
 			// Snaps the angle down to a multiple of 30, for example 45 to 30.
-			single1 = single1 - single1 % 30f;
-			float single2 = 60f;
-			bool flag = true;
+			slotAngle = slotAngle - slotAngle % 30f;
+			float slotDistance = 60f;
+			bool keepSearching = true;
 			// Steps outward by 30 until no other bubble sits within 20 units of the slot. Once
 			// past maxShieldRadius, the blocking bubble is removed (exists = false) and the new
 			// one takes its slot.
-			while (flag)
+			while (keepSearching)
 			{
-				flag = false;
-				int num2 = 0;
-				while (num2 < this.bubbles.members.Count)
+				keepSearching = false;
+				int bubbleIndex = 0;
+				while (bubbleIndex < this.bubbles.members.Count)
 				{
-					Boss1Bubble item = this.bubbles.members[num2];
-					float single3 = this._x + this.lengthdir_x(single2, single1 + this.formationAngle);
-					float single4 = this._y + this.lengthdir_y(single2, single1 + this.formationAngle);
-					if (item == null || !item.exists || item == boss1Bubble || item.distanceTo(single3, single4) >= 20f)
+					Boss1Bubble item = this.bubbles.members[bubbleIndex];
+					float slotX = this._x + this.lengthdir_x(slotDistance, slotAngle + this.formationAngle);
+					float slotY = this._y + this.lengthdir_y(slotDistance, slotAngle + this.formationAngle);
+					if (item == null || !item.exists || item == newBubble || item.distanceTo(slotX, slotY) >= 20f)
 					{
-						num2++;
+						bubbleIndex++;
 					}
-					else if (single2 > this.maxShieldRadius)
+					else if (slotDistance > this.maxShieldRadius)
 					{
 						item.exists = false;
 						break;
 					}
 					else
 					{
-						single2 = single2 + 30f;
-						flag = true;
+						slotDistance = slotDistance + 30f;
+						keepSearching = true;
 						break;
 					}
 				}
 			}
-			boss1Bubble._x = this._x + this.lengthdir_x(single2, single1 + this.formationAngle);
-			boss1Bubble._y = this._y + this.lengthdir_y(single2, single1 + this.formationAngle);
+			newBubble._x = this._x + this.lengthdir_x(slotDistance, slotAngle + this.formationAngle);
+			newBubble._y = this._y + this.lengthdir_y(slotDistance, slotAngle + this.formationAngle);
 			// startAngle leaves out formationAngle; only the placed position includes the current
 			// rotation.
-			boss1Bubble.startAngle = single1;
-			boss1Bubble.startDistance = single2;
-			boss1Bubble.parentBoss = this;
-			this.bubbles.add(boss1Bubble);
-			this.game.enemies.add(boss1Bubble);
+			newBubble.startAngle = slotAngle;
+			newBubble.startDistance = slotDistance;
+			newBubble.parentBoss = this;
+			this.bubbles.add(newBubble);
+			this.game.enemies.add(newBubble);
 			if (num1 == num)
 			{
-				boss1Bubble.direction = single1;
-				boss1Bubble.angle = -90f + boss1Bubble.direction;
+				newBubble.direction = slotAngle;
+				newBubble.angle = -90f + newBubble.direction;
 			}
-			boss1Bubble.update();
+			newBubble.update();
 		}
 	}
 
@@ -277,34 +277,34 @@ public class EnemyConstructCore : Boss1
 			Boss1Bubble item = this.bubbles.members[i];
 			if (item != null && item.exists && !item.separated)
 			{
-				bool flag = false;
+				bool staysAttached = false;
 				// A bubble inside the core's width stays attached.
 				if (item.distanceTo(this._x, this._y) < this.width)
 				{
-					flag = true;
+					staysAttached = true;
 				}
 				else
 				{
-					int num = 0;
-					while (num < this.bubbles.members.Count)
+					int neighbourIndex = 0;
+					while (neighbourIndex < this.bubbles.members.Count)
 					{
-						Boss1Bubble boss1Bubble = this.bubbles.members[num];
+						Boss1Bubble neighbour = this.bubbles.members[neighbourIndex];
 						// Otherwise it stays attached if an attached neighbour within 28 units
 						// lies within 5 degrees of its line to the core. A bubble with neither is
 						// marked separated.
-						if (boss1Bubble != null && boss1Bubble.exists && item != boss1Bubble && !boss1Bubble.separated && item.distanceTo(boss1Bubble._x, boss1Bubble._y) < 28f)
+						if (neighbour != null && neighbour.exists && item != neighbour && !neighbour.separated && item.distanceTo(neighbour._x, neighbour._y) < 28f)
 						{
-							float single = item.angleTowards(this._x, this._y);
-							float single1 = item.angleTowards(boss1Bubble._x, boss1Bubble._y);
-							if (PH.isAngleInZone(single1, single, 5f))
+							float angleToCore = item.angleTowards(this._x, this._y);
+							float angleToNeighbour = item.angleTowards(neighbour._x, neighbour._y);
+							if (PH.isAngleInZone(angleToNeighbour, angleToCore, 5f))
 							{
-								flag = true;
+								staysAttached = true;
 								break;
 							}
 						}
-						num++;
+						neighbourIndex++;
 					}
-					if (!flag)
+					if (!staysAttached)
 					{
 						item.separated = true;
 					}
@@ -315,12 +315,11 @@ public class EnemyConstructCore : Boss1
 
 	protected override void SetFormationRotationSpeed()
 	{
-		EnemyConstructCore enemyConstructCore = this;
-		List<int> nums = new List<int>();
-		nums.Add(1);
-		nums.Add(-1);
+		List<int> rotationDirections = new List<int>();
+		rotationDirections.Add(1);
+		rotationDirections.Add(-1);
 		// Rotation direction is rolled again on each call.
-		enemyConstructCore.rotDir = PH.choose<int>(nums);
+		this.rotDir = PH.choose<int>(rotationDirections);
 		if (this.phase == Boss1.PHASE_1)
 		{
 			this.formationRotationSpeed = 10f;
@@ -363,13 +362,12 @@ public class EnemyConstructCore : Boss1
 	protected override void SetSpawningAlgorithm()
 	{
 		this.spawningAlgorithm = Boss1.spawnAlgorithmsChances.getRndElement(true, false);
-		EnemyConstructCore enemyConstructCore = this;
-		List<int> nums = new List<int>();
-		nums.Add(5);
-		nums.Add(6);
-		nums.Add(7);
+		List<int> spawnStateDurations = new List<int>();
+		spawnStateDurations.Add(5);
+		spawnStateDurations.Add(6);
+		spawnStateDurations.Add(7);
 		// Spawning pattern lasts 5, 6 or 7 seconds.
-		enemyConstructCore.spawnStateTimer = PH.choose<int>(nums);
+		this.spawnStateTimer = PH.choose<int>(spawnStateDurations);
 		if (this.spawningAlgorithm == SPAWNING_IN_DIRECTION)
 		{
 			this.spawnDirection = UMath.random() * 360f;
@@ -420,19 +418,19 @@ public class EnemyConstructCore : Boss1
 				// core's bubbles, so the push grows with the overlap.
 				for (int j = 0; j < this.game.enemyConstructCores.members.Count; j++)
 				{
-					EnemyConstructCore members = this.game.enemyConstructCores.members[j];
-					if (members != null && members.exists && members != this)
+					EnemyConstructCore otherCore = this.game.enemyConstructCores.members[j];
+					if (otherCore != null && otherCore.exists && otherCore != this)
 					{
-						for (int k = 0; k < members.bubbles.members.Count; k++)
+						for (int k = 0; k < otherCore.bubbles.members.Count; k++)
 						{
-							Boss1Bubble item1 = members.bubbles.members[k];
-							if (item1 != null && item1.exists)
+							Boss1Bubble otherBubble = otherCore.bubbles.members[k];
+							if (otherBubble != null && otherBubble.exists)
 							{
-								float single = item1.distanceTo(item._x, item._y);
-								if (single < 30f)
+								float bubbleDistance = otherBubble.distanceTo(item._x, item._y);
+								if (bubbleDistance < 30f)
 								{
-									float single1 = this.angleTowards(members._x, members._y);
-									this.motion_add(500f * this.timeElapsed, single1 + 180f);
+									float angleToOtherCore = this.angleTowards(otherCore._x, otherCore._y);
+									this.motion_add(500f * this.timeElapsed, angleToOtherCore + 180f);
 									break;
 								}
 							}
