@@ -89,32 +89,32 @@ public class LevelDesertTanksGroups : Level
 			// The interval shrinks from 5.4 to 2.7 as goal progress goes from 0 to 0.9.
 			this.spawnCamerasTimer = 6f * this.scaleclamp(this.getGoalProgress(), 0f, 0.9f, 0.9f, 0.45f);
 			this.spawnPeakCamerasCounter--;
-			int num = 3;
-			bool flag = false;
-			float num2 = (float)FlxG.height * 0.64f;
+			int cameraCount = 3;
+			bool isPeakBurst = false;
+			float spawnRadius = FlxG.height * 0.64f;
 			// Every 4th burst is a peak: 8 + 2×cameraCounter weaker cameras in a ring, then an
 			// 8-second pause.
 			if (this.spawnPeakCamerasCounter == 0)
 			{
 				this.spawnPeakCamerasCounter = 4;
 				this.spawnCamerasTimer = 8f;
-				num = 8 + this.cameraCounter * 2;
+				cameraCount = 8 + this.cameraCounter * 2;
 				this.cameraCounter++;
-				num2 = FlxG.center;
-				flag = true;
+				spawnRadius = FlxG.center;
+				isPeakBurst = true;
 			}
-			float num3 = UMath.random() * 360f;
-			for (int i = 0; i < num; i++)
+			float clusterAngle = UMath.random() * 360f;
+			for (int i = 0; i < cameraCount; i++)
 			{
 				BasicCameraEnemy basicCameraEnemy = Level._level.spawnEnemy(typeof(BasicCameraEnemy), true) as BasicCameraEnemy;
-				// Cameras form a cluster ±30 around one random angle at radius num2 from the
+				// Cameras form a cluster ±30 around one random angle at radius spawnRadius from the
 				// player.
-				basicCameraEnemy._x = this.player._x + lengthdir_x(num2, num3) + this.randomRange(30f, -30f);
-				basicCameraEnemy._y = this.player._y + lengthdir_y(num2, num3) + this.randomRange(30f, -30f);
+				basicCameraEnemy._x = this.player._x + lengthdir_x(spawnRadius, clusterAngle) + this.randomRange(30f, -30f);
+				basicCameraEnemy._y = this.player._y + lengthdir_y(spawnRadius, clusterAngle) + this.randomRange(30f, -30f);
 				basicCameraEnemy.faceTowardsPlayer();
 				basicCameraEnemy.avoidMulti = 0f;
 				basicCameraEnemy.avoidDistMulti = 0f;
-				if (flag)
+				if (isPeakBurst)
 				{
 					basicCameraEnemy.setStartHealth(2f);
 				}
@@ -144,141 +144,139 @@ public class LevelDesertTanksGroups : Level
 	/// </summary>
 	protected override void spawnEnemyFinal(Type enemyType2)
 	{
-		float num = UMath.random() * 360f;
-		Enemy enemy = null;
-		int num2 = 1;
-		float num3 = 1f;
+		float groupAngle = UMath.random() * 360f;
+		Enemy previousEnemy = null;
+		int groupSize = 1;
+		float healthFactor = 1f;
 		if (this.tankNumberCounter < 2)
 		{
-			num2 = 2;
-			num3 = 0.75f;
+			groupSize = 2;
+			healthFactor = 0.75f;
 		}
 		else if (this.tankNumberCounter < 4)
 		{
-			num2 = 3;
-			num3 = 0.5f;
+			groupSize = 3;
+			healthFactor = 0.5f;
 		}
 		else if (this.tankNumberCounter < 6)
 		{
-			num2 = 4;
-			num3 = 0.4f;
+			groupSize = 4;
+			healthFactor = 0.4f;
 		}
 		else if (this.tankNumberCounter < 9)
 		{
-			num2 = 6;
-			num3 = 0.3f;
+			groupSize = 6;
+			healthFactor = 0.3f;
 		}
 		else if (this.tankNumberCounter < 12)
 		{
-			num2 = 7;
-			num3 = 0.3f;
+			groupSize = 7;
+			healthFactor = 0.3f;
 		}
 		else if (this.tankNumberCounter < 15)
 		{
-			num2 = 8;
-			num3 = 0.3f;
+			groupSize = 8;
+			healthFactor = 0.3f;
 		}
 		else if (this.tankNumberCounter < 18)
 		{
-			num2 = 9;
-			num3 = 0.3f;
+			groupSize = 9;
+			healthFactor = 0.3f;
 		}
 		else if (this.tankNumberCounter < 22)
 		{
-			num2 = 10;
-			num3 = 0.3f;
+			groupSize = 10;
+			healthFactor = 0.3f;
 		}
 		else if (this.tankNumberCounter < 27)
 		{
-			num2 = 11;
-			num3 = 0.3f;
+			groupSize = 11;
+			healthFactor = 0.3f;
 		}
 		else if (this.tankNumberCounter < 32)
 		{
-			num2 = 12;
-			num3 = 0.3f;
+			groupSize = 12;
+			healthFactor = 0.3f;
 		}
 		else if (this.tankNumberCounter < 37)
 		{
-			num2 = 13;
-			num3 = 0.3f;
+			groupSize = 13;
+			healthFactor = 0.3f;
 		}
 		else
 		{
 			// Beyond 37, one more tank is added per 4 counts.
-			num2 = 13 + UMath.floor((this.tankNumberCounter - 37) / 4);
-			num3 = 0.3f;
+			groupSize = 13 + UMath.floor((this.tankNumberCounter - 37) / 4);
+			healthFactor = 0.3f;
 		}
-		num2 += 2;
-		num3 *= 0.75f;
+		groupSize += 2;
+		healthFactor *= 0.75f;
 		this.tankNumberCounter++;
 		List<Point> list = null;
-		int num4 = Enemy.increaseAndGetGroupEnemyIndex();
-		for (int i = 0; i < num2; i++)
+		int groupEnemyIndex = Enemy.increaseAndGetGroupEnemyIndex();
+		for (int i = 0; i < groupSize; i++)
 		{
-			Enemy enemy2 = this.spawnEnemy(enemyType2, true);
-			float num5 = 70f;
-			float num6 = enemy2.angleTowards(FlxG.center, FlxG.center);
-			enemy2.x += lengthdir_x(num5, num6);
-			enemy2.y += lengthdir_y(num5, num6);
-			bool num7 = enemy2 is BasicCameraEnemy;
-			if (num7)
+			Enemy enemy = this.spawnEnemy(enemyType2, true);
+			float groupSpacing = 70f;
+			float offsetAngle = enemy.angleTowards(FlxG.center, FlxG.center);
+			enemy.x += lengthdir_x(groupSpacing, offsetAngle);
+			enemy.y += lengthdir_y(groupSpacing, offsetAngle);
+			bool isCamera = enemy is BasicCameraEnemy;
+			if (isCamera)
 			{
-				float num8 = (float)FlxG.height * 0.64f;
+				float cameraDistance = FlxG.height * 0.64f;
 				// Cameras use the random group angle instead of the angle toward the center, and
 				// always get health 2.
-				num6 = num;
-				BasicCameraEnemy basicCameraEnemy = enemy2 as BasicCameraEnemy;
-				basicCameraEnemy._x = this.player._x + lengthdir_x(num8, num6) + this.randomRange(30f, -30f);
-				basicCameraEnemy._y = this.player._y + lengthdir_y(num8, num6) + this.randomRange(30f, -30f);
+				offsetAngle = groupAngle;
+				BasicCameraEnemy basicCameraEnemy = enemy as BasicCameraEnemy;
+				basicCameraEnemy._x = this.player._x + lengthdir_x(cameraDistance, offsetAngle) + this.randomRange(30f, -30f);
+				basicCameraEnemy._y = this.player._y + lengthdir_y(cameraDistance, offsetAngle) + this.randomRange(30f, -30f);
 				basicCameraEnemy.faceTowardsPlayer();
 				basicCameraEnemy.avoidMulti = 0f;
 				basicCameraEnemy.avoidDistMulti = 0f;
 			}
 			// Health is scaled by 1.5, the group factor, and a survival factor that rises from 1
 			// at level 4 to 1.3 at level 8.
-			enemy2.health = 1.5f * enemy2.startHealth * num3 * this.scaleclamp(base.survivalLevel, 4f, 8f, 1f, 1.3f);
-			if (num7)
+			enemy.health = 1.5f * enemy.startHealth * healthFactor * this.scaleclamp(base.survivalLevel, 4f, 8f, 1f, 1.3f);
+			if (isCamera)
 			{
-				float num10 = (enemy2.startHealth = 2f);
-				enemy2.health = num10;
+				enemy.health = enemy.startHealth = 2f;
 			}
-			enemy2.enemyGroupIndex = num4;
-			SpawnPoint spawnPoint = enemy2.spawnPoint;
-			float num11 = (spawnPoint.zoneHeightAdd = 100f);
-			spawnPoint.zoneWidthAdd = num11;
-			if (enemy2 != null)
+			enemy.enemyGroupIndex = groupEnemyIndex;
+			SpawnPoint spawnPoint = enemy.spawnPoint;
+			spawnPoint.zoneWidthAdd = spawnPoint.zoneHeightAdd = 100f;
+			if (enemy != null)
 			{
-				base.waveFinished = this.wave.signalEnemySpawn(enemy2);
+				base.waveFinished = this.wave.signalEnemySpawn(enemy);
 				if (base.waveFinished)
 				{
 					this.selectNextWave();
 				}
 			}
-			enemy2.ammoSpawnNumber = 2;
+			enemy.ammoSpawnNumber = 2;
 			// list is always null here, so followers always trail the previous tank within ±63.
 			if (list == null)
 			{
-				if (enemy != null && !(enemy2 is BasicCameraEnemy))
+				if (previousEnemy != null && !(enemy is BasicCameraEnemy))
 				{
-					enemy2._x = enemy._x + this.randomRange(num5 * 0.9f, (0f - num5) * 0.9f);
-					enemy2._y = enemy._y + this.randomRange(num5 * 0.9f, (0f - num5) * 0.9f);
-					float num12 = enemy.angle;
-					enemy2.direction = num12;
-					enemy2.angle = num12;
-					enemy2.setVelocity(enemy.speed, enemy2.direction);
+					enemy._x = previousEnemy._x + this.randomRange(groupSpacing * 0.9f, (0f - groupSpacing) * 0.9f);
+					enemy._y = previousEnemy._y + this.randomRange(groupSpacing * 0.9f, (0f - groupSpacing) * 0.9f);
+					float previousAngle = previousEnemy.angle;
+					enemy.direction = previousAngle;
+					enemy.angle = previousAngle;
+					enemy.setVelocity(previousEnemy.speed, enemy.direction);
 				}
 			}
 			else
 			{
-				enemy2._x = list[i].x;
-				enemy2._y = list[i].y;
-				float num13 = enemy2.angleTowards(FlxG.center, FlxG.center);
-				enemy2.direction = num13;
-				enemy2.angle = num13;
-				enemy2.setVelocity(enemy2.speed, enemy2.direction);
+				enemy._x = list[i].x;
+				enemy._y = list[i].y;
+				float angleToCenter = enemy.angleTowards(FlxG.center, FlxG.center);
+				enemy.direction = angleToCenter;
+				enemy.angle = angleToCenter;
+				enemy.setVelocity(enemy.speed, enemy.direction);
 			}
-			enemy = enemy2;
+			previousEnemy = enemy;
 		}
 	}
 }
