@@ -100,15 +100,15 @@ public class LevelSnowAliensAndAllias : Level
         base.calculateDifficulty();
         if (survivalLevel >= 3)
         {
-            int num = survivalLevel - 3;
+            int levelsPastThree = survivalLevel - 3;
             // From survival level 3 on, the plane delay shrinks by 5% per level: at level 5 it is
             // start * 0.95^2, about 0.9025 of the start.
-            smallPlanesFactory.infiniteFactoryDelay = smallPlanesFactory.startInfiniteFactoryDelay * UMath.pow(0.95f, num);
+            smallPlanesFactory.infiniteFactoryDelay = smallPlanesFactory.startInfiniteFactoryDelay * UMath.pow(0.95f, levelsPastThree);
             // Level 3 gives 3.0, level 5 gives 3.2.
-            levelSpawnSpeedMulti = 3f + (float)num * 0.1f;
+            levelSpawnSpeedMulti = 3f + (float)levelsPastThree * 0.1f;
             // At level 5 the living-ally cap rises by 6 and the spawn rate by 1 per second.
-            spawnAllyLimitAdd = num * 3;
-            spawnAllySpawnSpeedAdd = (float)num * 0.5f;
+            spawnAllyLimitAdd = levelsPastThree * 3;
+            spawnAllySpawnSpeedAdd = (float)levelsPastThree * 0.5f;
         }
     }
 
@@ -141,8 +141,8 @@ public class LevelSnowAliensAndAllias : Level
             count += catsSaved;
         }
         lastCatsSaved = catsSaved;
-        int num = game.basicAllias.countLiving();
-        if (num < 15 + spawnAllyLimitAdd)
+        int livingAllyCount = game.basicAllias.countLiving();
+        if (livingAllyCount < 15 + spawnAllyLimitAdd)
         {
             spawnAllyTimer += (2f + spawnAllySpawnSpeedAdd) * timeElapsed;
         }
@@ -150,8 +150,8 @@ public class LevelSnowAliensAndAllias : Level
         // backlog drains one per frame.
         if (spawnAllyTimer > 0.03f)
         {
-            float num2 = 140f;
-            float num3 = 40f;
+            float edgeMargin = 140f;
+            float targetInset = 40f;
             spawnAllyTimer -= 0.03f;
             // Allies are pooled and may be recycled unconstructed, so Construct is run only once,
             // before reset.
@@ -169,30 +169,30 @@ public class LevelSnowAliensAndAllias : Level
             {
                 // Spans use FlxG.height for both axes and keep 140 units clear of each corner; the
                 // ally starts just off the edge and targets 40 units inside.
-                ally._x = randomRange(num2, FlxG.height - num2);
+                ally._x = randomRange(edgeMargin, FlxG.height - edgeMargin);
                 ally._y = FlxG.height + ally.height;
                 ally.targetX = ally._x;
-                ally.targetY = FlxG.height - num3;
+                ally.targetY = FlxG.height - targetInset;
             }
             else if (side == 1)
             {
-                ally._x = randomRange(num2, FlxG.height - num2);
-                ally._y = (float)(-(float)ally.height);
+                ally._x = randomRange(edgeMargin, FlxG.height - edgeMargin);
+                ally._y = -ally.height;
                 ally.targetX = ally._x;
-                ally.targetY = num3;
+                ally.targetY = targetInset;
             }
             else if (side == 2)
             {
-                ally._x = (float)(-(float)ally.width);
-                ally._y = randomRange(num2, FlxG.height - num2);
-                ally.targetX = num3;
+                ally._x = -ally.width;
+                ally._y = randomRange(edgeMargin, FlxG.height - edgeMargin);
+                ally.targetX = targetInset;
                 ally.targetY = ally._y;
             }
             else if (side == 3)
             {
                 ally._x = FlxG.height + ally.width;
-                ally._y = randomRange(num2, FlxG.height - num2);
-                ally.targetX = FlxG.height - num3;
+                ally._y = randomRange(edgeMargin, FlxG.height - edgeMargin);
+                ally.targetX = FlxG.height - targetInset;
                 ally.targetY = ally._y;
             }
             // After more than 50 saves on the current side, a new side is drawn and the tally
