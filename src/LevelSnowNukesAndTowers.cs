@@ -87,11 +87,11 @@ public class LevelSnowNukesAndTowers : Level
         base.calculateDifficulty();
         if (survivalLevel >= 3)
         {
-            int num = survivalLevel - 3;
+            int levelsPastThree = survivalLevel - 3;
             // Adds 0.3 per level from level 3, and the tank delay shrinks 6% per level: level 5
             // gives start + 0.6 and start * 0.94^2, about 0.884.
-            levelSpawnSpeedMulti = startLevelSpawnSpeed + num * 0.3f;
-            nukeTanksFactory.infiniteFactoryDelay = nukeTanksFactory.startInfiniteFactoryDelay * UMath.pow(0.94f, num);
+            levelSpawnSpeedMulti = startLevelSpawnSpeed + levelsPastThree * 0.3f;
+            nukeTanksFactory.infiniteFactoryDelay = nukeTanksFactory.startInfiniteFactoryDelay * UMath.pow(0.94f, levelsPastThree);
         }
         if (survivalLevel == 1)
         {
@@ -138,45 +138,45 @@ public class LevelSnowNukesAndTowers : Level
         }
         if (game.levelStarted && !levelCompleted)
         {
-            int num = 0;
+            int livingTowerCount = 0;
             for (int i = 0; i < game.teslaTowers.members.Count; i++)
             {
                 TeslaTower teslaTower = game.teslaTowers.members[i];
                 if (teslaTower != null && teslaTower.exists)
                 {
-                    num++;
+                    livingTowerCount++;
                 }
             }
             // The timer fills at 3, 2 or 1 per second for 0, 1 or 2 towers and reaches 2 in about
             // 0.67, 1 or 2 seconds; with 3 or more towers it stops.
-            if (num == 0)
+            if (livingTowerCount == 0)
             {
                 spawnTeslaTowerTimer += 3f * timeElapsed;
             }
-            else if (num == 1)
+            else if (livingTowerCount == 1)
             {
                 spawnTeslaTowerTimer += 2f * timeElapsed;
             }
-            else if (num == 2)
+            else if (livingTowerCount == 2)
             {
                 spawnTeslaTowerTimer += 1f * timeElapsed;
             }
             if (spawnTeslaTowerTimer >= 2f)
             {
                 spawnTeslaTowerTimer = 0f;
-                TeslaTower teslaTower2 = null;
+                TeslaTower anchorTower = null;
                 // The loop runs once, so the tower is its own anchor and is shifted 20 units in a
                 // random direction from its spawn point.
                 for (int j = 0; j < 1; j++)
                 {
-                    TeslaTower teslaTower3 = level.spawnEnemy(typeof(TeslaTower), true) as TeslaTower;
+                    TeslaTower spawnedTower = level.spawnEnemy(typeof(TeslaTower), true) as TeslaTower;
                     if (j == 0)
                     {
-                        teslaTower2 = teslaTower3;
+                        anchorTower = spawnedTower;
                     }
-                    float num3 = UMath.random(360f);
-                    teslaTower3._x = teslaTower2._x + lengthdir_x(20f, num3);
-                    teslaTower3._y = teslaTower2._y + lengthdir_y(20f, num3);
+                    float shiftAngle = UMath.random(360f);
+                    spawnedTower._x = anchorTower._x + lengthdir_x(20f, shiftAngle);
+                    spawnedTower._y = anchorTower._y + lengthdir_y(20f, shiftAngle);
                 }
             }
         }
