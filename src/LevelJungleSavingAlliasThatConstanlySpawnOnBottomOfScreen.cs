@@ -122,14 +122,14 @@ public class LevelJungleSavingAlliasThatConstanlySpawnOnBottomOfScreen : Level
 	protected override void calculateDifficulty()
 	{
 		base.calculateDifficulty();
-		int num = survivalLevel;
+		int levelsPastThree = survivalLevel;
 		if (level.survivalLevel >= 3)
 		{
-			num -= 3;
+			levelsPastThree -= 3;
 		}
 		if (level.survivalLevel >= 3)
 		{
-			laserSubmarinesFactory.infiniteFactoryDelay = laserSubmarinesFactory.startInfiniteFactoryDelay * UMath.pow(0.9f, num);
+			laserSubmarinesFactory.infiniteFactoryDelay = laserSubmarinesFactory.startInfiniteFactoryDelay * UMath.pow(0.9f, levelsPastThree);
 		}
 		else
 		{
@@ -156,16 +156,16 @@ public class LevelJungleSavingAlliasThatConstanlySpawnOnBottomOfScreen : Level
 	public override void update()
 	{
 		base.update();
-		int num = game.basicAllias.countLiving();
+		int livingAllyCount = game.basicAllias.countLiving();
 		// Allies are capped at 60 living; the timer runs twice as fast while the player is near
 		// the bottom edge, and slower once 20 or more are alive.
-		if (this.level.isSpawningEnabled && num < 60)
+		if (this.level.isSpawningEnabled && livingAllyCount < 60)
 		{
 			if (player._y > FlxG.height - 20f)
 			{
 				spawnAllyTimer += 2f * timeElapsed;
 			}
-			else if (num < 20)
+			else if (livingAllyCount < 20)
 			{
 				spawnAllyTimer += 1f * timeElapsed;
 			}
