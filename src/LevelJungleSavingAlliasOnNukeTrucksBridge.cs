@@ -40,10 +40,10 @@ public class LevelJungleSavingAlliasOnNukeTrucksBridge : Level
 		}
 		else
 		{
-			int num = 60;
+			int extraWidthPerSide = 60;
 			// Hard mode water is 60 wider on each side: x 36, width 504.
-			addWaterZone(96 - num, 64f, 384 + num * 2, 96, false, false, 0f, false);
-			addWaterZone(96 - num, 416f, 384 + num * 2, 96, false, false, 0f, false);
+			addWaterZone(96 - extraWidthPerSide, 64f, 384 + extraWidthPerSide * 2, 96, false, false, 0f, false);
+			addWaterZone(96 - extraWidthPerSide, 416f, 384 + extraWidthPerSide * 2, 96, false, false, 0f, false);
 		}
 		// Set before startLevel and replaced afterwards with the real target per mode.
 		setGoal(GOAL_SAVE_PUSSIES, 20f, true, string.Empty);
@@ -153,26 +153,26 @@ public class LevelJungleSavingAlliasOnNukeTrucksBridge : Level
 	}
 
 	/// <summary>
-	/// From survival round 3 on, num counts rounds past 3; nuke tanks get 10% weaker and 4% more
+	/// From survival round 3 on, levelsPastThree counts rounds past 3; nuke tanks get 10% weaker and 4% more
 	/// frequent per round, and 5 more swimmers are spawned per round.
 	/// </summary>
 	protected override void calculateDifficulty()
 	{
 		base.calculateDifficulty();
-		int num = survivalLevel;
+		int levelsPastThree = survivalLevel;
 		if (level.survivalLevel >= 3)
 		{
-			num -= 3;
+			levelsPastThree -= 3;
 		}
 		if (level.survivalLevel >= 3)
 		{
 			addSpawnMultiPerWave = 0.6f;
-			nukeTankHealthMulti = startNukeTankHealthMulti * UMath.pow(0.9f, num);
+			nukeTankHealthMulti = startNukeTankHealthMulti * UMath.pow(0.9f, levelsPastThree);
 			if (nukeTanksFactory != null)
 			{
-				nukeTanksFactory.infiniteFactoryDelay = nukeTanksFactory.startInfiniteFactoryDelay * UMath.pow(0.96f, num);
+				nukeTanksFactory.infiniteFactoryDelay = nukeTanksFactory.startInfiniteFactoryDelay * UMath.pow(0.96f, levelsPastThree);
 			}
-			soldierSwimmerFactory.numberOfEnemiesToSpawn = soldierSwimmerFactory.startNumberOfEnemiesToSpawn + num * 5;
+			soldierSwimmerFactory.numberOfEnemiesToSpawn = soldierSwimmerFactory.startNumberOfEnemiesToSpawn + levelsPastThree * 5;
 		}
 		else
 		{
@@ -200,16 +200,16 @@ public class LevelJungleSavingAlliasOnNukeTrucksBridge : Level
 	{
 		if (enemyType2 == typeof(BasicCameraEnemy))
 		{
-			Enemy x = null;
+			Enemy previousEnemy = null;
 			for (int i = 0; i < 6; i++)
 			{
 				Enemy enemy = spawnEnemy(enemyType2, true);
-				if (x != null)
+				if (previousEnemy != null)
 				{
-					enemy._x = x._x;
-					enemy._y = x._y;
+					enemy._x = previousEnemy._x;
+					enemy._y = previousEnemy._y;
 				}
-				x = enemy;
+				previousEnemy = enemy;
 			}
 		}
 		else
