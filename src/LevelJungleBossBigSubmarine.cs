@@ -19,24 +19,24 @@ public class LevelJungleBossBigSubmarine : Level
 		indexName = 23;
 		addBackground(Data.instance.SpriteLevelBackgroundGroundTemplate, Data.instance.SpriteLevelBackgroundWaterTemplate, 1f, 1f, false);
 		soldiersShootSpeedMulti = 1.5f;
-		float num = 16f;
-		int num2 = 160;
+		float topStripShift = 16f;
+		int sideStripOffset = 160;
 		// Four water strips form a frame: top and bottom span 512, the side strips start 160 lower
 		// and are 512 - 160 = 352 tall.
-		addWaterZone(34f, 34f - num, 512, 64, false, false, 0f, true);
-		addWaterZone(34f, (float)(34 + num2), 64, 512 - num2, false, false, 0f, true);
+		addWaterZone(34f, 34f - topStripShift, 512, 64, false, false, 0f, true);
+		addWaterZone(34f, (float)(34 + sideStripOffset), 64, 512 - sideStripOffset, false, false, 0f, true);
 		addWaterZone(34f, 504f, 512, 64, false, false, 0f, true);
-		addWaterZone(484f, (float)(34 + num2), 64, 512 - num2, false, false, 0f, true);
+		addWaterZone(484f, (float)(34 + sideStripOffset), 64, 512 - sideStripOffset, false, false, 0f, true);
 		swimmerFactory = FlxNew.Create<EnemyFactory>(false);
 		swimmerFactory.Construct(typeof(SoldierSwimmer), 25, 0f, true, false, 20f);
 		swimmerFactory.infinite = true;
 		swimmerFactory.infiniteFactoryDelay = 2f;
 		enemyFactories.Add(swimmerFactory);
-		EnemyFactory enemyFactory = FlxNew.Create<EnemyFactory>(false);
-		enemyFactory.Construct(typeof(AirPlane), 1, 0.1f, false, false, 20f, null, -1000f, null);
-		enemyFactory.infinite = true;
-		enemyFactory.infiniteFactoryDelay = 4f;
-		enemyFactories.Add(enemyFactory);
+		EnemyFactory airPlaneFactory = FlxNew.Create<EnemyFactory>(false);
+		airPlaneFactory.Construct(typeof(AirPlane), 1, 0.1f, false, false, 20f, null, -1000f, null);
+		airPlaneFactory.infinite = true;
+		airPlaneFactory.infiniteFactoryDelay = 4f;
+		enemyFactories.Add(airPlaneFactory);
 		addWave(3f, 1f, 1f, 1.6f, 1, 0, 1f);
 		addWave(5f, 2f, 0.6f, 0.9f, 1, 0, 1f);
 		addPeakWave(4, 6, 2f, 0.5f, true);
