@@ -99,10 +99,10 @@ public class EnemyConstructCore : Boss1
 		// are killed.
 		for (int i = 0; i < this.bubbles.members.Count; i++)
 		{
-			Boss1Bubble item = this.bubbles.members[i];
-			if (item != null && item.exists && item.parentBoss == this)
+			Boss1Bubble bubble = this.bubbles.members[i];
+			if (bubble != null && bubble.exists && bubble.parentBoss == this)
 			{
-				item.kill();
+				bubble.kill();
 			}
 		}
 	}
@@ -232,16 +232,16 @@ public class EnemyConstructCore : Boss1
 				int bubbleIndex = 0;
 				while (bubbleIndex < this.bubbles.members.Count)
 				{
-					Boss1Bubble item = this.bubbles.members[bubbleIndex];
+					Boss1Bubble otherBubble = this.bubbles.members[bubbleIndex];
 					float slotX = this._x + this.lengthdir_x(slotDistance, slotAngle + this.formationAngle);
 					float slotY = this._y + this.lengthdir_y(slotDistance, slotAngle + this.formationAngle);
-					if (item == null || !item.exists || item == newBubble || item.distanceTo(slotX, slotY) >= 20f)
+					if (otherBubble == null || !otherBubble.exists || otherBubble == newBubble || otherBubble.distanceTo(slotX, slotY) >= 20f)
 					{
 						bubbleIndex++;
 					}
 					else if (slotDistance > this.maxShieldRadius)
 					{
-						item.exists = false;
+						otherBubble.exists = false;
 						break;
 					}
 					else
@@ -274,12 +274,12 @@ public class EnemyConstructCore : Boss1
 	{
 		for (int i = 0; i < this.bubbles.members.Count; i++)
 		{
-			Boss1Bubble item = this.bubbles.members[i];
-			if (item != null && item.exists && !item.separated)
+			Boss1Bubble bubble = this.bubbles.members[i];
+			if (bubble != null && bubble.exists && !bubble.separated)
 			{
 				bool staysAttached = false;
 				// A bubble inside the core's width stays attached.
-				if (item.distanceTo(this._x, this._y) < this.width)
+				if (bubble.distanceTo(this._x, this._y) < this.width)
 				{
 					staysAttached = true;
 				}
@@ -292,10 +292,10 @@ public class EnemyConstructCore : Boss1
 						// Otherwise it stays attached if an attached neighbour within 28 units
 						// lies within 5 degrees of its line to the core. A bubble with neither is
 						// marked separated.
-						if (neighbour != null && neighbour.exists && item != neighbour && !neighbour.separated && item.distanceTo(neighbour._x, neighbour._y) < 28f)
+						if (neighbour != null && neighbour.exists && bubble != neighbour && !neighbour.separated && bubble.distanceTo(neighbour._x, neighbour._y) < 28f)
 						{
-							float angleToCore = item.angleTowards(this._x, this._y);
-							float angleToNeighbour = item.angleTowards(neighbour._x, neighbour._y);
+							float angleToCore = bubble.angleTowards(this._x, this._y);
+							float angleToNeighbour = bubble.angleTowards(neighbour._x, neighbour._y);
 							if (PH.isAngleInZone(angleToNeighbour, angleToCore, 5f))
 							{
 								staysAttached = true;
@@ -306,7 +306,7 @@ public class EnemyConstructCore : Boss1
 					}
 					if (!staysAttached)
 					{
-						item.separated = true;
+						bubble.separated = true;
 					}
 				}
 			}
@@ -385,14 +385,14 @@ public class EnemyConstructCore : Boss1
 	{
 		for (int i = 0; i < this.bubbles.members.Count; i++)
 		{
-			Boss1Bubble item = this.bubbles.members[i];
-			if (item != null && item.exists && !item.separated)
+			Boss1Bubble bubble = this.bubbles.members[i];
+			if (bubble != null && bubble.exists && !bubble.separated)
 			{
-				item.separated = true;
-				item.follows = false;
-				item.flies = true;
+				bubble.separated = true;
+				bubble.follows = false;
+				bubble.flies = true;
 				// Each attached bubble leaves straight away from the core at 120.
-				item.setVelocity(120f, item.angleTowards(this._x, this._y) + 180f);
+				bubble.setVelocity(120f, bubble.angleTowards(this._x, this._y) + 180f);
 			}
 		}
 	}
@@ -410,8 +410,8 @@ public class EnemyConstructCore : Boss1
 		this.angle = 0f;
 		for (int i = 0; i < this.bubbles.members.Count; i++)
 		{
-			Boss1Bubble item = this.bubbles.members[i];
-			if (item != null && item.exists)
+			Boss1Bubble bubble = this.bubbles.members[i];
+			if (bubble != null && bubble.exists)
 			{
 				// The break exits only the innermost loop. The core gets one 500-per-second push
 				// away from each other core, for each of its own bubbles that touches one of that
@@ -426,7 +426,7 @@ public class EnemyConstructCore : Boss1
 							Boss1Bubble otherBubble = otherCore.bubbles.members[k];
 							if (otherBubble != null && otherBubble.exists)
 							{
-								float bubbleDistance = otherBubble.distanceTo(item._x, item._y);
+								float bubbleDistance = otherBubble.distanceTo(bubble._x, bubble._y);
 								if (bubbleDistance < 30f)
 								{
 									float angleToOtherCore = this.angleTowards(otherCore._x, otherCore._y);
