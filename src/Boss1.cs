@@ -255,9 +255,9 @@ public class Boss1 : Enemy
                     explosionEffect.Construct();
                 }
                 explosionEffect.reset();
-                float num = 120f;
-                explosionEffect._x = _x + randomRange(num, 0f - num);
-                explosionEffect._y = _y + randomRange(num, 0f - num);
+                float scatterRange = 120f;
+                explosionEffect._x = _x + randomRange(scatterRange, 0f - scatterRange);
+                explosionEffect._y = _y + randomRange(scatterRange, 0f - scatterRange);
                 explosionEffect.setAnimation(0f);
                 explosionEffect.setVelocity(100f + 100f * UMath.random(), UMath.random() * 360f);
             }
@@ -286,12 +286,12 @@ public class Boss1 : Enemy
     protected virtual void addScoreWhenHit(float dmg)
     {
         // Example: health 100 with a 30 hit scores 3; with a 130 hit it scores 10.
-        float num = dmg;
-        if (num > health)
+        float scoredDamage = dmg;
+        if (scoredDamage > health)
         {
-            num = health;
+            scoredDamage = health;
         }
-        level.addScore(num * 0.1f, _x, _y, false);
+        level.addScore(scoredDamage * 0.1f, _x, _y, false);
     }
 
     public override void onHit(FlxSprite _object)
@@ -338,28 +338,28 @@ public class Boss1 : Enemy
         {
             motion_add(25f * a * timeElapsed, angleTowards(destX, destY));
         }
-        float num = 240f * timeElapsed;
+        float edgePush = 240f * timeElapsed;
         if (_x < 100f)
         {
             if (velocity.x < 0f)
             {
-                velocity.x += num;
+                velocity.x += edgePush;
             }
         }
         else if (_x > gameSize.x - 100f && velocity.x > 0f)
         {
-            velocity.x -= num;
+            velocity.x -= edgePush;
         }
         if (_y < 100f)
         {
             if (velocity.y < 0f)
             {
-                velocity.y += num;
+                velocity.y += edgePush;
             }
         }
         else if (_y > gameSize.y - 100f && velocity.y > 0f)
         {
-            velocity.y -= num;
+            velocity.y -= edgePush;
         }
         // Allows a 10% overshoot of maxSpeed, e.g. 242 when maxSpeed is 220.
         limitVelocity(maxSpeed * 1.1f);
@@ -398,8 +398,8 @@ public class Boss1 : Enemy
         // Fuller rings wait longer: 20 or fewer living orbs add 0.06, 50 or more add 0.3.
         spawnTimer += scaleclamp(bubbles.countLiving(), 20f, 50f, 0.06f, 0.3f);
         Boss1Bubble boss1Bubble;
-        int num = 1;
-        int num2 = 0;
+        int attackKind = 1;
+        int spawnedKind = 0;
         // random() is never below 0, so this branch never runs and only normal orbs spawn.
         if (UMath.random() < 0f)
         {
@@ -408,7 +408,7 @@ public class Boss1 : Enemy
             {
                 (boss1Bubble as Boss1BubbleAttack).Construct();
             }
-            num2 = num;
+            spawnedKind = attackKind;
             (boss1Bubble as Boss1BubbleAttack).reset();
         }
         else
@@ -420,13 +420,13 @@ public class Boss1 : Enemy
             }
             (boss1Bubble as Boss1BubbleNormal).reset();
         }
-        float num5;
+        float slotAngle;
         if (spawningAlgorithm == SPAWNING_IN_DIRECTION)
         {
             // Subtract formationAngle because the slot angle is stored relative to the rotating
             // ring.
-            float num3 = spawnDirection - formationAngle;
-            num5 = num3 + PH.choose(new List<int>
+            float relativeDirection = spawnDirection - formationAngle;
+            slotAngle = relativeDirection + PH.choose(new List<int>
             {
                 30,
                 0,
@@ -435,8 +435,8 @@ public class Boss1 : Enemy
         }
         else if (spawningAlgorithm == SPAWNING_TOWARDS_PLAYER)
         {
-            float num4 = angleTowards(player._x, player._y) - formationAngle;
-            num5 = num4 + PH.choose(new List<int>
+            float relativePlayerAngle = angleTowards(player._x, player._y) - formationAngle;
+            slotAngle = relativePlayerAngle + PH.choose(new List<int>
             {
                 30,
                 0,
@@ -445,43 +445,43 @@ public class Boss1 : Enemy
         }
         else
         {
-            num5 = spawnAngles.getRndElement(true, false) + 0f * randomRange(10f, -10f);
+            slotAngle = spawnAngles.getRndElement(true, false) + 0f * randomRange(10f, -10f);
         }
         // Snaps to a 30-degree slot; e.g. 47 becomes 30.
-        num5 -= num5 % 30f;
+        slotAngle -= slotAngle % 30f;
         // First ring sits 60 from the centre; taken slots push the new orb out 30 at a time.
-        float num6 = 60f;
-        bool flag2 = true;
-        while (flag2)
+        float slotDistance = 60f;
+        bool keepSearching = true;
+        while (keepSearching)
         {
-            flag2 = false;
+            keepSearching = false;
             for (int i = 0; i < bubbles.members.Count; i++)
             {
-                Boss1Bubble boss1Bubble2 = bubbles.members[i];
-                float num7 = _x + lengthdir_x(num6, num5 + formationAngle);
-                float num8 = _y + lengthdir_y(num6, num5 + formationAngle);
-                if (!(boss1Bubble2 == null) && boss1Bubble2.exists && !(boss1Bubble2 == boss1Bubble) && boss1Bubble2.distanceTo(num7, num8) < 20f)
+                Boss1Bubble otherBubble = bubbles.members[i];
+                float slotX = _x + lengthdir_x(slotDistance, slotAngle + formationAngle);
+                float slotY = _y + lengthdir_y(slotDistance, slotAngle + formationAngle);
+                if (!(otherBubble == null) && otherBubble.exists && !(otherBubble == boss1Bubble) && otherBubble.distanceTo(slotX, slotY) < 20f)
                 {
                     // Beyond 330 the outermost blocking orb is killed to free the slot rather than
                     // growing further.
-                    if (num6 > 330f)
+                    if (slotDistance > 330f)
                     {
-                        boss1Bubble2.kill();
+                        otherBubble.kill();
                     }
                     else
                     {
-                        num6 += 30f;
-                        flag2 = true;
+                        slotDistance += 30f;
+                        keepSearching = true;
                     }
                     // Restart the scan at the new distance, since earlier orbs may block it too.
                     break;
                 }
             }
         }
-        boss1Bubble._x = _x + lengthdir_x(num6, num5 + formationAngle);
-        boss1Bubble._y = _y + lengthdir_y(num6, num5 + formationAngle);
-        boss1Bubble.startAngle = num5;
-        boss1Bubble.startDistance = num6;
+        boss1Bubble._x = _x + lengthdir_x(slotDistance, slotAngle + formationAngle);
+        boss1Bubble._y = _y + lengthdir_y(slotDistance, slotAngle + formationAngle);
+        boss1Bubble.startAngle = slotAngle;
+        boss1Bubble.startDistance = slotDistance;
         boss1Bubble.parentBoss = this;
         // The pooled orb is added each spawn; game.enemies gets it only once, guarded by
         // addedToEnemies.
@@ -492,9 +492,9 @@ public class Boss1 : Enemy
             boss1Bubble.addedToEnemies = true;
         }
         // Only attack orbs are aimed outward along their slot angle.
-        if (num2 == num)
+        if (spawnedKind == attackKind)
         {
-            boss1Bubble.direction = num5;
+            boss1Bubble.direction = slotAngle;
             boss1Bubble.angle = -90f + boss1Bubble.direction;
         }
         // Update now so the orb is placed and drawn this frame.
@@ -528,27 +528,27 @@ public class Boss1 : Enemy
         }
         for (int j = 0; j < 12; j++)
         {
-            Boss1Bubble boss1Bubble2 = basicBubbles.recycleFromThis(0);
-            if (!boss1Bubble2._constructed)
+            Boss1Bubble ringBubble = basicBubbles.recycleFromThis(0);
+            if (!ringBubble._constructed)
             {
-                (boss1Bubble2 as Boss1BubbleNormal).Construct();
+                (ringBubble as Boss1BubbleNormal).Construct();
             }
-            (boss1Bubble2 as Boss1BubbleNormal).reset();
-            boss1Bubble2.animation.play("shield");
-            float num = 30 * j;
-            float num2 = 60f;
-            boss1Bubble2._x = _x + lengthdir_x(num2, num + formationAngle);
-            boss1Bubble2._y = _y + lengthdir_y(num2, num + formationAngle);
-            boss1Bubble2.startAngle = num;
-            boss1Bubble2.startDistance = num2;
-            boss1Bubble2.parentBoss = this;
-            bubbles.add(boss1Bubble2);
-            if (!boss1Bubble2.addedToEnemies)
+            (ringBubble as Boss1BubbleNormal).reset();
+            ringBubble.animation.play("shield");
+            float slotAngle = 30 * j;
+            float slotDistance = 60f;
+            ringBubble._x = _x + lengthdir_x(slotDistance, slotAngle + formationAngle);
+            ringBubble._y = _y + lengthdir_y(slotDistance, slotAngle + formationAngle);
+            ringBubble.startAngle = slotAngle;
+            ringBubble.startDistance = slotDistance;
+            ringBubble.parentBoss = this;
+            bubbles.add(ringBubble);
+            if (!ringBubble.addedToEnemies)
             {
-                game.enemies.add(boss1Bubble2);
-                boss1Bubble2.addedToEnemies = true;
+                game.enemies.add(ringBubble);
+                ringBubble.addedToEnemies = true;
             }
-            boss1Bubble2.update();
+            ringBubble.update();
         }
     }
 
@@ -563,31 +563,31 @@ public class Boss1 : Enemy
             Boss1Bubble boss1Bubble = bubbles.members[i];
             if (!(boss1Bubble == null) && boss1Bubble.exists && !boss1Bubble.separated)
             {
-                bool flag = false;
+                bool attached = false;
                 if (boss1Bubble.distanceTo(_x, _y) < (float)width)
                 {
-                    flag = true;
+                    attached = true;
                 }
                 else
                 {
                     for (int j = 0; j < bubbles.members.Count; j++)
                     {
-                        Boss1Bubble boss1Bubble2 = bubbles.members[j];
-                        if (boss1Bubble2 == null || !boss1Bubble2.exists || boss1Bubble == boss1Bubble2 || boss1Bubble2.separated || !(boss1Bubble.distanceTo(boss1Bubble2._x, boss1Bubble2._y) < 28f))
+                        Boss1Bubble neighbourBubble = bubbles.members[j];
+                        if (neighbourBubble == null || !neighbourBubble.exists || boss1Bubble == neighbourBubble || neighbourBubble.separated || !(boss1Bubble.distanceTo(neighbourBubble._x, neighbourBubble._y) < 28f))
                         {
                             continue;
                         }
-                        float target = boss1Bubble.angleTowards(_x, _y);
-                        float target2 = boss1Bubble.angleTowards(boss1Bubble2._x, boss1Bubble2._y);
+                        float bossAngle = boss1Bubble.angleTowards(_x, _y);
+                        float neighbourAngle = boss1Bubble.angleTowards(neighbourBubble._x, neighbourBubble._y);
                         // The neighbour must lie within 5 degrees of the line toward the boss, so
                         // attachment chains inward.
-                        if (PH.isAngleInZone(target2, target, 5f))
+                        if (PH.isAngleInZone(neighbourAngle, bossAngle, 5f))
                         {
-                            flag = true;
+                            attached = true;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!attached)
                     {
                         boss1Bubble.separated = true;
                         if (phase == PHASE_3)
@@ -824,24 +824,24 @@ public class Boss1 : Enemy
         }
         if (killState == KILL_MOVING_STATE)
         {
-            float num = 50f * timeElapsed;
+            float slowdown = 50f * timeElapsed;
             // Speed and acceleration shrink together, keeping a and maxVelocity in proportion to
             // maxSpeed.
-            maxSpeed -= 2f * num;
-            a -= 2f * num * (a / maxSpeed);
-            maxVelocity.x -= num * (maxVelocity.x / maxSpeed);
-            maxVelocity.y -= num * (maxVelocity.y / maxSpeed);
-            float num2 = 1.4f;
+            maxSpeed -= 2f * slowdown;
+            a -= 2f * slowdown * (a / maxSpeed);
+            maxVelocity.x -= slowdown * (maxVelocity.x / maxSpeed);
+            maxVelocity.y -= slowdown * (maxVelocity.y / maxSpeed);
+            float movingStageDuration = 1.4f;
             // Explosions speed up from every 0.5 to every 0.25 seconds over the first 0.7 seconds.
-            explosionSpeed = scaleclamp(killStateMovingTimer, 0f, num2 * 0.5f, 0.5f, 0.25f);
+            explosionSpeed = scaleclamp(killStateMovingTimer, 0f, movingStageDuration * 0.5f, 0.5f, 0.25f);
             explosionTimer += timeElapsed;
             if (explosionTimer >= explosionSpeed)
             {
                 explosionTimer -= explosionSpeed;
                 // Bursts grow from 1 to 5 effects over the 1.4-second stage.
-                createExplosionEffect2(UMath.round(scaleclamp(killStateMovingTimer, 0f, num2, 1f, 5f)), 100f);
-                createExplosionSound2(UMath.round(scaleclamp(killStateMovingTimer, 0f, num2, 0.2f, 2f)));
-                FlxG.camera.shake(scaleclamp(killStateMovingTimer, 0f, num2, 0.02f, 0.1f), 0.15f, null, true);
+                createExplosionEffect2(UMath.round(scaleclamp(killStateMovingTimer, 0f, movingStageDuration, 1f, 5f)), 100f);
+                createExplosionSound2(UMath.round(scaleclamp(killStateMovingTimer, 0f, movingStageDuration, 0.2f, 2f)));
+                FlxG.camera.shake(scaleclamp(killStateMovingTimer, 0f, movingStageDuration, 0.02f, 0.1f), 0.15f, null, true);
             }
             killStateMovingTimer += timeElapsed;
             if (growingBody)
@@ -866,7 +866,7 @@ public class Boss1 : Enemy
             growMaxScale += 0.05f * timeElapsed * scaleclamp(growMaxScale, 0.1f, 0.5f, 4f, 1f);
             growingBodySpeed += 2f * timeElapsed;
             // After 1.4 seconds the stage advances to the burst explosion.
-            if (killStateMovingTimer >= num2)
+            if (killStateMovingTimer >= movingStageDuration)
             {
                 kill();
             }
