@@ -131,7 +131,7 @@ public class UpgradesInventoryList : FlxGroup
 		this.blackOverlay.Construct(0f, 0f);
 		this.blackOverlay.loadGraphic(Data.instance.SpriteDotBlack);
 		this.blackOverlay.scaleX = FlxG.camera.realCamera.upscaledWidth;
-		this.blackOverlay.scaleY = (float)FlxG.height;
+		this.blackOverlay.scaleY = FlxG.height;
 		this.blackOverlay.originY = (this.blackOverlay.originX = 0f);
 		this.add(this.blackOverlay);
 		this.blackOverlay.alpha = 0f;
@@ -200,7 +200,7 @@ public class UpgradesInventoryList : FlxGroup
 		float priceLocked = 0f;
 		int indexToUnlock = 20;
 		int indexInList = 0;
-		bool flag = false;
+		bool lockedFound = false;
 		for (int i = 0; i < helicopterDataList.transform.childCount; i++)
 		{
 			global::HelicopterData component = helicopterDataList.transform.GetChild(i).GetComponent<global::HelicopterData>();
@@ -231,9 +231,9 @@ public class UpgradesInventoryList : FlxGroup
 					priceLocked += component.price - component.paidAmount;
 					// Only the first locked child is recorded, to set the opening tab and the item
 					// that will animate next.
-					if (!flag)
+					if (!lockedFound)
 					{
-						flag = true;
+						lockedFound = true;
 						indexInList = i;
 						this.nextUpgrade = inventoryItem;
 					}
@@ -243,9 +243,9 @@ public class UpgradesInventoryList : FlxGroup
 			}
 			if (!component.isUnlocked)
 			{
-				InventoryItem inventoryItem2 = FlxNew.Create<InventoryItem>();
-				inventoryItem2.Construct(component, this.bkg.x + 10f + (float)helicopterWithIndex * 10f, this.bkg._y, isLocked, helicoperIndex);
-				this.upgrades.Add(inventoryItem2);
+				InventoryItem lockedItem = FlxNew.Create<InventoryItem>();
+				lockedItem.Construct(component, this.bkg.x + 10f + (float)helicopterWithIndex * 10f, this.bkg._y, isLocked, helicoperIndex);
+				this.upgrades.Add(lockedItem);
 				TOTAL_UPGRADES++;
 				if (component.isUnlocked)
 				{
@@ -254,11 +254,11 @@ public class UpgradesInventoryList : FlxGroup
 				if (!component.isUnlocked)
 				{
 					priceLocked += component.price - component.paidAmount;
-					if (!flag)
+					if (!lockedFound)
 					{
-						flag = true;
+						lockedFound = true;
 						indexInList = i;
-						this.nextUpgrade = inventoryItem2;
+						this.nextUpgrade = lockedItem;
 					}
 				}
 				helicoperIndex++;
@@ -269,7 +269,7 @@ public class UpgradesInventoryList : FlxGroup
 		this.tabsGroup.Construct(0);
 		this.add(this.tabsGroup);
 		this.tabsGroup.scrollFactorY = (this.tabsGroup.scrollFactorX = 0f);
-		float num = 0.6f;
+		float tabScale = 0.6f;
 		float totalSize = 0f;
 		// Five tabs are fixed, and scrolling and keys are bounded by tabs.Count, not by how many
 		// upgrades exist.
@@ -288,18 +288,18 @@ public class UpgradesInventoryList : FlxGroup
 				1
 			}, 30, true);
 			this.tabs.Add(flxSprite);
-			flxSprite.y = this.bkg.y - flxSprite.height - 2f * num;
-			flxSprite.scaleY = (flxSprite.scaleX = num);
+			flxSprite.y = this.bkg.y - flxSprite.height - 2f * tabScale;
+			flxSprite.scaleY = (flxSprite.scaleX = tabScale);
 			// Only the last tab's scaled width is kept. The range below spans 2.5 widths each side
 			// of the centre, enough for five equal tabs.
 			totalSize = flxSprite.width * flxSprite.scaleX;
 		}
-		float min = this.bkg._x - totalSize * 2.5f - 12f * num;
-		float max = this.bkg._x + totalSize * 2.5f + 12f * num;
+		float min = this.bkg._x - totalSize * 2.5f - 12f * tabScale;
+		float max = this.bkg._x + totalSize * 2.5f + 12f * tabScale;
 		UMath.distributeUnevenSpritesByX(this.tabs, min, max);
-		foreach (FlxSprite flxSprite2 in this.tabs)
+		foreach (FlxSprite tab in this.tabs)
 		{
-			flxSprite2.x -= 10f;
+			tab.x -= 10f;
 		}
 		// Open on the row that holds the first locked upgrade: child 13 gives tab 13/6 = 2. With
 		// none locked this stays at tab 0.
@@ -315,7 +315,7 @@ public class UpgradesInventoryList : FlxGroup
 		this.backButton.x += 100f;
 		this.backButton.y += 40f;
 		HelicopterSelectionGroup helicopterSelectionGroup = FlxNew.Create<HelicopterSelectionGroup>();
-		helicopterSelectionGroup.Construct((float)FlxG.center - (this.backButton._x - (float)FlxG.center), this.backButton._y);
+		helicopterSelectionGroup.Construct(FlxG.center - (this.backButton._x - FlxG.center), this.backButton._y);
 		this.add(helicopterSelectionGroup);
 		this.nextButton = FlxNew.Create<Button>();
 		this.nextButton.Construct(0f, 0f, Data.instance.SpriteButtonInventoryTutorial, new Action(this.setNextTutorialText), string.Empty);
@@ -647,8 +647,8 @@ public class UpgradesInventoryList : FlxGroup
 		{
 			// Index into the flat upgrades list: tab 2, slot 3 reads entry 2*6+3 = 15. The list
 			// must hold at least tabs.Count*6 = 30 entries, or opening the last tab throws.
-			InventoryItem value = this.upgrades[this.currentTabIndex * UpgradesInventoryList.UPGRADES_PER_ROW_COUNT + j];
-			this.currentUpgrades[j] = value;
+			InventoryItem visibleUpgrade = this.upgrades[this.currentTabIndex * UpgradesInventoryList.UPGRADES_PER_ROW_COUNT + j];
+			this.currentUpgrades[j] = visibleUpgrade;
 		}
 	}
 
@@ -673,18 +673,18 @@ public class UpgradesInventoryList : FlxGroup
 		}
 		// Starts as a very large distance, so any item under the cursor wins. Of the items that
 		// overlap, the one closest to the cursor is chosen.
-		float num = 1E+08f;
+		float closestDistance = 1E+08f;
 		float num2 = 10000f;
 		InventoryItem inventoryItem = null;
 		for (int i = 0; i < this.currentUpgrades.Count; i++)
 		{
-			InventoryItem inventoryItem2 = this.currentUpgrades[i];
-			inventoryItem2.isOverlapped = false;
-			float num3 = inventoryItem2.bkg.distanceTo(FlxG.mouse.screenX, FlxG.mouse.screenY);
-			if (num3 < num && inventoryItem2.bkg.overlapsPoint(FlxG.mouse.getScreenPosition(null, null), false, null, true))
+			InventoryItem slotItem = this.currentUpgrades[i];
+			slotItem.isOverlapped = false;
+			float cursorDistance = slotItem.bkg.distanceTo(FlxG.mouse.screenX, FlxG.mouse.screenY);
+			if (cursorDistance < closestDistance && slotItem.bkg.overlapsPoint(FlxG.mouse.getScreenPosition(null, null), false, null, true))
 			{
-				num = num3;
-				inventoryItem = inventoryItem2;
+				closestDistance = cursorDistance;
+				inventoryItem = slotItem;
 				// Hovering with the mouse keeps the key state in step, so keys continue from the
 				// hovered slot.
 				this.lastSelectedUpgradeIndex = (this.selectedUpgradeIndex = i);
@@ -692,7 +692,7 @@ public class UpgradesInventoryList : FlxGroup
 			}
 			else
 			{
-				inventoryItem2.isOverlapped = false;
+				slotItem.isOverlapped = false;
 			}
 		}
 		if (inventoryItem != null)
@@ -754,23 +754,23 @@ public class UpgradesInventoryList : FlxGroup
 		this.onAnimationAwardFinished = onAnimationAwardFinished;
 		this.newUpgradeUnlockingTime = 0f;
 		this.increaseUnlockedUpgradesCount();
-		// If no item is flagged as just unlocked, num ends at the last index and that item is
+		// If no item is flagged as just unlocked, unlockedIndex ends at the last index and that item is
 		// animated.
-		int num = 0;
+		int unlockedIndex = 0;
 		for (int i = 0; i < this.upgrades.Count; i++)
 		{
 			InventoryItem inventoryItem = this.upgrades[i];
-			num = i;
+			unlockedIndex = i;
 			if (inventoryItem.data.isJustUnlocked)
 			{
 				this.nextUpgrade = inventoryItem;
-				num = i;
+				unlockedIndex = i;
 				// The flag is cleared at once, so a later award picks the next flagged item.
 				inventoryItem.data.isJustUnlocked = false;
 				break;
 			}
 		}
-		this.currentTabIndex = num / UpgradesInventoryList.UPGRADES_PER_ROW_COUNT;
+		this.currentTabIndex = unlockedIndex / UpgradesInventoryList.UPGRADES_PER_ROW_COUNT;
 		this.setCurrentlyVisibleUpgradesList();
 		this.nextUpgrade.unlock();
 		this.nextUpgrade.blackenWhileUnlocking();
@@ -868,33 +868,32 @@ public class UpgradesInventoryList : FlxGroup
 	public override void draw()
 	{
 		base.draw();
-		int num = UpgradesInventoryList.UPGRADES_PER_ROW_COUNT;
-		float num2 = this.leftArrow.x + this.leftArrow.width;
-		float num3 = this.rightArrow.x;
-		float num4 = num3 - num2;
-		float num5 = 0f;
+		int slotCount = UpgradesInventoryList.UPGRADES_PER_ROW_COUNT;
+		float rowLeft = this.leftArrow.x + this.leftArrow.width;
+		float rowWidth = this.rightArrow.x - rowLeft;
+		float itemsWidth = 0f;
 		foreach (InventoryItem inventoryItem in this.currentUpgrades)
 		{
-			num5 += inventoryItem.bkg.width;
+			itemsWidth += inventoryItem.bkg.width;
 		}
 		// The gap between items is the free width split into count+1 parts: the free width is 600
 		// minus 480 of item widths, so 120/7 = 17.14, floored to 17.
-		float num6 = (num4 - num5) / (float)(num + 1);
-		float num7 = UMath.floor(num6);
+		float exactGap = (rowWidth - itemsWidth) / (float)(slotCount + 1);
+		float gap = UMath.floor(exactGap);
 		// Pixels lost to flooring the gap (120 - 17*7 = 1) are split evenly before the first item
 		// and after the last, so the row stays centred.
-		float num8 = num4 - num5 - num7 * (float)(num + 1);
+		float leftover = rowWidth - itemsWidth - gap * (float)(slotCount + 1);
 		// The first item starts after half the leftover and one full gap, measured from the inner
 		// edge of the left arrow.
-		float num9 = num2 + num8 * 0.5f + num7;
-		foreach (InventoryItem inventoryItem2 in this.currentUpgrades)
+		float itemX = rowLeft + leftover * 0.5f + gap;
+		foreach (InventoryItem rowItem in this.currentUpgrades)
 		{
 			// Positions are rebuilt on every draw from the current widths, so item x values set
 			// elsewhere are overwritten here.
-			inventoryItem2.x = num9;
-			num9 += inventoryItem2.bkg.width + num7;
-			inventoryItem2.y = this.bkg._y;
-			inventoryItem2.draw();
+			rowItem.x = itemX;
+			itemX += rowItem.bkg.width + gap;
+			rowItem.y = this.bkg._y;
+			rowItem.draw();
 		}
 		if (this.newUpgradeUnlockingSprite != null && this.newUpgradeUnlockingSprite.exists)
 		{
