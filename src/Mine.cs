@@ -104,14 +104,10 @@ public class Mine : PlayerBullet
         this.bounced = false;
         // Clears a moving or stuck state left over from the last pooled use, so a recycled mine
         // starts still and unattached.
-        float num2;
-        float num = this.velocity.y = (num2 = 0f);
-        this.velocity.x = num2;
+        this.velocity.x = (this.velocity.y = 0f);
         this.animation.play("normal", false, 0);
         this.stickTarget = null;
-        num = 1f;
-        this.scaleY = num;
-        this.scaleX = num;
+        this.scaleX = (this.scaleY = 1f);
         this.spawnIndex = 0;
     }
 
@@ -134,12 +130,12 @@ public class Mine : PlayerBullet
         // Radius factor runs from 0.7 at level 0 to 1.0 at level 2, assuming scaleclamp maps the
         // range linearly. Spread ammo adds 0.4, so level 2 with spread gives 1.4, a size of 1.12
         // and a speed of 7.
-        float num = 0.7f + this.scaleclamp(this.weapon.weaponLevel, 0f, 2f, 0f, 0.3f);
+        float radiusFactor = 0.7f + this.scaleclamp(this.weapon.weaponLevel, 0f, 2f, 0f, 0.3f);
         if (this.isSpread)
         {
-            num += 0.4f;
+            radiusFactor += 0.4f;
         }
-        nukeExplosion.setExplosionSizeAndSpeed(0.8f * num, 5f * num, 2f);
+        nukeExplosion.setExplosionSizeAndSpeed(0.8f * radiusFactor, 5f * radiusFactor, 2f);
         nukeExplosion.enemyDamage = 100f;
         FlxG.camera.shake(0.01f, 0.15f, null, true, 0);
         base.kill();
@@ -149,8 +145,8 @@ public class Mine : PlayerBullet
     {
         // Frames 6 and above sit late in the charging clip. A free mine touching an enemy then
         // detonates at once instead of bouncing off.
-        bool flag = this.animation.frameIndex >= 6 && this.stickTarget == null;
-        float num = this.totalVelocity();
+        bool detonatesOnContact = this.animation.frameIndex >= 6 && this.stickTarget == null;
+        float startSpeed = this.totalVelocity();
         // Mine-to-mine separation. _checked and bounceTimer stop a pair from exchanging pushes
         // again in the same frame or within the next 0.25 s.
         if (!this._checked && this.bounceTimer <= 0f)
@@ -158,23 +154,23 @@ public class Mine : PlayerBullet
             for (int i = 0; i < this.game.mineBullets.members.Count; i++)
             {
                 Mine mine = this.game.mineBullets.members[i];
-                if (mine != null && mine.exists && mine != this && this.distanceTo(mine._x, mine._y) < (float)this.width * 0.5f)
+                if (mine != null && mine.exists && mine != this && this.distanceTo(mine._x, mine._y) < this.width * 0.5f)
                 {
-                    float num2 = this.totalVelocity();
-                    float num3 = mine.totalVelocity();
+                    float ownSpeed = this.totalVelocity();
+                    float otherSpeed = mine.totalVelocity();
                     // The 50 floor ensures even two resting mines push apart.
-                    if (num2 < 50f)
+                    if (ownSpeed < 50f)
                     {
-                        num2 = 50f;
+                        ownSpeed = 50f;
                     }
-                    if (num3 < 50f)
+                    if (otherSpeed < 50f)
                     {
-                        num3 = 50f;
+                        otherSpeed = 50f;
                     }
                     // Each mine takes the other's speed, pushed directly away from it, much like
                     // swapping momentum.
-                    this.motion_add(num3, this.angleTowards(mine._x, mine._y) + 180f);
-                    mine.motion_add(num2, this.angleTowards(mine._x, mine._y));
+                    this.motion_add(otherSpeed, this.angleTowards(mine._x, mine._y) + 180f);
+                    mine.motion_add(ownSpeed, this.angleTowards(mine._x, mine._y));
                     this._checked = true;
                     mine._checked = true;
                     this.bounceTimer = 0.25f;
@@ -185,19 +181,19 @@ public class Mine : PlayerBullet
         // this mine's own check once.
         this._checked = false;
         this.bounceTimer -= this.timeElapsed;
-        float num4 = 1E+09f;
+        float nearestDistance = 1E+09f;
         Enemy enemy = null;
         for (int j = 0; j < this.game.enemies.members.Count; j++)
         {
-            Enemy enemy2 = this.game.enemies.members[j];
-            if (enemy2 != null && enemy2.exists && enemy2.isOnScreen && enemy2.spawned)
+            Enemy candidate = this.game.enemies.members[j];
+            if (candidate != null && candidate.exists && candidate.isOnScreen && candidate.spawned)
             {
-                float num5 = this.distanceTo(enemy2._x, enemy2._y);
-                if (num5 < num4)
+                float distance = this.distanceTo(candidate._x, candidate._y);
+                if (distance < nearestDistance)
                 {
                     enemy = null;
-                    num4 = num5;
-                    enemy = enemy2;
+                    nearestDistance = distance;
+                    enemy = candidate;
                 }
             }
         }
@@ -206,18 +202,18 @@ public class Mine : PlayerBullet
         // level 2 within 1000.
         if (enemy != null)
         {
-            float num6 = 0f;
+            float homingRadius = 0f;
             if (this.weapon.weaponLevel == 1)
             {
-                num6 = 160f;
+                homingRadius = 160f;
             }
             if (this.weapon.weaponLevel == 2)
             {
-                num6 = 1000f;
+                homingRadius = 1000f;
             }
-            if (num4 < num6)
+            if (nearestDistance < homingRadius)
             {
-                float num7 = this.totalVelocity();
+                float speedBeforeHoming = this.totalVelocity();
                 if (this.weapon.weaponLevel == 0)
                 {
                     this.motion_add(200f * this.timeElapsed, this.angleTowards(enemy._x, enemy._y));
@@ -228,9 +224,9 @@ public class Mine : PlayerBullet
                 }
                 // Homing may turn the mine but not speed it up, once it is already faster than
                 // 100.
-                if (num7 > 100f && this.totalVelocity() > num7)
+                if (speedBeforeHoming > 100f && this.totalVelocity() > speedBeforeHoming)
                 {
-                    this.setVelocity(num7, this.getDirection());
+                    this.setVelocity(speedBeforeHoming, this.getDirection());
                 }
             }
             // On contact the mine bounces away at no less than 50. A powered-up mine also records
@@ -238,7 +234,7 @@ public class Mine : PlayerBullet
             if (this.bounceTimer <= 0f && this.SATOverlap(enemy))
             {
                 this.bounceTimer = 0.2f;
-                if (flag)
+                if (detonatesOnContact)
                 {
                     this.explode();
                 }
@@ -253,7 +249,7 @@ public class Mine : PlayerBullet
         }
         // Friction applies when nothing changed the speed this frame or the mine is fast. The drag
         // is at least 200 per second, or twice the speed.
-        if (!flag2 && (UMath.floatsEqual(this.totalVelocity(), num, 0.001f) || this.totalVelocity() > 100f))
+        if (!flag2 && (UMath.floatsEqual(this.totalVelocity(), startSpeed, 0.001f) || this.totalVelocity() > 100f))
         {
             this.motion_add(UMath.max(200f, 2f * this.totalVelocity()) * this.timeElapsed, this.getDirection() + 180f);
         }
