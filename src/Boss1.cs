@@ -564,7 +564,7 @@ public class Boss1 : Enemy
             if (!(boss1Bubble == null) && boss1Bubble.exists && !boss1Bubble.separated)
             {
                 bool attached = false;
-                if (boss1Bubble.distanceTo(_x, _y) < (float)width)
+                if (boss1Bubble.distanceTo(_x, _y) < width)
                 {
                     attached = true;
                 }
