@@ -90,9 +90,7 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 		lockIcon.Construct(0, 0);
 		lockIcon.loadGraphic(Data.instance.SpriteNewLock);
 
-		FlxSprite flxSprite = lockIcon;
-		float scaleX = (lockIcon.scaleY = 1.5f);
-		flxSprite.scaleX = scaleX;
+		lockIcon.scaleX = (lockIcon.scaleY = 1.5f);
 		add(lockIcon);
 
 		lockConditionText = FlxNew.CreateText<GameText>();
@@ -101,10 +99,10 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 		lockConditionText.addFilter(4f, 90f, 0u, 1f, 0f, 0f, 1f, 0f);
 		add(lockConditionText);
 
-		// When there is no unlock-condition button, flag stays true, so only the trophy-count or
+		// When there is no unlock-condition button, missionFinished stays true, so only the trophy-count or
 		// plain destroy text can be chosen.
 		string text = string.Empty;
-		bool flag = true;
+		bool missionFinished = true;
 		if (unlockChecker._unlockConditionButtons.Count > 0)
 		{
 			text = TXT.Get(data.specificDescriptionKey);
@@ -112,11 +110,11 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 			// Keeps only the text after the first line break; with no break IndexOf gives -1 and
 			// the whole string is kept.
 			text = text.Substring(text.IndexOf("\n") + 1);
-			flag = unlockChecker._unlockConditionButtons[0].unlockChecker.isFinished;
+			missionFinished = unlockChecker._unlockConditionButtons[0].unlockChecker.isFinished;
 		}
 		// Both a mission and a trophy count are required while the linked mission is still
 		// unfinished, so both conditions are shown together.
-		if (totalData.trophiesRequiredForUnlock > 0 && !flag)
+		if (totalData.trophiesRequiredForUnlock > 0 && !missionFinished)
 		{
 			lockConditionText.text = TXT.Get(TXT.QUEST_DESTROY) + "\n" + Const.MARKER_AWARD_ORANGE + "\"" + TXT.Get(text).ToUpper() + "\"\n" +
 				TXT.Get(TXT.QUEST_COLLECT) + " " + TXT.Get(TXT.QUEST_TROPHIES);
@@ -145,13 +143,13 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 
 		worldIndexText = FlxNew.CreateText<GameText>();
 
-		string text2 = TXT.Get(TXT.QUEST_IN_WORLD).ToUpper();
+		string worldLabel = TXT.Get(TXT.QUEST_IN_WORLD).ToUpper();
 		// In English the fixed word replaces the localized in-world phrase.
 		if (TXT.currentLanguageTextsList == TXT.englishLanguageTextsList)
 		{
-			text2 = "WORLD";
+			worldLabel = "WORLD";
 		}
-		worldIndexText.Construct(20, 0, frame.width, text2 + " " + worldIndex, 24, "left", 16777215u, Data.FontBombard);
+		worldIndexText.Construct(20, 0, frame.width, worldLabel + " " + worldIndex, 24, "left", 16777215u, Data.FontBombard);
 		worldIndexText.blend = null;
 		worldIndexText.addFilter(4f, 90f, 0u, 1f, 0f, 0f, 1f, 0f);
 		add(worldIndexText);
@@ -190,15 +188,12 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 		// animation reveals the stats later.
 		if (!unlockChecker.isUnlocked || unlockChecker.isJustUnlocked)
 		{
-			GameText gameText = totalTrophiesText;
-			bool flag2 = (totalAwardsText.exists = (totalCrownsText.exists = (totalStarsText.exists = (gameText.exists = false))));
+			totalAwardsText.exists = (totalCrownsText.exists = (totalStarsText.exists = (totalTrophiesText.exists = false)));
 			icons.exists = false;
 		}
 		else
 		{
-			FlxSprite flxSprite2 = lockIcon;
-			bool flag2 = (lockConditionText.exists = false);
-			flxSprite2.exists = flag2;
+			lockIcon.exists = (lockConditionText.exists = false);
 		}
 	}
 
@@ -231,8 +226,8 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 		totalCrowns = 0;
 		totalCrownsCollected = 0;
 		// These two reads are not used here; the award totals are read again in updateTexts.
-		int num = totalAwards;
-		int num2 = totalAwardsCollected;
+		int awardsTotal = totalAwards;
+		int awardsCollected = totalAwardsCollected;
 		foreach (LevelButtonGroupMission currentWorldMission in currentWorldMissions)
 		{
 			if (currentWorldMission.data.buttonType == BUTTON_TYPE.Mission)
@@ -306,12 +301,12 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 
 	public void updateTexts()
 	{
-		int num = totalAwardsCollected;
-		int num2 = totalAwards;
+		int awardsCollected = totalAwardsCollected;
+		int awardsTotal = totalAwards;
 		totalTrophiesText.text = totalTrophiesCollected + "/" + totalTrophies;
 		totalStarsText.text = totalStarsCollected + "/" + totalStars;
 		totalCrownsText.text = totalCrownsCollected + "/" + totalCrowns;
-		totalAwardsText.text = num + "/" + num2;
+		totalAwardsText.text = awardsCollected + "/" + awardsTotal;
 		// Assigning the properties to themselves runs the setters, which lay out the text again
 		// after its width or height changed.
 		x = x;
@@ -320,13 +315,13 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 
 	protected override void checkAnimations()
 	{
-		int num = int.Parse(worldIndex);
+		int worldNumber = int.Parse(worldIndex);
 		// World 1 never plays an unlock animation.
-		if (unlockChecker.isJustUnlocked && num != 1)
+		if (unlockChecker.isJustUnlocked && worldNumber != 1)
 		{
-			// Distance from the first to the last button of the world list at index num - 1, which
+			// Distance from the first to the last button of the world list at index worldNumber - 1, which
 			// the unlock animation uses.
-			float distanceFromTotalPositionToThisWorldFirstMission = LevelSelectionScreen.instance.worlds[num - 1][LevelSelectionScreen.instance.worlds[num - 1].Count - 1].x - LevelSelectionScreen.instance.worlds[num - 1][0].x + 0f;
+			float distanceFromTotalPositionToThisWorldFirstMission = LevelSelectionScreen.instance.worlds[worldNumber - 1][LevelSelectionScreen.instance.worlds[worldNumber - 1].Count - 1].x - LevelSelectionScreen.instance.worlds[worldNumber - 1][0].x + 0f;
 			LevelButtonAnimationUnlockingWorld animation = new LevelButtonAnimationUnlockingWorld(this, lockIcon, onUnlockedWorld, distanceFromTotalPositionToThisWorldFirstMission);
 			LevelSelectionScreen.instance.addAnimation(animation);
 		}
@@ -339,9 +334,7 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 		unlockChecker.saveJustUnlocked();
 		lockIcon.exists = false;
 		lockConditionText.exists = false;
-		FlxSprite flxSprite4 = icons;
-		bool flag = (totalAwardsText.exists = (totalCrownsText.exists = (totalStarsText.exists = (totalTrophiesText.exists = true))));
-		flxSprite4.exists = flag;
+		icons.exists = (totalAwardsText.exists = (totalCrownsText.exists = (totalStarsText.exists = (totalTrophiesText.exists = true))));
 		x = x;
 		y = y;
 		if (totalData.missionToUnlockWhenFinished != null)
@@ -351,8 +344,8 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 		Voices.forceNewWorldUnlockedVoice = true;
 		// The +1 selects the button after this card, which this code takes to be the world's first
 		// mission.
-		int num = LevelSelectionScreen.instance.buttonsGroupsList.IndexOf(this) + 1;
-		LevelSelectionScreen.instance.selectedMissionIndex = num;
+		int firstMissionIndex = LevelSelectionScreen.instance.buttonsGroupsList.IndexOf(this) + 1;
+		LevelSelectionScreen.instance.selectedMissionIndex = firstMissionIndex;
 		LevelSelectionScreen.instance.setSelectedMission(true);
 	}
 
