@@ -43,7 +43,7 @@ public class Boss1BubbleNormal : Boss1Bubble
             if (shootTimer <= 0f)
             {
                 shootTimer = randomRange(0.3f, 1.2f);
-                float num = angleTowards(player._x, player._y) + randomRange(45f, -45f);
+                float aimAngle = angleTowards(player._x, player._y) + randomRange(45f, -45f);
                 for (int i = 0; i < 1; i++)
                 {
                     StarShipBullet starShipBullet = game.starshipBullets.recycleFromThis(0);
@@ -55,7 +55,7 @@ public class Boss1BubbleNormal : Boss1Bubble
                     starShipBullet._x = _x;
                     starShipBullet._y = _y;
                     starShipBullet.speed = 80f;
-                    starShipBullet.direction = num + (float)(i * 120);
+                    starShipBullet.direction = aimAngle + (float)(i * 120);
                     starShipBullet.setVelocity(starShipBullet.speed, starShipBullet.direction);
                 }
             }
@@ -81,19 +81,19 @@ public class Boss1BubbleNormal : Boss1Bubble
         {
             if (_object.isReducingDamageOverTime)
             {
-                float num = 1f;
-                float num2 = _object.damage * timeElapsed;
+                float damageMultiplier = 1f;
+                float frameDamage = _object.damage * timeElapsed;
                 // Weak damage-over-time is scaled up so it still deals at least 1 per second,
                 // capped at ten times.
-                if (num2 < 1f * timeElapsed)
+                if (frameDamage < 1f * timeElapsed)
                 {
-                    num = 1f * timeElapsed / num2;
+                    damageMultiplier = 1f * timeElapsed / frameDamage;
                 }
-                if (num > 10f)
+                if (damageMultiplier > 10f)
                 {
-                    num = 10f;
+                    damageMultiplier = 10f;
                 }
-                hurt(_object.damage * num);
+                hurt(_object.damage * damageMultiplier);
             }
             else
             {
@@ -144,7 +144,7 @@ public class Boss1BubbleNormal : Boss1Bubble
         createBloodSplatExplosion();
         if (Level.isHardMode || explodeOnKill)
         {
-            float num = UMath.random() * 360f;
+            float spreadDirection = UMath.random() * 360f;
             for (int i = 0; i < 3; i++)
             {
                 SoldierBullet soldierBullet = game.soldierBullets.recycleFromThis(0);
@@ -155,7 +155,7 @@ public class Boss1BubbleNormal : Boss1Bubble
                 soldierBullet.reset();
                 bulletPos.setTo(_x, _y);
                 soldierBullet.setPositionRelativeToParent(bulletPos, 0f, bulletOff, this);
-                soldierBullet.direction = num - 15f + UMath.random() * 30f;
+                soldierBullet.direction = spreadDirection - 15f + UMath.random() * 30f;
                 soldierBullet.setVelocity(250f, soldierBullet.direction);
             }
             starshipCounter--;

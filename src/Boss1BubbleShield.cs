@@ -35,7 +35,7 @@ public class Boss1BubbleShield : Boss1Bubble
             if (shootTimer <= 0f)
             {
                 shootTimer = randomRange(0.3f, 1.2f);
-                float num = angleTowards(player._x, player._y) + randomRange(45f, -45f);
+                float aimAngle = angleTowards(player._x, player._y) + randomRange(45f, -45f);
                 for (int i = 0; i < 1; i++)
                 {
                     StarShipBullet starShipBullet = game.starshipBullets.recycleFromThis(0);
@@ -47,7 +47,7 @@ public class Boss1BubbleShield : Boss1Bubble
                     starShipBullet._x = _x;
                     starShipBullet._y = _y;
                     starShipBullet.speed = 80f;
-                    starShipBullet.direction = num + (float)(i * 120);
+                    starShipBullet.direction = aimAngle + (float)(i * 120);
                     starShipBullet.setVelocity(starShipBullet.speed, starShipBullet.direction);
                 }
             }
@@ -78,7 +78,7 @@ public class Boss1BubbleShield : Boss1Bubble
         // Hard mode adds a three-bullet spread within 15 degrees of one random direction.
         if (Level.isHardMode)
         {
-            float num = UMath.random() * 360f;
+            float spreadDirection = UMath.random() * 360f;
             for (int i = 0; i < 3; i++)
             {
                 SoldierBullet soldierBullet = game.soldierBullets.recycleFromThis(0);
@@ -89,7 +89,7 @@ public class Boss1BubbleShield : Boss1Bubble
                 soldierBullet.reset();
                 bulletPos.setTo(_x, _y);
                 soldierBullet.setPositionRelativeToParent(bulletPos, 0f, bulletOff, this);
-                soldierBullet.direction = num - 15f + UMath.random() * 30f;
+                soldierBullet.direction = spreadDirection - 15f + UMath.random() * 30f;
                 soldierBullet.setVelocity(250f, soldierBullet.direction);
             }
             starshipCounter--;
