@@ -128,10 +128,10 @@ public class Boss1Bubble : Enemy
 
     protected virtual void createBloodSplatExplosion()
     {
-        float num = 6f;
+        float splatOffset = 6f;
         for (int i = 0; i < 2; i++)
         {
-            SoldierBloodSplatEffect.Create(_x + lengthdir_x(num, i * 180), _y + lengthdir_y(num, i * 180));
+            SoldierBloodSplatEffect.Create(_x + lengthdir_x(splatOffset, i * 180), _y + lengthdir_y(splatOffset, i * 180));
         }
     }
 

@@ -45,18 +45,14 @@ public class CreditsSettingsGroup : FlxGroup
 			base.update();
 			return;
 		}
-		bool flag = overlapArea.containsFlxPoint(FlxG.mouse.getScreenPosition());
-		CreditNameText creditNameText;
-		CreditDescriptionText creditDescriptionText;
-		if (flag)
+		bool hovered = overlapArea.containsFlxPoint(FlxG.mouse.getScreenPosition());
+		if (hovered)
 		{
-			CreditNameText creditNameText2 = creditsName;
-			CreditDescriptionText creditDescriptionText2 = creditsDescription;
 			// The name and the description share one size, taken from the name's hover or normal
 			// size.
-			float num = (creditsName.size = creditsName.hoverSize);
-			creditDescriptionText2.size = num;
-			creditNameText2.size = num;
+			float sharedSize = (creditsName.size = creditsName.hoverSize);
+			creditsDescription.size = sharedSize;
+			creditsName.size = sharedSize;
 			creditsName.color = creditsName.hoverColor;
 			creditsDescription.color = creditsDescription.hoverColor;
 			if (FlxG.mouse.justPressed)
@@ -66,11 +62,9 @@ public class CreditsSettingsGroup : FlxGroup
 		}
 		else
 		{
-			creditNameText = creditsName;
-			creditDescriptionText = creditsDescription;
-			float num = (creditsName.size = creditsName.normalSize);
-			creditDescriptionText.size = num;
-			creditNameText.size = num;
+			float sharedSize = (creditsName.size = creditsName.normalSize);
+			creditsDescription.size = sharedSize;
+			creditsName.size = sharedSize;
 			creditsName.color = creditsName.normalColor;
 			creditsDescription.color = creditsDescription.normalColor;
 		}
