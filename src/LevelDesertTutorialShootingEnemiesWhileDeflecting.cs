@@ -188,8 +188,8 @@ public class LevelDesertTutorialShootingEnemiesWhileDeflecting : Tutorial
 				// A volley is a set of rows 0.3 seconds apart. When counter2 exceeds the limit,
 				// which grows from 2 to 6 with progress, a longer pause follows and a new edge is
 				// drawn, so a volley has 3 to 7 rows.
-				int num = UMath.round(this.scaleclamp(this.getGoalProgress(), 0f, 1f, 2f, 6f));
-				if (this.counter2 > num)
+				int rowLimit = UMath.round(this.scaleclamp(this.getGoalProgress(), 0f, 1f, 2f, 6f));
+				if (this.counter2 > rowLimit)
 				{
 					this.shootBulletsTimer = this.scaleclamp(this.getGoalProgress(), 0f, 1f, 4.2f, 3.2f);
 					if (this.tutorialState == 2)
@@ -206,10 +206,10 @@ public class LevelDesertTutorialShootingEnemiesWhileDeflecting : Tutorial
 				}
 				this.shootBulletsTimer = 0.3f;
 				this.counter2++;
-				float single3 = this.random() * 360f;
-				int num1 = 20;
-				int num2 = 0;
-				for (int i = 0; i < num1; i++)
+				float randomAngle = this.random() * 360f;
+				int bulletsPerRow = 20;
+				int spawnedBullets = 0;
+				for (int i = 0; i < bulletsPerRow; i++)
 				{
 					// Pooled bullets are constructed only once, then reset on each reuse.
 					SoldierSideBullet soldierSideBullet = (SoldierSideBullet)SoldierSideBullet.group.recycleFromThis(0);
@@ -222,45 +222,45 @@ public class LevelDesertTutorialShootingEnemiesWhileDeflecting : Tutorial
 					// turned off or they would vanish at once.
 					soldierSideBullet.disableKillOffScreen = true;
 					soldierSideBullet.exists = true;
-					int num3 = 25;
-					float width = soldierSideBullet.width + (float)num3;
-					int num4 = (int)(-width);
-					int num5 = (int)(gameSize.x + (float)num3 + width);
-					int num6 = (int)(-width);
-					int num7 = (int)(gameSize.y + (float)num3 + width);
+					int edgeMargin = 25;
+					float width = soldierSideBullet.width + (float)edgeMargin;
+					int leftX = (int)(-width);
+					int rightX = (int)(gameSize.x + (float)edgeMargin + width);
+					int topY = (int)(-width);
+					int bottomY = (int)(gameSize.y + (float)edgeMargin + width);
 					int offset = 0;
 					// Spacing of 1.1/20 makes each row reach about 1.045 of the screen edge, past
 					// its far end.
-					float height = 1.1f / (float)num1;
+					float height = 1.1f / (float)bulletsPerRow;
 					if (this.side == 0)
 					{
-						soldierSideBullet._x = (float)(num4 - offset);
+						soldierSideBullet._x = (float)(leftX - offset);
 						soldierSideBullet._y = gameSize.y * (float)i * height;
 						soldierSideBullet.direction = 0f;
 					}
 					else if (this.side == 1)
 					{
-						soldierSideBullet._x = (float)(num5 + offset);
+						soldierSideBullet._x = (float)(rightX + offset);
 						soldierSideBullet._y = gameSize.y * (float)i * height;
 						soldierSideBullet.direction = 180f;
 					}
 					else if (this.side == 2)
 					{
 						soldierSideBullet._x = gameSize.x * (float)i * height;
-						soldierSideBullet._y = (float)(num6 - offset);
+						soldierSideBullet._y = (float)(topY - offset);
 						soldierSideBullet.direction = 90f;
 					}
 					else if (this.side == 3)
 					{
 						soldierSideBullet._x = gameSize.x * (float)i * height;
-						soldierSideBullet._y = (float)(num7 + offset);
+						soldierSideBullet._y = (float)(bottomY + offset);
 						soldierSideBullet.direction = 270f;
 					}
 					soldierSideBullet.setVelocity(160f, soldierSideBullet.direction);
-					num2++;
+					spawnedBullets++;
 					// In state 2 every third bullet of a row, 6 of the 20, brings a drone with it
 					// at half health.
-					if (this.tutorialState == 2 && num2 % 3 == 0)
+					if (this.tutorialState == 2 && spawnedBullets % 3 == 0)
 					{
 						BasicCameraEnemy basicCameraEnemy = base.level.spawnEnemy(typeof(BasicCameraEnemy), true) as BasicCameraEnemy;
 						basicCameraEnemy._x = soldierSideBullet._x;
