@@ -28,16 +28,16 @@ public class LevelDesertPlanesTanksSoldiers : Level
 	/// </summary>
 	static LevelDesertPlanesTanksSoldiers()
 	{
-		System.Collections.Generic.List<int> val = new System.Collections.Generic.List<int>();
-		val.Add(0);
-		val.Add(0);
-		val.Add(1);
-		val.Add(1);
-		val.Add(2);
-		val.Add(2);
-		val.Add(3);
-		val.Add(3);
-		LevelDesertPlanesTanksSoldiers.sides = new ChanceStruct<int>(val, true);
+		System.Collections.Generic.List<int> sidePool = new System.Collections.Generic.List<int>();
+		sidePool.Add(0);
+		sidePool.Add(0);
+		sidePool.Add(1);
+		sidePool.Add(1);
+		sidePool.Add(2);
+		sidePool.Add(2);
+		sidePool.Add(3);
+		sidePool.Add(3);
+		LevelDesertPlanesTanksSoldiers.sides = new ChanceStruct<int>(sidePool, true);
 	}
 
 	public override void Construct()
@@ -103,7 +103,7 @@ public class LevelDesertPlanesTanksSoldiers : Level
 
 	/// <summary>
 	/// From survival level 3 the values are recomputed from start values, so repeated calls do not
-	/// compound. For example, level 5 gives num 2: +10 soldiers per factory, delay times 0.85^2 ≈
+	/// compound. For example, level 5 gives levelsAboveThree 2: +10 soldiers per factory, delay times 0.85^2 ≈
 	/// 0.72, and 4 tanks per convoy.
 	/// </summary>
 	protected override void calculateDifficulty()
@@ -111,12 +111,12 @@ public class LevelDesertPlanesTanksSoldiers : Level
 		base.calculateDifficulty();
 		if (this.survivalLevel >= 3)
 		{
-			int num = this.survivalLevel - 3;
-			kamikazeSoldiersFactory.numberOfEnemiesToSpawn = kamikazeSoldiersFactory.startNumberOfEnemiesToSpawn + num * 5;
-			soldiersShootersFactory.numberOfEnemiesToSpawn = soldiersShootersFactory.startNumberOfEnemiesToSpawn + num * 5;
-			soldiersShootersFactory.infiniteFactoryDelay = soldiersShootersFactory.startInfiniteFactoryDelay * UMath.pow(0.85f, (float)num);
-			this.shootSpeedMulti = this.startShootSpeedMulti + (float)num * 0.1f;
-			tanksToSpawnCount = num * 2;
+			int levelsAboveThree = this.survivalLevel - 3;
+			kamikazeSoldiersFactory.numberOfEnemiesToSpawn = kamikazeSoldiersFactory.startNumberOfEnemiesToSpawn + levelsAboveThree * 5;
+			soldiersShootersFactory.numberOfEnemiesToSpawn = soldiersShootersFactory.startNumberOfEnemiesToSpawn + levelsAboveThree * 5;
+			soldiersShootersFactory.infiniteFactoryDelay = soldiersShootersFactory.startInfiniteFactoryDelay * UMath.pow(0.85f, (float)levelsAboveThree);
+			this.shootSpeedMulti = this.startShootSpeedMulti + (float)levelsAboveThree * 0.1f;
+			tanksToSpawnCount = levelsAboveThree * 2;
 		}
 		else
 		{
@@ -175,28 +175,27 @@ public class LevelDesertPlanesTanksSoldiers : Level
 		if (spawnTanksTimer < 0f)
 		{
 			spawnTanksTimer = spawnTanksTimerLength;
-			int num = tanksToSpawnCount;
-			float num2 = (float)FlxG.height * 0.7f;
-			BasicTank basicTank = null;
+			int tankCount = tanksToSpawnCount;
+			float num2 = FlxG.height * 0.7f;
+			BasicTank previousTank = null;
 			// All tanks in one convoy share a group index.
-			int num3 = Enemy.increaseAndGetGroupEnemyIndex();
-			for (int i = 0; i < num; i++)
+			int groupIndex = Enemy.increaseAndGetGroupEnemyIndex();
+			for (int i = 0; i < tankCount; i++)
 			{
-				BasicTank basicTank2 = Level._level.spawnEnemy(typeof(BasicTank), true) as BasicTank;
+				BasicTank currentTank = Level._level.spawnEnemy(typeof(BasicTank), true) as BasicTank;
 				// The tank is pushed 70 units from its spawn point toward the center.
-				float num4 = 70f;
-				float num5 = basicTank2.angleTowards(FlxG.center, FlxG.center);
-				basicTank2.x += lengthdir_x(num4, num5);
-				basicTank2.y += lengthdir_y(num4, num5);
-				basicTank2.health = 4f;
-				basicTank2.enemyGroupIndex = num3;
-				SpawnPoint spawnPoint = basicTank2.spawnPoint;
-				float num6 = (spawnPoint.zoneHeightAdd = 100f);
-				spawnPoint.zoneWidthAdd = num6;
-				if (basicTank2 != null)
+				float pushDistance = 70f;
+				float angleToCenter = currentTank.angleTowards(FlxG.center, FlxG.center);
+				currentTank.x += lengthdir_x(pushDistance, angleToCenter);
+				currentTank.y += lengthdir_y(pushDistance, angleToCenter);
+				currentTank.health = 4f;
+				currentTank.enemyGroupIndex = groupIndex;
+				SpawnPoint spawnPoint = currentTank.spawnPoint;
+				spawnPoint.zoneWidthAdd = spawnPoint.zoneHeightAdd = 100f;
+				if (currentTank != null)
 				{
 					// Convoy tanks count toward the current wave and can end it.
-					base.waveFinished = this.wave.signalEnemySpawn(basicTank2);
+					base.waveFinished = this.wave.signalEnemySpawn(currentTank);
 					if (base.waveFinished)
 					{
 						this.selectNextWave();
@@ -204,16 +203,16 @@ public class LevelDesertPlanesTanksSoldiers : Level
 				}
 				// Each tank after the first is placed within ±49 of the previous tank and copies
 				// its heading and speed, so the convoy moves as one.
-				if (basicTank != null)
+				if (previousTank != null)
 				{
-					basicTank2._x = basicTank._x + this.randomRange(num4 * 0.7f, (0f - num4) * 0.7f);
-					basicTank2._y = basicTank._y + this.randomRange(num4 * 0.7f, (0f - num4) * 0.7f);
-					float num7 = basicTank.angle;
-					basicTank2.direction = num7;
-					basicTank2.angle = num7;
-					basicTank2.setVelocity(basicTank.speed, basicTank2.direction);
+					currentTank._x = previousTank._x + this.randomRange(pushDistance * 0.7f, (0f - pushDistance) * 0.7f);
+					currentTank._y = previousTank._y + this.randomRange(pushDistance * 0.7f, (0f - pushDistance) * 0.7f);
+					float previousAngle = previousTank.angle;
+					currentTank.direction = previousAngle;
+					currentTank.angle = previousAngle;
+					currentTank.setVelocity(previousTank.speed, currentTank.direction);
 				}
-				basicTank = basicTank2;
+				previousTank = currentTank;
 			}
 		}
 	}
