@@ -36,16 +36,16 @@ public class TeslaTower : Enemy
 		TeslaTower.CONNECT_DISTANCE = 240;
 		TeslaTower.bulletPos = new Point(0f, 0f, 0f, 0);
 		TeslaTower.bulletOff = new Point(0f, 0f, 0f, 0);
-		List<int> nums = new List<int>();
-		nums.Add(0);
-		nums.Add(45);
-		nums.Add(90);
-		nums.Add(135);
-		nums.Add(180);
-		nums.Add(225);
-		nums.Add(275);
-		nums.Add(315);
-		TeslaTower.spawnAngles = new ChanceStruct<int>(nums, true);
+		List<int> angles = new List<int>();
+		angles.Add(0);
+		angles.Add(45);
+		angles.Add(90);
+		angles.Add(135);
+		angles.Add(180);
+		angles.Add(225);
+		angles.Add(275);
+		angles.Add(315);
+		TeslaTower.spawnAngles = new ChanceStruct<int>(angles, true);
 	}
 
 	public void Construct()
@@ -136,13 +136,13 @@ public class TeslaTower : Enemy
 			ListExtension.Shuffle<TeslaTower>(members, 1);
 			for (int i = 0; i < members.Count; i++)
 			{
-				TeslaTower item = members[i];
+				TeslaTower tower = members[i];
 				// Skips a tower that already points back at this one, so two towers do not simply
 				// pick each other.
-				if (item != null && item.exists && item != this && item.connectedTeslaTower != this && this.distanceTo(item._x, item._y) <= (float)TeslaTower.CONNECT_DISTANCE)
+				if (tower != null && tower.exists && tower != this && tower.connectedTeslaTower != this && this.distanceTo(tower._x, tower._y) <= (float)TeslaTower.CONNECT_DISTANCE)
 				{
 					this.connectedTeslaTower = null;
-					this.connectedTeslaTower = item;
+					this.connectedTeslaTower = tower;
 					break;
 				}
 			}
@@ -188,54 +188,54 @@ public class TeslaTower : Enemy
 
 	protected override void setSpawnPosition()
 	{
-		// single is between -20 and -40, so num..num3 sit 20 to 40 units inside each arena edge.
-		float single = -20f - 20f * UMath.random();
-		int num = (int)(0f - single);
-		int num1 = (int)(this.gameSize.x + single);
-		int num2 = (int)(0f - single);
-		int num3 = (int)(single + this.gameSize.y);
+		// edgeOffset is between -20 and -40, so leftX..bottomY sit 20 to 40 units inside each arena edge.
+		float edgeOffset = -20f - 20f * UMath.random();
+		int leftX = (int)(0f - edgeOffset);
+		int rightX = (int)(this.gameSize.x + edgeOffset);
+		int topY = (int)(0f - edgeOffset);
+		int bottomY = (int)(edgeOffset + this.gameSize.y);
 		this.side = Enemy.spawnSides.getRndElement(true, false);
 		this.angle = 0f;
 		if (this.side == 0)
 		{
-			this._x = (float)num;
+			this._x = (float)leftX;
 			this._y = this.gameSize.y * UMath.random();
 			this.angle = 90f;
 		}
 		else if (this.side == 1)
 		{
-			this._x = (float)num1;
+			this._x = (float)rightX;
 			this._y = this.gameSize.y * UMath.random();
 			this.angle = 90f;
 		}
 		else if (this.side == 2)
 		{
 			this._x = this.gameSize.x * UMath.random();
-			this._y = (float)num2;
+			this._y = (float)topY;
 		}
 		else if (this.side == 3)
 		{
 			this._x = this.gameSize.x * UMath.random();
-			this._y = (float)num3;
+			this._y = (float)bottomY;
 		}
 		// Keeps the tower at least 30 units inside a fixed 580-unit square. This uses x/y and
 		// width/height rather than _x/_y.
-		int num4 = 30;
-		if (this.x < (float)num4)
+		int margin = 30;
+		if (this.x < (float)margin)
 		{
-			this.x = (float)num4;
+			this.x = (float)margin;
 		}
-		if (this.y < (float)num4)
+		if (this.y < (float)margin)
 		{
-			this.y = (float)num4;
+			this.y = (float)margin;
 		}
-		if (this.x + (float)this.width > (float)(580 - num4))
+		if (this.x + this.width > (float)(580 - margin))
 		{
-			this.x = (float)(580 - num4 - this.width);
+			this.x = 580 - margin - this.width;
 		}
-		if (this.y + (float)this.height > (float)(580 - num4))
+		if (this.y + this.height > (float)(580 - margin))
 		{
-			this.y = (float)(580 - num4 - this.height);
+			this.y = 580 - margin - this.height;
 		}
 		// The final angle is always 0, whichever side was chosen.
 		this.angle = 0f;
