@@ -46,24 +46,24 @@ public class AllyEdgeSpawner : AllyGroundSpawner
 
     static AllyEdgeSpawner()
     {
-        List<int> list = new List<int>();
-        list.Add(0);
-        list.Add(1);
-        list.Add(2);
-        list.Add(3);
-        list.Add(0);
-        list.Add(1);
-        list.Add(2);
-        list.Add(3);
-        AllyEdgeSpawner.spawnSides = new ChanceStruct<int>(list, true);
-        List<int> list2 = new List<int>();
-        list2.Add(3);
-        list2.Add(4);
-        list2.Add(5);
-        list2.Add(5);
-        list2.Add(6);
-        list2.Add(7);
-        AllyEdgeSpawner.spawnNumbers = new ChanceStruct<int>(list2, true);
+        List<int> sides = new List<int>();
+        sides.Add(0);
+        sides.Add(1);
+        sides.Add(2);
+        sides.Add(3);
+        sides.Add(0);
+        sides.Add(1);
+        sides.Add(2);
+        sides.Add(3);
+        AllyEdgeSpawner.spawnSides = new ChanceStruct<int>(sides, true);
+        List<int> groupSizes = new List<int>();
+        groupSizes.Add(3);
+        groupSizes.Add(4);
+        groupSizes.Add(5);
+        groupSizes.Add(5);
+        groupSizes.Add(6);
+        groupSizes.Add(7);
+        AllyEdgeSpawner.spawnNumbers = new ChanceStruct<int>(groupSizes, true);
     }
 
     public AllyEdgeSpawner Construct()
@@ -96,9 +96,9 @@ public class AllyEdgeSpawner : AllyGroundSpawner
 
         if (spawnInWaterZones)
         {
-            var random = WaterZone.zonesIndexes.getRndElement(true, false);
+            var zoneIndex = WaterZone.zonesIndexes.getRndElement(true, false);
 
-            zone = game.waterZones.members[random];
+            zone = game.waterZones.members[zoneIndex];
 
             // Positions are kept 50 units inside the zone; zones smaller than 150 units give an
             // inverted range.
@@ -107,22 +107,22 @@ public class AllyEdgeSpawner : AllyGroundSpawner
         }
         else
         {
-            int num = (int)(-(int)this.spawnDist);
-            int num2 = (int)(this.gameSize.x + this.spawnDist);
-            int num3 = (int)(-(int)this.spawnDist);
-            int num4 = (int)(this.spawnDist + this.gameSize.y);
+            int leftX = -(int)this.spawnDist;
+            int rightX = (int)(this.gameSize.x + this.spawnDist);
+            int topY = -(int)this.spawnDist;
+            int bottomY = (int)(this.spawnDist + this.gameSize.y);
             this.side = AllyEdgeSpawner.spawnSides.getRndElement(true, false);
             if (this.index == 3)
             {
 
                 if (this.side == 0 || this.side == 2)
                 {
-                    this._x = num;
+                    this._x = leftX;
                     this._y = 230f + 188f * UMath.random();
                 }
                 else
                 {
-                    this._x = num2;
+                    this._x = rightX;
                     this._y = 230f + 188f * UMath.random();
                 }
             }
@@ -131,33 +131,33 @@ public class AllyEdgeSpawner : AllyGroundSpawner
                 if (this.side == 0 || this.side == 2)
                 {
                     this._x = 230f + 188f * UMath.random();
-                    this._y = (float)num3;
+                    this._y = (float)topY;
                 }
                 else
                 {
                     this._x = 230f + 188f * UMath.random();
-                    this._y = (float)num4;
+                    this._y = (float)bottomY;
                 }
             }
             else if (this.side == 0)
             {
-                this._x = (float)num;
+                this._x = (float)leftX;
                 this._y = this.gameSize.y * UMath.random();
             }
             else if (this.side == 1)
             {
-                this._x = (float)num2;
+                this._x = (float)rightX;
                 this._y = this.gameSize.y * UMath.random();
             }
             else if (this.side == 2)
             {
                 this._x = this.gameSize.x * UMath.random();
-                this._y = (float)num3;
+                this._y = (float)topY;
             }
             else if (this.side == 3)
             {
                 this._x = this.gameSize.x * UMath.random();
-                this._y = (float)num4;
+                this._y = (float)bottomY;
             }
         }
     }
@@ -166,13 +166,13 @@ public class AllyEdgeSpawner : AllyGroundSpawner
     {
         if (!this.level.levelCompleted && this.game.levelStarted && level.isSpawningEnabled)
         {
-            int num9 = this.game.basicAllias.countLiving();
+            int livingAllies = this.game.basicAllias.countLiving();
 
             if (reduceSpawnSpeedWithMoreAlliasOnScreen)
             {
                 // More living allies slow spawning: the rate is ×2 with none alive and ×0.2 with
                 // 10 or more.
-                this.spawnTimer += spawnSpeedMulti * this.scaleclamp((float)num9, 0f, 10f, 2f, 0.2f) * this.timeElapsed;
+                this.spawnTimer += spawnSpeedMulti * this.scaleclamp((float)livingAllies, 0f, 10f, 2f, 0.2f) * this.timeElapsed;
             }
             else
             {
@@ -190,7 +190,7 @@ public class AllyEdgeSpawner : AllyGroundSpawner
                 {
                     setSpawnPosition();
                 }
-                for (int num10 = AllyEdgeSpawner.spawnNumbers.getRndElement(true, false) + this.spawnNumberAdd, num11 = 0; num11 < num10; num11++)
+                for (int groupSize = AllyEdgeSpawner.spawnNumbers.getRndElement(true, false) + this.spawnNumberAdd, i = 0; i < groupSize; i++)
                 {
                     Ally ally = this.game.basicAllias.recycleFromThis(0);
                     if (!ally._constructed)
