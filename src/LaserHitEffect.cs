@@ -21,11 +21,11 @@ public class LaserHitEffect : BulletHitEffect
         this.angle = bullet.angle - 45f + UMath.random() * 90f;
         // This is the angle from the player to the hit object. With superAmmo, the spark sits on
         // the object's rim facing the player.
-        var num = PH.angleTowards(player._x, player._y, _object._x, _object._y);
+        var angleToObject = PH.angleTowards(player._x, player._y, _object._x, _object._y);
         if(player.superAmmo > 0f)
         {
-            this._x = _object._x + calculateRad(_object) * UMath.cos(num * PH.DEG_TO_RAD);
-            this._y = _object._y + calculateRad(_object) * UMath.sin(num * PH.DEG_TO_RAD);
+            this._x = _object._x + calculateRad(_object) * UMath.cos(angleToObject * PH.DEG_TO_RAD);
+            this._y = _object._y + calculateRad(_object) * UMath.sin(angleToObject * PH.DEG_TO_RAD);
         } else
         {
             this._x = _object._x;
@@ -33,12 +33,12 @@ public class LaserHitEffect : BulletHitEffect
         }
         this.setVelocity(250f, 180f + this.angle - 45f + UMath.random() * 90f);
         motion_add(50f, UMath.random() * 360f);
-        float num2;
+        float sparkScale;
         if(player.spreadAmmo > 0f)
         {
-            num2 = 1.25f;
-            this.scaleY = num2;
-            this.scaleX = num2;
+            sparkScale = 1.25f;
+            this.scaleY = sparkScale;
+            this.scaleX = sparkScale;
             if(player.superAmmo > 0f)
             {
                 scaleX *= 1f;
@@ -48,9 +48,9 @@ public class LaserHitEffect : BulletHitEffect
         {
             // Without spread, the scale follows bullet.scaleY through scaleclamp using a 2–10 and
             // 1.25–3 range pair.
-            num2 = this.scaleclamp(bullet.scaleY, 2f, 10f, 1.25f, 3f);
-            this.scaleY = num2;
-            this.scaleX = num2;
+            sparkScale = this.scaleclamp(bullet.scaleY, 2f, 10f, 1.25f, 3f);
+            this.scaleY = sparkScale;
+            this.scaleX = sparkScale;
         }
         if(getDirection() > bullet.angle)
         {
@@ -79,11 +79,10 @@ public class LaserHitEffect : BulletHitEffect
     public void onHitEdge(FlxSprite bullet, FlxSprite _object)
     {
         this.angle = bullet.angle + 180f - 45f + UMath.random() * 90f;
-        var num = this.angle;
         if(player.superAmmo > 0f)
         {
-            this._x = _object._x + calculateRad(_object) * UMath.cos(num * PH.DEG_TO_RAD);
-            this._y = _object._y + calculateRad(_object) * UMath.sin(num * PH.DEG_TO_RAD);
+            this._x = _object._x + calculateRad(_object) * UMath.cos(this.angle * PH.DEG_TO_RAD);
+            this._y = _object._y + calculateRad(_object) * UMath.sin(this.angle * PH.DEG_TO_RAD);
         } else
         {
             this._x = _object._x;
@@ -91,12 +90,12 @@ public class LaserHitEffect : BulletHitEffect
         }
         this.setVelocity(250f, 180f + this.angle - 45f + UMath.random() * 90f);
         motion_add(50f, UMath.random() * 360f);
-        float num2;
+        float sparkScale;
         if(player.spreadAmmo > 0f)
         {
-            num2 = 1.25f;
-            this.scaleY = num2;
-            this.scaleX = num2;
+            sparkScale = 1.25f;
+            this.scaleY = sparkScale;
+            this.scaleX = sparkScale;
             if(player.superAmmo > 0f)
             {
                 scaleX *= 1f;
@@ -104,9 +103,9 @@ public class LaserHitEffect : BulletHitEffect
             }
         } else
         {
-            num2 = this.scaleclamp(bullet.scaleY, 2f, 10f, 1.25f, 3f);
-            this.scaleY = num2;
-            this.scaleX = num2;
+            sparkScale = this.scaleclamp(bullet.scaleY, 2f, 10f, 1.25f, 3f);
+            this.scaleY = sparkScale;
+            this.scaleX = sparkScale;
         }
         if(getDirection() > bullet.angle)
         {
@@ -132,12 +131,12 @@ public class LaserHitEffect : BulletHitEffect
     /// </summary>
     public static float calculateRad(FlxSprite _object)
     {
-        var num = 0f;
-        var num2 = 0.5f * _object.width * UMath.cos(_object.angle * PH.DEG_TO_RAD);
-        var num3 = 0.5f * _object.height * UMath.sin(_object.angle * PH.DEG_TO_RAD);
-        num2 = 0.5f * _object.width;
-        num3 = 0.5f * _object.height;
-        num = (num2 + num3) / 2f;
-        return num;
+        var radius = 0f;
+        var halfWidth = 0.5f * _object.width * UMath.cos(_object.angle * PH.DEG_TO_RAD);
+        var halfHeight = 0.5f * _object.height * UMath.sin(_object.angle * PH.DEG_TO_RAD);
+        halfWidth = 0.5f * _object.width;
+        halfHeight = 0.5f * _object.height;
+        radius = (halfWidth + halfHeight) / 2f;
+        return radius;
     }
 }
