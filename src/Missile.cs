@@ -71,7 +71,7 @@ public class Missile : PlayerBullet
             this.superTrail.loadGraphic(Data.instance.SpritePlayerSuperMissileTrail, false, false, 0, 0);
         }
         // Centres the trail vertically against the missile's body.
-        this.trailOffsetY = (float)this.height / 2f - (float)this.trail.height / 2f;
+        this.trailOffsetY = this.height / 2f - this.trail.height / 2f;
         FlxBasic._pBullets.add(this);
         this.tag = Tags.MISSILE;
     }
@@ -184,8 +184,8 @@ public class Missile : PlayerBullet
                     {
                         continue;
                     }
-                    float line2 = this.angleTowards(enemy._x, enemy._y);
-                    if (this.distanceTo(enemy._x, enemy._y) < this.minTargetDistance && PH.isAngleInZone(this.angle, line2, this.maxFollowAngleDiff) && PH.isAngleInZone(line2, this.realStartAngle, this.maxFollowAngleDiff))
+                    float angleToEnemy = this.angleTowards(enemy._x, enemy._y);
+                    if (this.distanceTo(enemy._x, enemy._y) < this.minTargetDistance && PH.isAngleInZone(this.angle, angleToEnemy, this.maxFollowAngleDiff) && PH.isAngleInZone(angleToEnemy, this.realStartAngle, this.maxFollowAngleDiff))
                     {
                         target = enemy;
                     }
@@ -205,23 +205,23 @@ public class Missile : PlayerBullet
     {
         if (this.target != null && this.target.exists && this.distanceTo(this.target._x, this.target._y) < this.minTargetDistance)
         {
-            float num = this.angleTowards(this.target._x, this.target._y);
+            float angleToTarget = this.angleTowards(this.target._x, this.target._y);
             // Steering stops if the target leaves either cone, so the missile cannot turn beyond
             // maxFollowAngleDiff from its launch angle.
-            if (PH.isAngleInZone(this.angle, num, this.maxFollowAngleDiff) && PH.isAngleInZone(num, this.realStartAngle, this.maxFollowAngleDiff))
+            if (PH.isAngleInZone(this.angle, angleToTarget, this.maxFollowAngleDiff) && PH.isAngleInZone(angleToTarget, this.realStartAngle, this.maxFollowAngleDiff))
             {
-                float num2 = 3500f;
+                float steeringAcceleration = 3500f;
                 // Level 0 and 1 use 4400 and level 2 and above use 5000. The 3500 starting value
                 // is always overwritten.
                 if (this.weapon.weaponLevel <= 1)
                 {
-                    num2 = 4400f;
+                    steeringAcceleration = 4400f;
                 }
                 if (this.weapon.weaponLevel >= 2)
                 {
-                    num2 = 5000f;
+                    steeringAcceleration = 5000f;
                 }
-                this.motion_add(num2 * this.timeElapsed, this.angleTowards(this.target._x, this.target._y));
+                this.motion_add(steeringAcceleration * this.timeElapsed, this.angleTowards(this.target._x, this.target._y));
                 this.angle = this.getDirection();
             }
         }
@@ -229,8 +229,8 @@ public class Missile : PlayerBullet
 
     protected void followMouse()
     {
-        float a = this.angleTowards(FlxG.mouse.x, FlxG.mouse.y);
-        if (PH.isAngleInZone(this.angle, a, this.maxFollowAngleDiff) && PH.isAngleInZone(a, this.realStartAngle, this.maxFollowAngleDiff))
+        float angleToMouse = this.angleTowards(FlxG.mouse.x, FlxG.mouse.y);
+        if (PH.isAngleInZone(this.angle, angleToMouse, this.maxFollowAngleDiff) && PH.isAngleInZone(angleToMouse, this.realStartAngle, this.maxFollowAngleDiff))
         {
             this.motion_add(6000f * this.timeElapsed, this.angleTowards(FlxG.mouse.x, FlxG.mouse.y));
             this.angle = this.getDirection();
@@ -337,12 +337,12 @@ public class Missile : PlayerBullet
         float y = sprite.y;
         for (int i = 0; i < this.oldPositions.Count; i++)
         {
-            List<float> list = this.oldPositions[i];
-            if (list.Count == 3)
+            List<float> oldPosition = this.oldPositions[i];
+            if (oldPosition.Count == 3)
             {
-                sprite._x = list[0];
-                sprite._y = list[1];
-                sprite.angle = list[2];
+                sprite._x = oldPosition[0];
+                sprite._y = oldPosition[1];
+                sprite.angle = oldPosition[2];
                 sprite.alpha = startAlpha - (float)(i + 1) * reduceAlpha;
                 sprite.scaleX -= reduceScaleX * sprite.scaleX;
                 sprite.scaleY -= reduceScaleY * sprite.scaleX;
