@@ -108,7 +108,7 @@ namespace Flixel
 				width = FlxG.height;
 			}
 			this.text = FlxNew.CreateText<GameText>(false);
-			this.text.Construct(0f, 0f, (float)FlxG.height, Label, size, align, 4288256409u, string.Empty, 0);
+			this.text.Construct(0f, 0f, FlxG.height, Label, size, align, 4288256409u, string.Empty, 0);
 			this.text.addFilter(0f, 90f, 0u, 1f, 0f, 0f, 1f, 0.349f);
 			this.text.setBorderStyle(FlxText.OUTLINE, 4278190080u, 0.1f, 1f);
 			this.text.y = this.y;
@@ -215,12 +215,12 @@ namespace Flixel
 		/// </summary>
 		public void setScale(int w, int h)
 		{
-			float num = (float)w / this.width;
-			this.scaleX = num;
-			this.scaleY = num;
+			float scaleFactor = (float)w / this.width;
+			this.scaleX = scaleFactor;
+			this.scaleY = scaleFactor;
 				if (this.highlightSprite != null)
 				{
-					this.highlightSprite.scaleX = (this.highlightSprite.scaleY = num);
+					this.highlightSprite.scaleX = (this.highlightSprite.scaleY = scaleFactor);
 				}
 		}
 		
@@ -230,13 +230,13 @@ namespace Flixel
 		/// </summary>
 		private void playSFXOnHover()
 		{
-			bool flag = this.isOverlappingMouseCheck();
+			bool isOverlapping = this.isOverlappingMouseCheck();
 			// Let the text size it's overlapping boundaries
 			if (this.text != null && this.highlightSprite == null)
 			{
-				flag = this.text.overlapsTextPrecisely(FlxG.mouse.getScreenPosition(null), false, null, false);
+				isOverlapping = this.text.overlapsTextPrecisely(FlxG.mouse.getScreenPosition(null), false, null, false);
 			}
-			if (!this.wasOverlapping && flag)
+			if (!this.wasOverlapping && isOverlapping)
 			{
 				overlapTrigger();
 				if (this._onOverlap != null)
@@ -244,8 +244,8 @@ namespace Flixel
 					this._onOverlap.Invoke();
 				}
 			}
-			this.wasOverlapping = flag;
-			this.isSelected = flag;
+			this.wasOverlapping = isOverlapping;
+			this.isSelected = isOverlapping;
 		}
 		
 		public void overlapTrigger()
