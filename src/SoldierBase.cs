@@ -131,7 +131,7 @@ public class SoldierBase : Enemy
 		for (int i = 0; i < 2; i++)
 		{
 			// Two splats 6 px left and right of the body (angles 0 and 180).
-			SoldierBloodSplatEffect e = SoldierBloodSplatEffect.Create( _x + lengthdir_x(bloodSplatWidth, i*180),  _y + lengthdir_y(bloodSplatWidth, i*180));
+			SoldierBloodSplatEffect bloodSplat = SoldierBloodSplatEffect.Create( _x + lengthdir_x(bloodSplatWidth, i*180),  _y + lengthdir_y(bloodSplatWidth, i*180));
 		}
 		
 	}
@@ -159,12 +159,12 @@ public class SoldierBase : Enemy
 		// One true in four entries, so one drop in four.
 		if (spawnAmmoChance.getRndElement() == true)
 		{
-			float rnd = UMath.random() * 360;
+			float randomAngle = UMath.random() * 360;
 			
-			int num = 1;
-			float w = 10;
+			int boxCount = 1;
+			float dropDistance = 10;
 			
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < boxCount; i++)
 			{
 				Ammo ammo = game.ammoBoxes.recycleFromThis();
 				if (!ammo._constructed)
@@ -174,9 +174,9 @@ public class SoldierBase : Enemy
 				ammo.reset();
 				
 				// Box lands 10 px away in a random direction.
-				ammo.setPositionOfAmmo(_x + lengthdir_x(w, rnd + i * (360/num)), _y + lengthdir_y(w, rnd + i * (360/num)));
+				ammo.setPositionOfAmmo(_x + lengthdir_x(dropDistance, randomAngle + i * (360/boxCount)), _y + lengthdir_y(dropDistance, randomAngle + i * (360/boxCount)));
 				
-				w += UMath.random() * 5;
+				dropDistance += UMath.random() * 5;
 			}
 		}
 	}
