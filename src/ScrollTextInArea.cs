@@ -53,9 +53,9 @@ public class ScrollTextInArea : GameText
 		{
 			// Maps a click between y 366 and 482 to -100..100, then to 50..-50. The top half of
 			// the region scrolls down and the bottom half scrolls up.
-			float num = scaleclamp(FlxG.mouse.y, 366f, 482f, 0f, 200f) - 100f;
-			num *= -0.5f;
-			targetY += num;
+			float scrollAmount = scaleclamp(FlxG.mouse.y, 366f, 482f, 0f, 200f) - 100f;
+			scrollAmount *= -0.5f;
+			targetY += scrollAmount;
 			if (targetY > startY)
 			{
 				targetY = startY;

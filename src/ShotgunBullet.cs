@@ -94,14 +94,14 @@ public class ShotgunBullet : PlayerBullet
         if (this.createEffectOnHit)
         {
             SFX.PlayerShotgunBulletHit();
-            int num = 3;
+            int sparkCount = 3;
             // With spread ammo there are more pellets on screen, so each hit spawns only one
             // spark.
             if (this.player.spreadAmmo > 0f)
             {
-                num = 1;
+                sparkCount = 1;
             }
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < sparkCount; i++)
             {
                 AutoCannonBulletHitEffect effect = this.game.bulletSparksEffects.recycleFromThis(0);
                 if (!effect._constructed)
