@@ -118,8 +118,8 @@ public class SettingsGroup : FlxGroup
 
   protected virtual void setupMenu()
   {
-    // num is the shared width or offset passed to every sub-menu. Credits alone gets -50.
-    int num = 170;
+    // firstRowY is the shared width or offset passed to every sub-menu. Credits alone gets -50.
+    int firstRowY = 170;
     this.blackBKG = FlxNew.Create<FlxSprite>(false);
     this.blackBKG.Construct(0.0f, 0.0f, (Sprite) null, false);
     this.blackBKG.loadGraphic(Data.instance.SpriteDotBlack, false, false, 0, 0);
@@ -140,7 +140,7 @@ public class SettingsGroup : FlxGroup
     this.blackOverlay.Construct(0.0f, 0.0f, (Sprite) null, false);
     this.blackOverlay.loadGraphic(Data.instance.SpriteDotBlack, false, false, 0, 0);
     this.add((FlxBasic) this.blackOverlay);
-    this.blackOverlay.scaleX = this.blackOverlay.scaleY = (float) FlxG.height;
+    this.blackOverlay.scaleX = this.blackOverlay.scaleY = FlxG.height;
     this.blackOverlay.scrollFactorX = this.blackOverlay.scrollFactorY = 0.0f;
     this.blackOverlay._x = FlxG.center;
     this.blackOverlay._y = FlxG.center;
@@ -163,21 +163,21 @@ public class SettingsGroup : FlxGroup
     this.creditsGroup = FlxNew.Create<CreditsGroup>(false);
     this.creditsGroup.Construct(-50, this.isInGame);
     this.graphicsGroup = FlxNew.Create<MenuGraphicsGroup>(false);
-    this.graphicsGroup.Construct(num, this.isInGame);
+    this.graphicsGroup.Construct(firstRowY, this.isInGame);
     this.musicGroup = FlxNew.Create<MenuMusicsGroup>(false);
-    this.musicGroup.Construct(num, this.isInGame);
+    this.musicGroup.Construct(firstRowY, this.isInGame);
     this.controlsGroup = FlxNew.Create<MenuControlsGroup>(false);
-    this.controlsGroup.Construct(num, this.isInGame);
+    this.controlsGroup.Construct(firstRowY, this.isInGame);
     this.gameplayGroup = FlxNew.Create<MenuGameplayGroup>(false);
-    this.gameplayGroup.Construct(num, this.isInGame);
+    this.gameplayGroup.Construct(firstRowY, this.isInGame);
     this.sytenixMenuGroup = FlxNew.Create<MenuSytenixGroup>(false);
-    this.sytenixMenuGroup.Construct(num, this.isInGame);
+    this.sytenixMenuGroup.Construct(firstRowY, this.isInGame);
     this.statsMenuGroup = FlxNew.Create<MenuStatsGroup>(false);
-    this.statsMenuGroup.Construct(num, this.isInGame);
+    this.statsMenuGroup.Construct(firstRowY, this.isInGame);
     this.mainMenuGroup = FlxNew.Create<MainMenuGroup>(false);
     // Ordering is important here: the main menu needs the callbacks, and sub-groups are added
     // after it so they draw above it.
-    this.mainMenuGroup.Construct(num, this.isInGame, new Action(this.Close), new Action(this.showGameplayGroup), new Action(this.showControlsGroup), new Action(this.showGraphicsGroup), new Action(this.showMusicGroup), new Action(this.showCreditsGroup), new Action(this.showSytenixGroup), new Action(this.showStatsGroup));
+    this.mainMenuGroup.Construct(firstRowY, this.isInGame, new Action(this.Close), new Action(this.showGameplayGroup), new Action(this.showControlsGroup), new Action(this.showGraphicsGroup), new Action(this.showMusicGroup), new Action(this.showCreditsGroup), new Action(this.showSytenixGroup), new Action(this.showStatsGroup));
     this.add((FlxBasic) this.mainMenuGroup);
     this.add((FlxBasic) this.graphicsGroup);
     this.add((FlxBasic) this.musicGroup);
