@@ -106,29 +106,29 @@ public class Propeler : FlxSprite
         //EDGE
         edges = new List<FlxMover>();
 
-        FlxMover e = FlxNew.Create<FlxMover>();
-        e.Construct(0, 0);
-        e.width = 10;
-        e.height = Global.HEIGHT;
-        edges.Add(e);
+        FlxMover leftEdge = FlxNew.Create<FlxMover>();
+        leftEdge.Construct(0, 0);
+        leftEdge.width = 10;
+        leftEdge.height = Global.HEIGHT;
+        edges.Add(leftEdge);
 
-        FlxMover e1 = FlxNew.Create<FlxMover>();
-        e1.Construct(0, 0);
-        e1.width = 580;
-        e1.height = 10;
-        edges.Add(e1);
+        FlxMover topEdge = FlxNew.Create<FlxMover>();
+        topEdge.Construct(0, 0);
+        topEdge.width = 580;
+        topEdge.height = 10;
+        edges.Add(topEdge);
 
-        FlxMover e2 = FlxNew.Create<FlxMover>();
-        e2.Construct(570, 0);
-        e2.width = 10;
-        e2.height = Global.HEIGHT;
-        edges.Add(e2);
+        FlxMover rightEdge = FlxNew.Create<FlxMover>();
+        rightEdge.Construct(570, 0);
+        rightEdge.width = 10;
+        rightEdge.height = Global.HEIGHT;
+        edges.Add(rightEdge);
 
-        FlxMover e3 = FlxNew.Create<FlxMover>();
-        e3.Construct(0, 570);
-        e3.width = 580;
-        e3.height = 10;
-        edges.Add(e3);
+        FlxMover bottomEdge = FlxNew.Create<FlxMover>();
+        bottomEdge.Construct(0, 570);
+        bottomEdge.width = 580;
+        bottomEdge.height = 10;
+        edges.Add(bottomEdge);
 
         tag = Tags.PROPELER;
         checkOnScreen = false;
@@ -140,7 +140,7 @@ public class Propeler : FlxSprite
         // so Construct runs only when needed.
         for (int i = 0; i < 12; i++)
         {
-            PropelerPiece piece = (PropelerPiece)game.propelerPieces.recycleFromThis(0);
+            PropelerPiece piece = game.propelerPieces.recycleFromThis(0);
 
             if (!piece._constructed)
                 piece.Construct();
@@ -170,14 +170,14 @@ public class Propeler : FlxSprite
         if (_object.tag != Tags.TESLA_LIGHTNING)
         {
             maskScale = 1;
-            float ex = 10;
+            float margin = 10;
             if (!isInFuryMode)
-                ex = 18;
+                margin = 18;
 
             // Both branches subtract 8, so the margin ends up 10-8=2 outside fury and 2+8=10
             // inside it.
-            ex -= 8;
-            if (!_object.isBullet && PH.distance(_x, _y, _object.x + _object.width / 2, _object.y + _object.height / 2) < piecesHitRadius + ex)
+            margin -= 8;
+            if (!_object.isBullet && PH.distance(_x, _y, _object.x + _object.width / 2, _object.y + _object.height / 2) < piecesHitRadius + margin)
                 return true;
 
             if (_object.isBullet && PH.distance(_x, _y, _object.x + _object.width / 2, _object.y + _object.height / 2) < piecesHitRadius + 10)
@@ -386,20 +386,20 @@ public class Propeler : FlxSprite
 
     /// <summary>
     /// Per-frame damage, already multiplied by timeElapsed. Example: with special under 50% of max,
-    /// tweak 2.25, _damage 25 and dt 1/60, d = 2.25*0.5*25/60 ≈ 0.47. The bonus rises to +0.5 at
+    /// tweak 2.25, _damage 25 and dt 1/60, frameDamage = 2.25*0.5*25/60 ≈ 0.47. The bonus rises to +0.5 at
     /// 90% of max.
     /// </summary>
     public override float damage
     {
         get
         {
-            float d = damageBalanceTweak * (0.5f + scaleclamp(player.special, 0.5f * player.MAX_SPECIAL, 0.9f * player.MAX_SPECIAL, 0, 0.5f)) * _damage * timeElapsed * damageMulti;
+            float frameDamage = damageBalanceTweak * (0.5f + scaleclamp(player.special, 0.5f * player.MAX_SPECIAL, 0.9f * player.MAX_SPECIAL, 0, 0.5f)) * _damage * timeElapsed * damageMulti;
 
             if (dealsMoreDamageWhenOutOfAmmo)
             {
                 if (player.ammo <= 0)
                 {
-                    d *= 3;
+                    frameDamage *= 3;
                 }
             }
 
@@ -409,17 +409,17 @@ public class Propeler : FlxSprite
             {
                 if (propelerState == PROPELER_STATE_NORMAL)
                 {
-                    d = 0.001f;
+                    frameDamage = 0.001f;
                 }
             }
 
             // Special state overrides everything with a flat 1000 per frame.
             if (propelerState == PROPELER_STATE_SPECIAL)
             {
-                d = 1000;
+                frameDamage = 1000;
             }
 
-            return d;
+            return frameDamage;
         }
 
         set
@@ -494,7 +494,7 @@ public class Propeler : FlxSprite
         if (propelerHitSoundVolume < 0.4f)
             propelerHitSoundVolume = 0.4f;
 
-        PropelerHitEffect effect = (PropelerHitEffect)game.propelerSparksEffects.recycleFromThis(0);
+        PropelerHitEffect effect = game.propelerSparksEffects.recycleFromThis(0);
 
         if (!effect._constructed)
             effect.Construct();
@@ -556,7 +556,7 @@ public class Propeler : FlxSprite
         if (propelerState == PROPELER_STATE_SPECIAL)
             propelerHitSoundVolume = 0.6f;
 
-        PropelerHitEffect effect = (PropelerHitEffect)game.propelerSparksEffects.recycleFromThis(0);
+        PropelerHitEffect effect = game.propelerSparksEffects.recycleFromThis(0);
 
         if (!effect._constructed)
             effect.Construct();
@@ -626,15 +626,15 @@ public class Propeler : FlxSprite
         {
             // Health is normalised by the level multipliers. Example: normalised health 65 gives a
             // multiplier of about 2.5+(35/70)*2.5=3.75. Health of 8 or below keeps 1.
-            float h = _object.health / (level.healthMulti * level.globalHealthMulti);
+            float normalisedHealth = _object.health / (level.healthMulti * level.globalHealthMulti);
 
-            if (h > 30)
+            if (normalisedHealth > 30)
             {
-                damageMulti = scaleclamp(h, 30, 100, 2.5f, 5);
+                damageMulti = scaleclamp(normalisedHealth, 30, 100, 2.5f, 5);
             }
-            else if (h > 8)
+            else if (normalisedHealth > 8)
             {
-                damageMulti = scaleclamp(h, 8, 30, 1.5f, 2.5f);
+                damageMulti = scaleclamp(normalisedHealth, 8, 30, 1.5f, 2.5f);
             }
         }
 
@@ -685,27 +685,27 @@ public class Propeler : FlxSprite
                 propelerHitSoundVolume = 0;
         }
 
-        float v = 0.8f * propelerHitSoundVolume;
+        float hitVolume = 0.8f * propelerHitSoundVolume;
         if (didHitEdge)
         {
-            v *= scaleclamp(propelerSize, propelerMinimumSize, propelerMaximumSize, 1f, 1.25f);
+            hitVolume *= scaleclamp(propelerSize, propelerMinimumSize, propelerMaximumSize, 1f, 1.25f);
         }
         else
         {
-            v /= 0.8f;
-            v *= 1.3f;
+            hitVolume /= 0.8f;
+            hitVolume *= 1.3f;
         }
 
         if (propelerState == PROPELER_STATE_SPECIAL)
-            v *= 1.25f;
+            hitVolume *= 1.25f;
 
-        if (v < 0)
-            v = 0;
+        if (hitVolume < 0)
+            hitVolume = 0;
 
         if (player.playerInteractionDisabled)
-            v = 0;
+            hitVolume = 0;
 
-        propelerHitSound.volume = v * 6f * SoundManager.volumeSFXMultiplier;
+        propelerHitSound.volume = hitVolume * 6f * SoundManager.volumeSFXMultiplier;
 
         // Cleared every frame. spawnEffectOnHit must set it again for the volume to hold.
         propelerHit = false;
@@ -780,7 +780,7 @@ public class Propeler : FlxSprite
 
         if (player.specialLevel > 2 && player.special >= player.MAX_SPECIAL)
         {
-            PowerUpNukeExplosion explo = (PowerUpNukeExplosion)game.powerUpNukeExplosions.recycleFromThis();
+            PowerUpNukeExplosion explo = game.powerUpNukeExplosions.recycleFromThis();
 
             if (!explo._constructed)
             {
@@ -1057,8 +1057,8 @@ public class Propeler : FlxSprite
                 {
                     if (specialActivatedCooldown < 0)
                     {
-                        float e = 1;
-                        if (player.special >= player.MAX_SPECIAL * e)
+                        float requiredFraction = 1;
+                        if (player.special >= player.MAX_SPECIAL * requiredFraction)
                         {
                             timeSinceLastRightClick = 0;
 
@@ -1070,7 +1070,7 @@ public class Propeler : FlxSprite
                                 rightClickCounter = 0;
                             }
 
-                            if (player.special >= player.MAX_SPECIAL * e && player.specialLevel > 0)
+                            if (player.special >= player.MAX_SPECIAL * requiredFraction && player.specialLevel > 0)
                             {
                                 activateSpecial();
                             }
@@ -1155,14 +1155,14 @@ public class Propeler : FlxSprite
                         if (spawnsFireWhenGrindingTimer < 0)
                         {
                             spawnsFireWhenGrindingTimer = 0.1f;
-                            FireGas g = (FireGas)game.fireGases.recycleFromThis();
-                            if (!g._constructed) { g.Construct(); }
-                            g.reset();
+                            FireGas gas = game.fireGases.recycleFromThis();
+                            if (!gas._constructed) { gas.Construct(); }
+                            gas.reset();
 
                             // Gas spawns 24 units from the rotor toward the arena center.
                             float angle = player.angleTowards(FlxG.center, FlxG.center);
-                            g._x = _x + lengthdir_x(24, angle);
-                            g._y = _y + lengthdir_y(24, angle);
+                            gas._x = _x + lengthdir_x(24, angle);
+                            gas._y = _y + lengthdir_y(24, angle);
                         }
                     }
 
@@ -1172,13 +1172,13 @@ public class Propeler : FlxSprite
                         if (spawnsFireWhenGrindingTimer < 0)
                         {
                             spawnsFireWhenGrindingTimer = 0.1f;
-                            GasBlack g = (GasBlack)game.shieldGases.recycleFromThis();
-                            if (!g._constructed) { g.Construct(); }
-                            g.reset();
+                            GasBlack gas = game.shieldGases.recycleFromThis();
+                            if (!gas._constructed) { gas.Construct(); }
+                            gas.reset();
 
                             float angle = player.angleTowards(FlxG.center, FlxG.center);
-                            g._x = _x + lengthdir_x(24, angle);
-                            g._y = _y + lengthdir_y(24, angle);
+                            gas._x = _x + lengthdir_x(24, angle);
+                            gas._y = _y + lengthdir_y(24, angle);
                         }
                     }
                 }
