@@ -47,16 +47,16 @@ public class ProgressIcon : FlxSprite
     this.Construct(0.0f, 0.0f, (Sprite) null, false);
     this.sprites = sprites;
     this.loadGraphic(sprites, true, false, 0, 0);
-    this.animation.add(ProgressIcon.ANIMATION_EMPTY, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.animation.add(ProgressIcon.ANIMATION_EMPTY, new List<int>((IEnumerable<int>) new int[1]
     {
       1
     }), 0, true);
-    this.animation.add(ProgressIcon.ANIMATION_COLLECTED, (List<int>) new List<int>((IEnumerable<int>) new int[1]{ 0 }), 0, true);
-    this.animation.add(ProgressIcon.ANIMATION_FAILED, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.animation.add(ProgressIcon.ANIMATION_COLLECTED, new List<int>((IEnumerable<int>) new int[1]{ 0 }), 0, true);
+    this.animation.add(ProgressIcon.ANIMATION_FAILED, new List<int>((IEnumerable<int>) new int[1]
     {
       2
     }), 0, true);
-    this.animation.add(ProgressIcon.ANIMATION_COMPLETED, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.animation.add(ProgressIcon.ANIMATION_COMPLETED, new List<int>((IEnumerable<int>) new int[1]
     {
       3
     }), 0, true);
@@ -65,19 +65,19 @@ public class ProgressIcon : FlxSprite
     this.completedIcon.Construct(0.0f, 0.0f, (Sprite) null, false);
     // The flying copy is cut into 16x16 frames. The slot icon uses the loader's default size.
     this.completedIcon.loadGraphic(sprites, true, false, 16, 16);
-    this.completedIcon.animation.add(ProgressIcon.ANIMATION_EMPTY, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.completedIcon.animation.add(ProgressIcon.ANIMATION_EMPTY, new List<int>((IEnumerable<int>) new int[1]
     {
       1
     }), 0, true);
-    this.completedIcon.animation.add(ProgressIcon.ANIMATION_COLLECTED, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.completedIcon.animation.add(ProgressIcon.ANIMATION_COLLECTED, new List<int>((IEnumerable<int>) new int[1]
     {
       0
     }), 0, true);
-    this.completedIcon.animation.add(ProgressIcon.ANIMATION_FAILED, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.completedIcon.animation.add(ProgressIcon.ANIMATION_FAILED, new List<int>((IEnumerable<int>) new int[1]
     {
       2
     }), 0, true);
-    this.completedIcon.animation.add(ProgressIcon.ANIMATION_COMPLETED, (List<int>) new List<int>((IEnumerable<int>) new int[1]
+    this.completedIcon.animation.add(ProgressIcon.ANIMATION_COMPLETED, new List<int>((IEnumerable<int>) new int[1]
     {
       3
     }), 0, true);
@@ -174,7 +174,7 @@ public class ProgressIcon : FlxSprite
     {
       // The spin follows fall speed. The icon fades from full to clear between 2 s and 3 s, then
       // is removed.
-      this.velocity.y += (float) this.totalVelocity() * this.timeElapsed;
+      this.velocity.y += this.totalVelocity() * this.timeElapsed;
       this.angularVelocity = this.velocity.y;
       this.dyingTimer += this.timeElapsed;
       this.alpha = this.scaleclamp(this.dyingTimer, 2f, 3f, 1f, 0.0f);
@@ -202,11 +202,11 @@ public class ProgressIcon : FlxSprite
       return;
     // Fly time is 0.5 s. scaleclamp moves the icon linearly from start to target over that time,
     // then holds it there.
-    float num = 0.5f;
+    float flyDuration = 0.5f;
     this.t += this.timeElapsed;
-    this.completedIcon._x = this.scaleclamp(this.t, 0.0f, num, this.startX, this._x);
-    this.completedIcon._y = this.scaleclamp(this.t, 0.0f, num, this.startY, this._y);
-    if ((double) this.t > (double) num)
+    this.completedIcon._x = this.scaleclamp(this.t, 0.0f, flyDuration, this.startX, this._x);
+    this.completedIcon._y = this.scaleclamp(this.t, 0.0f, flyDuration, this.startY, this._y);
+    if ((double) this.t > (double) flyDuration)
     {
       // Done once. activated blocks another run until Deactivate clears it.
       this.activated = true;
