@@ -15,7 +15,7 @@ public class MainMenuGroup : MenuGroup
 	public void Construct(int currentPosition, bool isInGame, System.Action ActionContinue, System.Action ActionShowGameplayGroup, System.Action ActionShowControlsGroup, System.Action ActionShowGraphicsGroup, System.Action ActionShowMusicGroup, System.Action ActionShowCreditsGroup, System.Action ActionShowSytenixGroup, System.Action ActionShowStatsGroup)
 	{
 		Construct(currentPosition, isInGame);
-		int num = 30;
+		int clusterGap = 30;
 		scrollFactorX = (scrollFactorY = 0f);
 		addMenuTitle(TXT.Get(TXT.SETTINGS_MENU_NAME_MAIN_MENU));
 		if (isInGame)
@@ -27,11 +27,11 @@ public class MainMenuGroup : MenuGroup
 		addButton(TXT.Get(TXT.SETTINGS_STATS_MENU_NAME_CONTROLS), ActionShowControlsGroup);
 		// Adds 30 units of vertical gap between button clusters, so the list reads as three
 		// groups.
-		dl += num;
+		dl += clusterGap;
 		addButton(TXT.Get(TXT.SETTINGS_MENU_NAME_CREDITS), ActionShowCreditsGroup);
 		addButton(TXT.Get(TXT.SETTINGS_MENU_NAME_STATS), ActionShowStatsGroup);
 		resetButton = addButton(TXT.Get(TXT.SETTINGS_RESET_SAVE_DATA_START), resetSaveData);
-		dl += num;
+		dl += clusterGap;
 		addButton(TXT.Get(TXT.SETTINGS_MENU_NAME_GO_TO_TITLE_SCREEN), ActionQuitToDesktop);
 	}
 

@@ -76,8 +76,8 @@ public class Minigun : Weapon {
 
     override public void shootBullets() {
         // shoot speed
-        float v = scaleclamp(currentShootingSpeed, 0, maxShootingSpeed, 1, 0.08f);
-        setShootingSpeed(0.21328f * v / 4);
+        float delayFactor = scaleclamp(currentShootingSpeed, 0, maxShootingSpeed, 1, 0.08f);
+        setShootingSpeed(0.21328f * delayFactor / 4);
 
         shakeCounter++;
 
