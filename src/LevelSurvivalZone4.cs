@@ -99,16 +99,16 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 			{
 				spawnBossFlag = false;
 				isBossLevel = true;
-				var tmpEnemy = level.spawnEnemy(typeof(FinalEnemyBoss2), false) as FinalEnemyBoss2;
+				var spawnedBoss = level.spawnEnemy(typeof(FinalEnemyBoss2), false) as FinalEnemyBoss2;
 				// The boss starts horizontally centered, 100 units above the top edge, and is only
 				// created 1.5 s after the round begins.
-				tmpEnemy._x = FlxG.center;
-				tmpEnemy.y = 0f - tmpEnemy.height - 100f;
-				tmpEnemy.realBoss = true;
-				tmpEnemy.isBoss = true;
-				boss = tmpEnemy;
-				bossGroup = tmpEnemy;
-				tmpEnemy.levelBoss2 = this;
+				spawnedBoss._x = FlxG.center;
+				spawnedBoss.y = 0f - spawnedBoss.height - 100f;
+				spawnedBoss.realBoss = true;
+				spawnedBoss.isBoss = true;
+				boss = spawnedBoss;
+				bossGroup = spawnedBoss;
+				spawnedBoss.levelBoss2 = this;
 				bossCounter++;
 			}
 		}
@@ -143,7 +143,7 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 		if (spawnNukePlanesTimer < 0f)
 		{
 			spawnNukePlanesTimer = randomRange(6f, 10f);
-			Enemy tmpEnemy = level.spawnEnemy(typeof(ThunderPlane), true);
+			Enemy thunderPlane = level.spawnEnemy(typeof(ThunderPlane), true);
 		}
 	}
 
@@ -160,8 +160,8 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 		int livingTowersCount = 0;
 		for (int i = 0; i < game.teslaTowers.members.Count; i++)
 		{
-			TeslaTower enemy = game.teslaTowers.members[i];
-			if (enemy != null && enemy.exists)
+			TeslaTower tower = game.teslaTowers.members[i];
+			if (tower != null && tower.exists)
 			{
 				livingTowersCount++;
 			}
@@ -183,19 +183,19 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 		if (spawnTeslaTowerTimer >= 2f)
 		{
 			spawnTeslaTowerTimer = 0f;
-			TeslaTower mainEnemy2 = null;
+			TeslaTower firstTower = null;
 			for (int j = 0; j < 1; j++)
 			{
-				TeslaTower tmpEnemy2 = level.spawnEnemy(typeof(TeslaTower), true) as TeslaTower;
+				TeslaTower newTower = level.spawnEnemy(typeof(TeslaTower), true) as TeslaTower;
 				if (j == 0)
 				{
-					mainEnemy2 = tmpEnemy2;
+					firstTower = newTower;
 				}
 				float angle = UMath.random(360f);
-				// With the loop running once, mainEnemy2 is the tower itself, so the 20-unit
+				// With the loop running once, firstTower is the tower itself, so the 20-unit
 				// random offset is applied relative to its own spawn point.
-				tmpEnemy2._x = mainEnemy2._x + lengthdir_x(20f, angle);
-				tmpEnemy2._y = mainEnemy2._y + lengthdir_y(20f, angle);
+				newTower._x = firstTower._x + lengthdir_x(20f, angle);
+				newTower._y = firstTower._y + lengthdir_y(20f, angle);
 			}
 		}
 	}
@@ -223,8 +223,8 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 		if (spawnAllyTimer > 0.03f)
 		{
 			spawnAllyTimer -= 0.03f;
-			float w = 140f;
-			float y = 40f;
+			float edgeInset = 140f;
+			float targetInset = 40f;
 			Ally ally = game.basicAllias.recycleFromThis(0);
 			if (!ally._constructed)
 			{
@@ -236,31 +236,31 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 			if (side == 0)
 			{
 				// The range uses FlxG.height for the x span as well, so spawning assumes a square
-				// play area; with w = 140, positions stay 140 units inside each edge.
-				ally._x = randomRange(w, FlxG.height - w);
+				// play area; with edgeInset = 140, positions stay 140 units inside each edge.
+				ally._x = randomRange(edgeInset, FlxG.height - edgeInset);
 				ally._y = FlxG.height + ally.height;
 				ally.targetX = ally._x;
-				ally.targetY = FlxG.height - y;
+				ally.targetY = FlxG.height - targetInset;
 			}
 			else if (side == 1)
 			{
-				ally._x = randomRange(w, FlxG.height - w);
+				ally._x = randomRange(edgeInset, FlxG.height - edgeInset);
 				ally._y = 0f - ally.height;
 				ally.targetX = ally._x;
-				ally.targetY = y;
+				ally.targetY = targetInset;
 			}
 			else if (side == 2)
 			{
 				ally._x = 0f - ally.width;
-				ally._y = randomRange(w, FlxG.height - w);
-				ally.targetX = y;
+				ally._y = randomRange(edgeInset, FlxG.height - edgeInset);
+				ally.targetX = targetInset;
 				ally.targetY = ally._y;
 			}
 			else if (side == 3)
 			{
 				ally._x = FlxG.height + ally.width;
-				ally._y = randomRange(w, FlxG.height - w);
-				ally.targetX = FlxG.height - y;
+				ally._y = randomRange(edgeInset, FlxG.height - edgeInset);
+				ally.targetX = FlxG.height - targetInset;
 				ally.targetY = ally._y;
 			}
 			// After more than 50 saved allies the entry edge moves to another side; sides holds
@@ -349,21 +349,21 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 		setWeather();
 		counterCurrentSet = countersRandomSets.getRndElement(true, false);
 		currentSpawnCountType = SpawnCountType.NORMAL;
-		// v1 is the difficulty step: 3 at levels 0-2, 4 at levels 3-5, and so on; for example
+		// difficultyStep is the difficulty step: 3 at levels 0-2, 4 at levels 3-5, and so on; for example
 		// KILL_ALL at level 6 needs 5 * 6 = 30 kills.
-		int v1 = 3 + survivalLevel / 3;
+		int difficultyStep = 3 + survivalLevel / 3;
 		int goal = goals.getRndElement(true, false);
 		if (goal == Level.GOAL_KILL_ALL)
 		{
-			setupAddGoal(Level.GOAL_KILL_ALL, (float)v1 * 6f);
+			setupAddGoal(Level.GOAL_KILL_ALL, (float)difficultyStep * 6f);
 		}
 		else if (goal == Level.GOAL_KILL_WITH_PROPELLERS)
 		{
-			setupAddGoal(Level.GOAL_KILL_WITH_PROPELLERS, (float)v1 * 3f);
+			setupAddGoal(Level.GOAL_KILL_WITH_PROPELLERS, (float)difficultyStep * 3f);
 		}
 		else if (goal == Level.GOAL_DEFLECT_BULLETS)
 		{
-			setupAddGoal(Level.GOAL_DEFLECT_BULLETS, (float)v1 * 15f);
+			setupAddGoal(Level.GOAL_DEFLECT_BULLETS, (float)difficultyStep * 15f);
 		}
 		else if (goal == Level.GOAL_SCORE)
 		{
@@ -465,13 +465,12 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 				typeof(NukeTank),
 				typeof(NukeTank)
 			});
-			int i = v1;
-			// This overwrites the += 1.5 applied above for converted goals; at v1 = 4 the spawn
+			// This overwrites the += 1.5 applied above for converted goals; at difficultyStep = 4 the spawn
 			// multiplier is 0.4 + 1.2 = 1.6.
-			levelSpawnSpeedMulti = startLevelSpawnSpeed + (float)i * 0.3f;
-			// Each difficulty step shortens the nuke tank delay by 6%; at v1 = 4 it is 0.94^4 ≈
+			levelSpawnSpeedMulti = startLevelSpawnSpeed + (float)difficultyStep * 0.3f;
+			// Each difficulty step shortens the nuke tank delay by 6%; at difficultyStep = 4 it is 0.94^4 ≈
 			// 0.78 of the start delay.
-			nukeFactory.infiniteFactoryDelay = nukeFactory.startInfiniteFactoryDelay * UMath.pow(0.94f, i);
+			nukeFactory.infiniteFactoryDelay = nukeFactory.startInfiniteFactoryDelay * UMath.pow(0.94f, difficultyStep);
 		}
 		else if (counterCurrentSet == 2)
 		{
@@ -501,12 +500,12 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 			{
 				// Survive goals get three extra difficulty steps here, raising spawn speed, move
 				// speed and shooting speed.
-				v1 += 3;
+				difficultyStep += 3;
 			}
 			setStartLevelSpawningSpeed(1f);
-			levelSpawnSpeedMulti = startLevelSpawnSpeed + (float)v1 * 0.5f;
-			speedMulti = startSpeedMulti + (float)v1 * 0.01f;
-			shootSpeedMulti = 1f + (float)v1 * 0.1f;
+			levelSpawnSpeedMulti = startLevelSpawnSpeed + (float)difficultyStep * 0.5f;
+			speedMulti = startSpeedMulti + (float)difficultyStep * 0.01f;
+			shootSpeedMulti = 1f + (float)difficultyStep * 0.1f;
 			var soldierFactory = FlxNew.Create<EnemyFactory>(false);
 			soldierFactory.Construct(typeof(SoldierAlien), 36, 0.02f, true, false, 20f, null, -1000f, null);
 			soldierFactory.setupInfiniteSpawn(4f);
@@ -546,8 +545,8 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 			planeFactory.infinite = true;
 			planeFactory.infiniteFactoryDelay = 7f;
 			enemyFactories.Add(planeFactory);
-			levelSpawnSpeedMulti = 2.5f + 0.23f * v1;
-			speedMulti = startSpeedMulti + 0.01f * v1;
+			levelSpawnSpeedMulti = 2.5f + 0.23f * difficultyStep;
+			speedMulti = startSpeedMulti + 0.01f * difficultyStep;
 			// Rescue replaces deflect and propeller goals in this set, and is also picked at
 			// random 30% of the time.
 			if (UMath.random() > 0.7f || goal == Level.GOAL_DEFLECT_BULLETS || goal == Level.GOAL_KILL_WITH_PROPELLERS)
@@ -555,7 +554,7 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 				setupAddGoal(Level.GOAL_SAVE_PUSSIES, 100f);
 				goal = Level.GOAL_SAVE_PUSSIES;
 			}
-			// KILL_ALL keeps a fixed goal of 10 here, no longer scaling with v1.
+			// KILL_ALL keeps a fixed goal of 10 here, no longer scaling with difficultyStep.
 			if (goal == Level.GOAL_KILL_ALL)
 			{
 				setGoal(Level.GOAL_KILL_ALL, 10f);
@@ -662,9 +661,9 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 		}
 		if (spawnBossFlag)
 		{
-			// The chance of a kill-boss goal grows with difficulty: 40% at v1 = 3, and certain
-			// once v1 reaches 15 (level 36 and up).
-			if (UMath.random() > 0.75f - (float)v1 * 0.05f)
+			// The chance of a kill-boss goal grows with difficulty: 40% at difficultyStep = 3, and certain
+			// once difficultyStep reaches 15 (level 36 and up).
+			if (UMath.random() > 0.75f - (float)difficultyStep * 0.05f)
 			{
 				setGoal(Level.GOAL_KILL_BOSS, 1f);
 				goal = Level.GOAL_KILL_BOSS;
