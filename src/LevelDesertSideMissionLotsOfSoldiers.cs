@@ -38,34 +38,34 @@ public class LevelDesertSideMissionLotsOfSoldiers : Level
 		this.eneFactory3.Construct(typeof(Soldier), 32, 0.01f, true, false, 20f, null, -1000f, null);
 		this.eneFactory3.setupInfiniteSpawn(10f, true);
 		this.enemyFactories.Add(this.eneFactory3);
-		List<object> list = new List<object>();
-		list.Add(typeof(AirPlane));
-		list.Add(typeof(AirPlane));
-		this.addEnemySet(list);
-		list = new List<object>();
-		list.Add(typeof(AirPlane));
-		list.Add(typeof(BasicTank));
-		this.addEnemySet(list);
-		list = new List<object>();
-		list.Add(typeof(BasicTank));
-		list.Add(typeof(BasicTank));
-		list.Add(typeof(AirPlane));
-		this.addEnemySet(list);
-		list = new List<object>();
-		list.Add(typeof(BasicTank));
-		list.Add(typeof(BasicTank));
-		list.Add(typeof(AirPlane));
-		this.addEnemySet(list);
-		list = new List<object>();
-		list.Add(typeof(AirPlane));
-		list.Add(typeof(BasicTank));
-		this.addEnemySet(list);
-		list = new List<object>();
-		list.Add(typeof(BasicTank));
-		list.Add(typeof(BasicTank));
-		list.Add(typeof(AirPlane));
-		list.Add(typeof(AirPlane));
-		this.addEnemySet(list);
+		List<object> enemySet = new List<object>();
+		enemySet.Add(typeof(AirPlane));
+		enemySet.Add(typeof(AirPlane));
+		this.addEnemySet(enemySet);
+		enemySet = new List<object>();
+		enemySet.Add(typeof(AirPlane));
+		enemySet.Add(typeof(BasicTank));
+		this.addEnemySet(enemySet);
+		enemySet = new List<object>();
+		enemySet.Add(typeof(BasicTank));
+		enemySet.Add(typeof(BasicTank));
+		enemySet.Add(typeof(AirPlane));
+		this.addEnemySet(enemySet);
+		enemySet = new List<object>();
+		enemySet.Add(typeof(BasicTank));
+		enemySet.Add(typeof(BasicTank));
+		enemySet.Add(typeof(AirPlane));
+		this.addEnemySet(enemySet);
+		enemySet = new List<object>();
+		enemySet.Add(typeof(AirPlane));
+		enemySet.Add(typeof(BasicTank));
+		this.addEnemySet(enemySet);
+		enemySet = new List<object>();
+		enemySet.Add(typeof(BasicTank));
+		enemySet.Add(typeof(BasicTank));
+		enemySet.Add(typeof(AirPlane));
+		enemySet.Add(typeof(AirPlane));
+		this.addEnemySet(enemySet);
 		this.setGoal(Level.GOAL_KILL_ALL, 50f, true, string.Empty);
 		this.startLevel();
 	}
@@ -84,23 +84,23 @@ public class LevelDesertSideMissionLotsOfSoldiers : Level
 	protected override void calculateDifficulty()
 	{
 		base.calculateDifficulty();
-		int num = this.survivalLevel;
+		int effectiveLevel = this.survivalLevel;
 		// From level 3, the extra soldier count starts again from 0, then grows by 3 per level.
 		if (Level._level.survivalLevel >= 3)
 		{
-			num -= 3;
+			effectiveLevel -= 3;
 		}
 		if (Level._level.survivalLevel >= 3)
 		{
-			this.eneFactory.numberOfEnemiesToSpawn = this.eneFactory.startNumberOfEnemiesToSpawn + num * 3;
-			this.eneFactory2.numberOfEnemiesToSpawn = this.eneFactory2.startNumberOfEnemiesToSpawn + num * 3;
-			this.eneFactory3.numberOfEnemiesToSpawn = this.eneFactory3.startNumberOfEnemiesToSpawn + num * 3;
+			this.eneFactory.numberOfEnemiesToSpawn = this.eneFactory.startNumberOfEnemiesToSpawn + effectiveLevel * 3;
+			this.eneFactory2.numberOfEnemiesToSpawn = this.eneFactory2.startNumberOfEnemiesToSpawn + effectiveLevel * 3;
+			this.eneFactory3.numberOfEnemiesToSpawn = this.eneFactory3.startNumberOfEnemiesToSpawn + effectiveLevel * 3;
 		}
 		else
 		{
-			this.eneFactory.infiniteFactoryDelay = this.eneFactory.startInfiniteFactoryDelay * UMath.pow(0.9f, (float)num);
-			this.eneFactory2.infiniteFactoryDelay = this.eneFactory2.startInfiniteFactoryDelay * UMath.pow(0.9f, (float)num);
-			this.shootSpeedMulti = this.startShootSpeedMulti + (float)num * 0.06f;
+			this.eneFactory.infiniteFactoryDelay = this.eneFactory.startInfiniteFactoryDelay * UMath.pow(0.9f, (float)effectiveLevel);
+			this.eneFactory2.infiniteFactoryDelay = this.eneFactory2.startInfiniteFactoryDelay * UMath.pow(0.9f, (float)effectiveLevel);
+			this.shootSpeedMulti = this.startShootSpeedMulti + (float)effectiveLevel * 0.06f;
 		}
 	}
 
