@@ -63,16 +63,16 @@ public class LevelDesertPlanesTanksSoldiers : Level
 		kamikazeSoldiersFactory.Construct(typeof(SoldierKamikazeBasic), 48, 0.02f, true, false, 20f, null, -1000f, null);
 		kamikazeSoldiersFactory.setupInfiniteSpawn(4f, true);
 		this.enemyFactories.Add(kamikazeSoldiersFactory);
-		System.Collections.Generic.List<object> list = new System.Collections.Generic.List<object>();
-		list.Add(typeof(AirPlaneAvoidsWhenNear));
-		list.Add(typeof(BasicTank));
-		list.Add(typeof(BasicTank));
-		this.addEnemySet(list);
-		list = new System.Collections.Generic.List<object>();
-		list.Add(typeof(AirPlaneAvoidsWhenNear));
-		list.Add(typeof(BasicTank));
-		list.Add(typeof(BasicTank));
-		this.addEnemySet(list);
+		System.Collections.Generic.List<object> enemySet = new System.Collections.Generic.List<object>();
+		enemySet.Add(typeof(AirPlaneAvoidsWhenNear));
+		enemySet.Add(typeof(BasicTank));
+		enemySet.Add(typeof(BasicTank));
+		this.addEnemySet(enemySet);
+		enemySet = new System.Collections.Generic.List<object>();
+		enemySet.Add(typeof(AirPlaneAvoidsWhenNear));
+		enemySet.Add(typeof(BasicTank));
+		enemySet.Add(typeof(BasicTank));
+		this.addEnemySet(enemySet);
 		if (!Level.isHardMode)
 		{
 			this.setGoal(Level.GOAL_SURVIVE_X_SECONDS, 20f, true, string.Empty);
