@@ -195,16 +195,16 @@ public class LaserSubmarineOriginal : EnemyOnWater
     {
         // Charging speed target is 1.5 times maxSpeed scaled from 100–200 onto 40–80. For example,
         // a maxSpeed of 150 gives 90.
-        float num = 1.5f * scaleclamp(this.maxSpeed, 100f, 200f, 40f, 80f);
+        float chargingSpeed = 1.5f * scaleclamp(this.maxSpeed, 100f, 200f, 40f, 80f);
         
         // Only slows down. If speed is already below the target, it is left as is.
-        if (this.speed > num)
+        if (this.speed > chargingSpeed)
         {
             this.speed -= 200f * this.timeElapsed;
             
-            if (this.speed < num)
+            if (this.speed < chargingSpeed)
             {
-                this.speed = num;
+                this.speed = chargingSpeed;
             }
         }
         // Re-aims at the player only after 0.5 s without a direction change. The 8 px dead zone
@@ -399,12 +399,12 @@ public class LaserSubmarineOriginal : EnemyOnWater
         }
         else
         {
-            List<int> list = new List<int>();
-            list.Add(0);
-            list.Add(90);
-            list.Add(180);
-            list.Add(270);
-            this.angle = PH.choose<int>(list);
+            List<int> angles = new List<int>();
+            angles.Add(0);
+            angles.Add(90);
+            angles.Add(180);
+            angles.Add(270);
+            this.angle = PH.choose<int>(angles);
         }
         // The random spot leaves a margin equal to the sprite height on both axes.
         this.x = this.waterZone.x + UMath.random() * (this.waterZone.width - this.height);
