@@ -865,11 +865,11 @@ public class FlxMover : FlxBasic
     {
         float xx, yy, xxm, yym;
 
-        float v = totalVelocity();
-        float d = getDirection();
+        float currentSpeed = totalVelocity();
+        float currentDirection = getDirection();
 
-        xx = UMath.cos(d * UMath.PI / 180) * v;
-        yy = UMath.sin(d * UMath.PI / 180) * v;
+        xx = UMath.cos(currentDirection * UMath.PI / 180) * currentSpeed;
+        yy = UMath.sin(currentDirection * UMath.PI / 180) * currentSpeed;
         xxm = UMath.cos(targetDir * UMath.PI / 180) * multAmount;
         yym = UMath.sin(targetDir * UMath.PI / 180) * multAmount;
 
@@ -1125,7 +1125,7 @@ public class FlxMover : FlxBasic
     /// </summary>
     protected virtual void updateMotion()
     {
-        float vdelta, d, vel;
+        float vdelta, deltaY, deltaX;
         float elapsed = motionMultiplier * timeElapsed;
         // The angle setter does not flag a full position recalculation while this flag is true, so
         // angle changes made during integration do not trigger one.
@@ -1134,17 +1134,17 @@ public class FlxMover : FlxBasic
         // is taken and half after, so the move uses the average of old and new velocity.
         vdelta = .5f * (UMath.computeVelocity(velocity.x, acceleration.x, drag.x, maxVelocity.x, timeElapsed) - velocity.x);
         velocity.x += vdelta;
-        vel = velocity.x * elapsed;
+        deltaX = velocity.x * elapsed;
         velocity.x += vdelta;
         vdelta = .5f * (UMath.computeVelocity(velocity.y, acceleration.y, drag.y, maxVelocity.y, timeElapsed) - velocity.y);
         velocity.y += vdelta;
-        d = velocity.y * elapsed;
+        deltaY = velocity.y * elapsed;
         velocity.y += vdelta;
 
         // From here on, setting the angle flags a full position recalculation again.
         skipPositionChangeAfterAngleSet = false;
 
-        updatePosition(vel, d);
+        updatePosition(deltaX, deltaY);
     }
 
     protected virtual void updatePosition(float deltaX, float deltaY)
