@@ -34,14 +34,13 @@ public class FlxAnimationController
 		}
 		set
 		{
-			FlxAnimation flxAnimation = value;
-			if (flxAnimation != null && flxAnimation != _curAnim)
+			if (value != null && value != _curAnim)
 			{
 				if (_curAnim != null)
 				{
 					_curAnim.stop();
 				}
-				flxAnimation.play();
+				value.play();
 			}
 			// Assigned even when null or unchanged, so setting null clears the current animation
 			// without stopping it.
@@ -106,9 +105,9 @@ public class FlxAnimationController
 	{
 		foreach (KeyValuePair<string, FlxAnimation> animation in controller._animations)
 		{
-			FlxAnimation value = animation.Value;
+			FlxAnimation sourceAnimation = animation.Value;
 			// Passes a copy of the frame list, so trimming here leaves the source list intact.
-			add(value.name, new List<int>(value._frames), value.frameRate, value.looped);
+			add(sourceAnimation.name, new List<int>(sourceAnimation._frames), sourceAnimation.frameRate, sourceAnimation.looped);
 		}
 		// Name is copied before frameIndex so playing the animation does not overwrite the copied
 		// frame index.
@@ -141,10 +140,10 @@ public class FlxAnimationController
 		{
 			foreach (KeyValuePair<string, FlxAnimation> animation in _animations)
 			{
-				FlxAnimation value = animation.Value;
-				if (value != null)
+				FlxAnimation storedAnimation = animation.Value;
+				if (storedAnimation != null)
 				{
-					value.destroy();
+					storedAnimation.destroy();
 				}
 			}
 		}
@@ -163,12 +162,12 @@ public class FlxAnimationController
 	/// </summary>
 	public void add(string Name, List<int> Frames, int FrameRate = 30, bool Looped = true)
 	{
-		for (int num = Frames.Count - 1; num >= 0; num--)
+		for (int i = Frames.Count - 1; i >= 0; i--)
 		{
-			if (Frames[num] >= frames)
+			if (Frames[i] >= frames)
 			{
 				Debug.LogWarning("INCORRECT NUMBER OF FRAMES " + Name + "   " + Frames.Count);
-				Frames.RemoveAt(num);
+				Frames.RemoveAt(i);
 			}
 		}
 		if (Frames.Count > 0)
