@@ -71,17 +71,16 @@ public class FlxAnimation : FlxBaseAnimation
 		}
 		set
 		{
-			int num = value;
-			if (num >= 0)
+			if (value >= 0)
 			{
-				if (!looped && num >= numFrames)
+				if (!looped && value >= numFrames)
 				{
 					finished = true;
 					_curFrame = numFrames - 1;
 				}
 				else
 				{
-					_curFrame = num;
+					_curFrame = value;
 				}
 			}
 			else
