@@ -86,12 +86,12 @@ public class FireGun : Weapon
         bullet.spreadAngle += 8f;
         // A random value t from 0 to 1 in steps of 0.1 gives direction + (2t − 1)·spreadAngle. For
         // example, t = 0.3 with a half-cone of 26 gives direction − 10.4.
-        float num = direction + 2f * bullet.spreadAngle * FireGun.missileSpreadAngles.getRndElement(true, false) - bullet.spreadAngle;
-        bullet.setVelocity(bullet.speed, num);
-        bullet.direction = num;
-        bullet.angle = num;
+        float launchAngle = direction + 2f * bullet.spreadAngle * FireGun.missileSpreadAngles.getRndElement(true, false) - bullet.spreadAngle;
+        bullet.setVelocity(bullet.speed, launchAngle);
+        bullet.direction = launchAngle;
+        bullet.angle = launchAngle;
         // realStartAngle anchors the missile's homing cone to this launch direction.
-        bullet.realStartAngle = num;
+        bullet.realStartAngle = launchAngle;
         return bullet;
     }
 
