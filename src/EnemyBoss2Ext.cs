@@ -83,13 +83,13 @@ public class EnemyBoss2Ext : EnemyBoss2
 
 	protected override bool Spawn(float i, float j)
 	{
-		string item = this.matrix[(int)j][(int)i];
+		string partType = this.matrix[(int)j][(int)i];
 		// Empty cells return false and leave partsGroup untouched.
-		if (item == EnemyBoss2.PART_TYPE_EMPTY)
+		if (partType == EnemyBoss2.PART_TYPE_EMPTY)
 		{
 			return false;
 		}
-		EnemyBoss2Part enemyBoss2Part = this.createPart(item, i, j);
+		EnemyBoss2Part enemyBoss2Part = this.createPart(partType, i, j);
 		this.partsGroup[(int)j][(int)i] = null;
 		this.partsGroup[(int)j][(int)i] = enemyBoss2Part;
 		if (enemyBoss2Part != null)
@@ -97,7 +97,7 @@ public class EnemyBoss2Ext : EnemyBoss2
 			enemyBoss2Part.InitFormation();
 			enemyBoss2Part.followParent();
 			// Heart parts skip the spawn delay and appear at once.
-			if (item != EnemyBoss2.PART_TYPE_HEART)
+			if (partType != EnemyBoss2.PART_TYPE_HEART)
 			{
 				enemyBoss2Part.SetSpawnDelay();
 			}

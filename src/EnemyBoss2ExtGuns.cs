@@ -94,13 +94,13 @@ public class EnemyBoss2ExtGuns : EnemyBoss2
 
 	protected override bool Spawn(float i, float j)
 	{
-		string item = this.matrix[(int)j][(int)i];
+		string partType = this.matrix[(int)j][(int)i];
 		// Empty cells spawn nothing and return false.
-		if (item == EnemyBoss2.PART_TYPE_EMPTY)
+		if (partType == EnemyBoss2.PART_TYPE_EMPTY)
 		{
 			return false;
 		}
-		EnemyBoss2Part enemyBoss2Part = this.createPart(item, i, j);
+		EnemyBoss2Part enemyBoss2Part = this.createPart(partType, i, j);
 		this.partsGroup[(int)j][(int)i] = null;
 		this.partsGroup[(int)j][(int)i] = enemyBoss2Part;
 		if (enemyBoss2Part != null)
@@ -108,7 +108,7 @@ public class EnemyBoss2ExtGuns : EnemyBoss2
 			enemyBoss2Part.InitFormation();
 			enemyBoss2Part.followParent();
 			// The heart appears immediately, and all other parts wait for their spawn delay.
-			if (item != EnemyBoss2.PART_TYPE_HEART)
+			if (partType != EnemyBoss2.PART_TYPE_HEART)
 			{
 				enemyBoss2Part.SetSpawnDelay();
 			}
