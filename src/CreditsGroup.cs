@@ -286,37 +286,37 @@ public class CreditsGroup : MenuGroup
 
 	protected GameText createPerson(string text, string url = "")
 	{
-		GameText _item = FlxNew.CreateText<GameText>(false);
+		GameText personText = FlxNew.CreateText<GameText>(false);
 		// The gap before a name is added ahead of its y, while a job line follows directly under
 		// the previous entry.
 		currentPosition += 30f;
-		_item.Construct(0f, 0f, creditsWidth, text, 32);
-		@add(_item);
-		_item.x = SettingsGroup.MENU_TEXT_X;
-		_item.y = currentPosition;
+		personText.Construct(0f, 0f, creditsWidth, text, 32);
+		@add(personText);
+		personText.x = SettingsGroup.MENU_TEXT_X;
+		personText.y = currentPosition;
 		currentPosition += 36f;
-		_item.color = 16777215u;
-		_item.alignment = "left";
-		_item.adjustSizeToFrame = true;
-		_item.scrollFactorX = (_item.scrollFactorY = 0f);
-		texts.Add(_item);
-		return _item;
+		personText.color = 16777215u;
+		personText.alignment = "left";
+		personText.adjustSizeToFrame = true;
+		personText.scrollFactorX = (personText.scrollFactorY = 0f);
+		texts.Add(personText);
+		return personText;
 	}
 
 	protected GameText createJobDescription(string text, string url = "")
 	{
-		GameText _item = FlxNew.CreateText<GameText>(false);
-		_item.Construct(0f, 0f, creditsWidth, text, 26);
-		@add(_item);
-		_item.x = SettingsGroup.MENU_TEXT_X;
-		_item.y = currentPosition;
+		GameText jobText = FlxNew.CreateText<GameText>(false);
+		jobText.Construct(0f, 0f, creditsWidth, text, 26);
+		@add(jobText);
+		jobText.x = SettingsGroup.MENU_TEXT_X;
+		jobText.y = currentPosition;
 		currentPosition += 36f;
-		_item.color = 7566197u;
-		_item.alignment = "left";
-		_item.scrollFactorX = (_item.scrollFactorY = 0f);
-		_item.adjustSizeToFrame = true;
-		texts.Add(_item);
-		return _item;
+		jobText.color = 7566197u;
+		jobText.alignment = "left";
+		jobText.scrollFactorX = (jobText.scrollFactorY = 0f);
+		jobText.adjustSizeToFrame = true;
+		texts.Add(jobText);
+		return jobText;
 	}
 
 	private void scrollCredits()
@@ -339,10 +339,10 @@ public class CreditsGroup : MenuGroup
 		case DragState.PRESSED:
 			if (FlxG.mouse.pressed)
 			{
-				float num = FlxG.mouse.screenY - startY;
+				float dragDelta = FlxG.mouse.screenY - startY;
 				// With dragDirection -1, moving the mouse down lowers the target, which drags the
 				// content with the pointer.
-				targetPosition += num * dragDirection;
+				targetPosition += dragDelta * dragDirection;
 				if (targetPosition < startPosition)
 				{
 					targetPosition = startPosition;
@@ -354,7 +354,7 @@ public class CreditsGroup : MenuGroup
 				startY = FlxG.mouse.screenY;
 				// Keeps a smoothed drag speed, limited to ±50 per frame, so releasing the mouse
 				// carries the motion on as momentum.
-				lastVelocity += (num - lastVelocity) * 0.3f * 60f * FlxG.elapsed;
+				lastVelocity += (dragDelta - lastVelocity) * 0.3f * 60f * FlxG.elapsed;
 				if (lastVelocity < -50f)
 				{
 					lastVelocity = -50f;
