@@ -49,8 +49,8 @@ public class AllyGroundSpawner : FlxMover
     {
         if (!this.level.levelCompleted && this.game.levelStarted)
         {
-            int num9 = this.game.basicAllias.countLiving();
-            this.spawnTimer += this.scaleclamp((float)num9, 0f, 10f, 2f, 0.2f) * this.timeElapsed;
+            int livingAllies = this.game.basicAllias.countLiving();
+            this.spawnTimer += this.scaleclamp((float)livingAllies, 0f, 10f, 2f, 0.2f) * this.timeElapsed;
             // The threshold here is fixed at 1; spawnLenght is picked at random but never used by
             // this method.
             if (this.spawnTimer > 1f)
