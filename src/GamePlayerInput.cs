@@ -114,7 +114,8 @@ public class GamePlayerInput {
     public void Initialize () {
         rewiredPlayer = ReInput.players.GetPlayer ( rewiredPlayerId );
 
-        // Without a player, no connect or disconnect handler is attached and inputType stays as it was.
+        // Without a player, no connect or disconnect handler is attached and inputType stays
+        // as it was.
         if ( rewiredPlayer == null ) {
             return;
         }

@@ -99,8 +99,8 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 		lockConditionText.addFilter(4f, 90f, 0u, 1f, 0f, 0f, 1f, 0f);
 		add(lockConditionText);
 
-		// When there is no unlock-condition button, missionFinished stays true, so only the trophy-count or
-		// plain destroy text can be chosen.
+		// When there is no unlock-condition button, missionFinished stays true, so only the
+		// trophy-count or plain destroy text can be chosen.
 		string text = string.Empty;
 		bool missionFinished = true;
 		if (unlockChecker._unlockConditionButtons.Count > 0)
@@ -319,8 +319,8 @@ public class LevelButtonGroupWorld : LevelButtonGroup
 		// World 1 never plays an unlock animation.
 		if (unlockChecker.isJustUnlocked && worldNumber != 1)
 		{
-			// Distance from the first to the last button of the world list at index worldNumber - 1, which
-			// the unlock animation uses.
+			// Distance from the first to the last button of the world list at index
+			// worldNumber - 1, which the unlock animation uses.
 			float distanceFromTotalPositionToThisWorldFirstMission = LevelSelectionScreen.instance.worlds[worldNumber - 1][LevelSelectionScreen.instance.worlds[worldNumber - 1].Count - 1].x - LevelSelectionScreen.instance.worlds[worldNumber - 1][0].x + 0f;
 			LevelButtonAnimationUnlockingWorld animation = new LevelButtonAnimationUnlockingWorld(this, lockIcon, onUnlockedWorld, distanceFromTotalPositionToThisWorldFirstMission);
 			LevelSelectionScreen.instance.addAnimation(animation);

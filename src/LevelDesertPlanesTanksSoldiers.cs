@@ -103,8 +103,8 @@ public class LevelDesertPlanesTanksSoldiers : Level
 
 	/// <summary>
 	/// From survival level 3 the values are recomputed from start values, so repeated calls do not
-	/// compound. For example, level 5 gives levelsAboveThree 2: +10 soldiers per factory, delay times 0.85^2 ≈
-	/// 0.72, and 4 tanks per convoy.
+	/// compound. For example, level 5 gives levelsAboveThree 2: +10 soldiers per factory, delay
+	/// times 0.85^2 ≈ 0.72, and 4 tanks per convoy.
 	/// </summary>
 	protected override void calculateDifficulty()
 	{

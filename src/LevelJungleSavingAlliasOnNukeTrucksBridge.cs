@@ -153,8 +153,8 @@ public class LevelJungleSavingAlliasOnNukeTrucksBridge : Level
 	}
 
 	/// <summary>
-	/// From survival round 3 on, levelsPastThree counts rounds past 3; nuke tanks get 10% weaker and 4% more
-	/// frequent per round, and 5 more swimmers are spawned per round.
+	/// From survival round 3 on, levelsPastThree counts rounds past 3; nuke tanks get 10% weaker
+	/// and 4% more frequent per round, and 5 more swimmers are spawned per round.
 	/// </summary>
 	protected override void calculateDifficulty()
 	{

@@ -630,8 +630,8 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			forcingEnemySpawnWithoutEntryTimerAllowed = false;
 			addSpeedMultiPerWave = 0.01f;
 			addSpawnMultiPerWave = 0.1f;
-			// difficultyStep 3 scales to 1 + 5 * 3 / 14 ≈ 2.07. This rounds to 2, giving 8. The value caps at
-			// 6 * 4 = 24 from difficultyStep 14.
+			// difficultyStep 3 scales to 1 + 5 * 3 / 14 ≈ 2.07. This rounds to 2, giving 8. The
+			// value caps at 6 * 4 = 24 from difficultyStep 14.
 			spawnCounter = UMath.round(scaleclamp(difficultyStep, 0f, 14f, 1f, 6f)) * 4;
 			// This set always ends with a survive goal. One branch resets progress on overdrive
 			// use, the other resets it on shooting.
@@ -680,8 +680,8 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			}
 			if (goalType == Level.GOAL_SAVE_PUSSIES || goalType == Level.GOAL_DEFLECT_BULLETS || goalType == Level.GOAL_BLOW_OFF_POISON || (double)UMath.random() > 0.7)
 			{
-				// This add goes on top of the base 80. For difficultyStep 3 with 10 living gases, the target
-				// is 80 - 70 + 6 + 7 = 23.
+				// This add goes on top of the base 80. For difficultyStep 3 with 10 living gases,
+				// the target is 80 - 70 + 6 + 7 = 23.
 				setupAddGoal(Level.GOAL_BLOW_OFF_POISON, -70 + difficultyStep * 2 + (float)game.gases.countLiving() * 0.7f);
 			}
 			else if (goalType == Level.GOAL_SCORE)
@@ -741,8 +741,8 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			speedMulti = startSpeedMulti + 0.01f * (float)difficultyStep;
 			nukeTankHealthMulti = 20f;
 			nukeTankSpawnSpeed = 0.05f;
-			// Starting high means later rounds spawn larger Chinook groups. difficultyStep 3 gives 18, so 18
-			// / 4 = 4 extra Chinooks.
+			// Starting high means later rounds spawn larger Chinook groups. difficultyStep 3 gives
+			// 18, so 18 / 4 = 4 extra Chinooks.
 			chinookCounter = difficultyStep * 6;
 			shootSpeedMulti = startShootSpeedMulti + 0.1f;
 			if (goalType == Level.GOAL_SAVE_PUSSIES)
@@ -831,8 +831,8 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			shootSpeedMulti = startShootSpeedMulti + (float)difficultyStep * 0.02f;
 			levelSpawnSpeedMulti = startLevelSpawnSpeed + 0.05f * (float)difficultyStep;
 			nukeSpawner.pauseSpawningFlag = true;
-			// Convoy sizing starts further along the table in later rounds. difficultyStep 3 starts at
-			// counter 12, so each convoy has 8 + 2 = 10 tanks.
+			// Convoy sizing starts further along the table in later rounds. difficultyStep 3 starts
+			// at counter 12, so each convoy has 8 + 2 = 10 tanks.
 			tankNumberCounter = difficultyStep * 4;
 			if (goalType == Level.GOAL_SCORE)
 			{
@@ -899,8 +899,8 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 			speedMulti = startSpeedMulti + 0.01f * (float)difficultyStep;
 			laserSubmarineHealthMulti = 0.5f;
 			nukeSpawner.nukeSpawnSpeed = 1f;
-			// Delays shrink geometrically with difficultyStep. For difficultyStep 3, this gives 0.93^3 ≈ 0.80 and 0.95^3
-			// ≈ 0.86 of the start delay.
+			// Delays shrink geometrically with difficultyStep. For difficultyStep 3, this gives
+			// 0.93^3 ≈ 0.80 and 0.95^3 ≈ 0.86 of the start delay.
 			nukeTankBulletsFactory.infiniteFactoryDelay = nukeTankBulletsFactory.startInfiniteFactoryDelay * UMath.pow(0.93f, difficultyStep);
 			laserSubmarineFactory.infiniteFactoryDelay = laserSubmarineFactory.startInfiniteFactoryDelay * UMath.pow(0.95f, difficultyStep);
 			shootSpeedMulti = startShootSpeedMulti + 0.5f;
@@ -988,8 +988,9 @@ public class LevelSurvivalZone3 : LevelSurvivalBase
 		{
 			return;
 		}
-		// The boss goal becomes more likely as difficultyStep grows. At difficultyStep 3 the threshold is 0.6, a 40%
-		// chance. From difficultyStep 15 on, the boss goal is always chosen.
+		// The boss goal becomes more likely as difficultyStep grows. At difficultyStep 3 the
+		// threshold is 0.6, a 40% chance. From difficultyStep 15 on, the boss goal is always
+		// chosen.
 		if ((double)UMath.random() > 0.75 - (float)difficultyStep * 0.05f)
 		{
 			setGoal(Level.GOAL_KILL_BOSS, 1f, true, string.Empty);

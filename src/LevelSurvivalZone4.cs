@@ -349,8 +349,8 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 		setWeather();
 		counterCurrentSet = countersRandomSets.getRndElement(true, false);
 		currentSpawnCountType = SpawnCountType.NORMAL;
-		// difficultyStep is the difficulty step: 3 at levels 0-2, 4 at levels 3-5, and so on; for example
-		// KILL_ALL at level 6 needs 5 * 6 = 30 kills.
+		// difficultyStep is the difficulty step: 3 at levels 0-2, 4 at levels 3-5, and so on; for
+		// example KILL_ALL at level 6 needs 5 * 6 = 30 kills.
 		int difficultyStep = 3 + survivalLevel / 3;
 		int goal = goals.getRndElement(true, false);
 		if (goal == Level.GOAL_KILL_ALL)
@@ -465,11 +465,11 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 				typeof(NukeTank),
 				typeof(NukeTank)
 			});
-			// This overwrites the += 1.5 applied above for converted goals; at difficultyStep = 4 the spawn
-			// multiplier is 0.4 + 1.2 = 1.6.
+			// This overwrites the += 1.5 applied above for converted goals; at difficultyStep = 4
+			// the spawn multiplier is 0.4 + 1.2 = 1.6.
 			levelSpawnSpeedMulti = startLevelSpawnSpeed + (float)difficultyStep * 0.3f;
-			// Each difficulty step shortens the nuke tank delay by 6%; at difficultyStep = 4 it is 0.94^4 ≈
-			// 0.78 of the start delay.
+			// Each difficulty step shortens the nuke tank delay by 6%; at difficultyStep = 4 it is
+			// 0.94^4 ≈ 0.78 of the start delay.
 			nukeFactory.infiniteFactoryDelay = nukeFactory.startInfiniteFactoryDelay * UMath.pow(0.94f, difficultyStep);
 		}
 		else if (counterCurrentSet == 2)
@@ -661,8 +661,8 @@ public class LevelSurvivalZone4 : LevelSurvivalBase
 		}
 		if (spawnBossFlag)
 		{
-			// The chance of a kill-boss goal grows with difficulty: 40% at difficultyStep = 3, and certain
-			// once difficultyStep reaches 15 (level 36 and up).
+			// The chance of a kill-boss goal grows with difficulty: 40% at difficultyStep = 3, and
+			// certain once difficultyStep reaches 15 (level 36 and up).
 			if (UMath.random() > 0.75f - (float)difficultyStep * 0.05f)
 			{
 				setGoal(Level.GOAL_KILL_BOSS, 1f);

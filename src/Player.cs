@@ -760,10 +760,9 @@ public void updatePowerAmmo() {
 				consumeMulti *= 1f;
 			}
 			powerAmmo = powerAmmo - mainWeapon.ammoConsumeSpeed * consumeMulti * timeElapsed;
-			// When power ammo runs out, upgrades are rebuilt from the permanent ones and the minigun
-			// comes back at level 0.
-			// The level is set both before and after the switch, since the switch re-equips with
-			// its default level.
+			// When power ammo runs out, upgrades are rebuilt from the permanent ones and the
+			// minigun comes back at level 0. The level is set both before and after the switch,
+			// since the switch re-equips with its default level.
 			if (powerAmmo <= 0f) {
 				if (lastSelectedPowerUp != null && nextPowerUp.selectedPowerUp.powerUpType == lastSelectedPowerUp.powerUpType) {
 

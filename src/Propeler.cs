@@ -386,8 +386,8 @@ public class Propeler : FlxSprite
 
     /// <summary>
     /// Per-frame damage, already multiplied by timeElapsed. Example: with special under 50% of max,
-    /// tweak 2.25, _damage 25 and dt 1/60, frameDamage = 2.25*0.5*25/60 ≈ 0.47. The bonus rises to +0.5 at
-    /// 90% of max.
+    /// tweak 2.25, _damage 25 and dt 1/60, frameDamage = 2.25*0.5*25/60 ≈ 0.47. The bonus rises to
+    /// +0.5 at 90% of max.
     /// </summary>
     public override float damage
     {

@@ -188,7 +188,8 @@ public class TeslaTower : Enemy
 
 	protected override void setSpawnPosition()
 	{
-		// edgeOffset is between -20 and -40, so leftX..bottomY sit 20 to 40 units inside each arena edge.
+		// edgeOffset is between -20 and -40, so leftX..bottomY sit 20 to 40 units inside each arena
+		// edge.
 		float edgeOffset = -20f - 20f * UMath.random();
 		int leftX = (int)(0f - edgeOffset);
 		int rightX = (int)(this.gameSize.x + edgeOffset);

@@ -754,8 +754,8 @@ public class UpgradesInventoryList : FlxGroup
 		this.onAnimationAwardFinished = onAnimationAwardFinished;
 		this.newUpgradeUnlockingTime = 0f;
 		this.increaseUnlockedUpgradesCount();
-		// If no item is flagged as just unlocked, unlockedIndex ends at the last index and that item is
-		// animated.
+		// If no item is flagged as just unlocked, unlockedIndex ends at the last index and that
+		// item is animated.
 		int unlockedIndex = 0;
 		for (int i = 0; i < this.upgrades.Count; i++)
 		{
