@@ -440,11 +440,10 @@ public class FlxSprite : FlxMover
 		int index = 0;
 		Color[] colors = new Color[texture.width * texture.height];
 
-		// Columns form the outer loop, but SetPixels expects rows, so the index order only matches
-		// on square textures.
-		for(int i = 0; i < texture.width; i++)
+		// Rows form the outer loop, in the order SetPixels expects.
+		for(int j = 0; j < texture.height; j++)
 		{
-			for(int j = 0; j < texture.height; j++)
+			for(int i = 0; i < texture.width; i++)
 			{
 				if(i >= x && i <= x + holeWidth && j >= y && j <= y + holeHeight)
 				{
@@ -477,12 +476,12 @@ public class FlxSprite : FlxMover
 		float newWidth = (float)texture.width;
 		float newHeight = (float)texture.height;
 		
-		if(newWidth > 0)
+		if(newWidth > 0 && renderer.sprite != null)
 		{
 			pivotNormX = renderer.sprite.pivot.x / newWidth;
 		}
 		
-		if(newHeight > 0)
+		if(newHeight > 0 && renderer.sprite != null)
 		{
 			pivotNormY = renderer.sprite.pivot.y / newHeight;
 		}
@@ -527,10 +526,8 @@ public class FlxSprite : FlxMover
 		frame = tempSprite;
 
 		flipped = sprite.flipped;
-		// The source width is multiplied by UPSCALE, so the copy is sized in pixels, not game
-		// units.
-		width = sprite.width * FlxG.UPSCALE;
-		height = sprite.height * FlxG.UPSCALE;
+		width = sprite.width;
+		height = sprite.height;
 		updateOrigin();
 
 		x = 0;
@@ -776,9 +773,9 @@ public class FlxSprite : FlxMover
 		float dist = PH.distance(p1.x, p1.y, p2.x, p2.y);
 		float ang = PH.angleTowards(p1.x, p1.y, p2.x, p2.y);
 
-		// Dividing the distance by two gives the midpoint, measured from p2. The result comes from
+		// Dividing the distance by two gives the midpoint, measured from p1. The result comes from
 		// a pool, so it is reused after the next pool reset.
-		return Point.recycle(p2.x + PH.lengthdir_x(dist/2, ang), p2.y + PH.lengthdir_y(dist/2, ang), 0, 0);
+		return Point.recycle(p1.x + PH.lengthdir_x(dist/2, ang), p1.y + PH.lengthdir_y(dist/2, ang), 0, 0);
 	}
 
 
@@ -814,8 +811,8 @@ public class FlxSprite : FlxMover
 
 	public void scaleToSize(float sizeX, float sizeY)
 	{
-		scaleX = width / sizeX;
-		scaleY = height / sizeY;
+		scaleX = sizeX / width;
+		scaleY = sizeY / height;
 	}
 
 	/// <summary>
@@ -850,7 +847,7 @@ public class FlxSprite : FlxMover
 		}
 		else if(!InScreenSpace)
 		{
-			return (point.x > x + 0.5f * width * (scaleX - 1)) && (point.x < x + width + 0.5f * width* (scaleX - 1)) && (point.y > y - 0.5f * height * (scaleY - 1)) && (point.y < y + height + 0.5f * height* (scaleY - 1));
+			return (point.x > x - 0.5f * width * (scaleX - 1)) && (point.x < x + width + 0.5f * width* (scaleX - 1)) && (point.y > y - 0.5f * height * (scaleY - 1)) && (point.y < y + height + 0.5f * height* (scaleY - 1));
 		}
 		else
 		{
