@@ -49,8 +49,8 @@ public class BigLaserSubmarineArmored : BigLaserSubmarine
 		damageOverlay = FlxNew.Create<FlxSprite>();
 		damageOverlay.Construct(0, 0, Data.instance.SpriteEnemyLaserSubmarineBoss2Damaged);
 		
-		laserTurret = FlxNew.Create<BigLaserSubmarineTurret>();
-		(laserTurret as BigLaserSubmarineTurret).Construct(this);
+		laserTurret = FlxNew.Create<BigLaserSubmarineArmoredTurret>();
+		(laserTurret as BigLaserSubmarineArmoredTurret).Construct(this);
 		laserTurret.reset();
 		laserTurret.onDequip();
 		
