@@ -28,8 +28,8 @@ public class Testing : FlxGroup
 		flxSprite.scaleY = 5000f;
 		JSONTesting.ReadJSON readJSON = new JSONTesting.ReadJSON();
 		readJSON.Construct();
-		float startTime = readJSON.startTime;
-		float endTime = readJSON.endTime;
+		double startTime = readJSON.startTime;
+		double endTime = readJSON.endTime;
 		for (int i = 0; i < readJSON.events.Count; i++)
 		{
 			JSONTesting.EventObject eventObject = readJSON.events[i];
@@ -47,7 +47,7 @@ public class Testing : FlxGroup
 			timelineDotSprite.Construct();
 			add(timelineDotSprite);
 			// Times map onto eight screen widths after a 50-pixel margin.
-			timelineDotSprite.x = 50f + scaleclamp(eventObject.time, startTime, endTime, 0f, FlxG.width * 8f);
+			timelineDotSprite.x = 50f + scaleclamp((float)(eventObject.time - startTime), 0f, (float)(endTime - startTime), 0f, FlxG.width * 8f);
 			timelineDotSprite.y = getVerticalPositionByEventType(eventObject.eventID);
 		}
 

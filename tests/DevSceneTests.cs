@@ -80,8 +80,8 @@ public class DevSceneTests
 	}
 
 	/// <summary>
-	/// The timeline has a row label per event id and a dot per logged event on its id's row; the entry
-	/// with no log id is left out.
+	/// The timeline has a row label per event id and a dot per logged event on its id's row, placed by
+	/// its time; the entry with no log id is left out.
 	/// </summary>
 	[Fact]
 	public void TestingShowsTheEventLogTimeline()
@@ -96,6 +96,8 @@ public class DevSceneTests
 			Assert.Equal(5, rows.Length);
 			Assert.Equal(rows[0], rows[4]);
 			Assert.NotEqual(rows[3], rows[4]);
+			// Epoch-second times keep their spacing: 1500, 1500, 2000 and 3000 s apart.
+			Assert.Equal(new[] { "114", "1194", "2274", "3714", "5874" }, Lines(output).Where(line => line.StartsWith("sprite SpriteDotBlack")).Select(line => line.Split(' ')[3]));
 			Assert.Single(Lines(output), line => line.StartsWith("tool_selected:"));
 		}
 	}

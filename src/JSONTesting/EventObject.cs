@@ -12,14 +12,14 @@ namespace JSONTesting
 	/// </summary>
 	public class EventObject
 	{
-		public EventObject(float time, string eventID)
+		public EventObject(double time, string eventID)
 		{
 			this.time = time;
 			this.eventID = eventID;
 			return;
 		}
 
-		public float time;
+		public double time;
 
 		public string eventID = string.Empty;
 	}

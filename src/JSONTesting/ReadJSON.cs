@@ -34,19 +34,19 @@ namespace JSONTesting
 					{
 						// The first timestamp becomes the start and the last becomes the end, so
 						// entries must already be sorted by time.
-						this.startTime = float.Parse(timestamp);
+						this.startTime = double.Parse(timestamp);
 						startTimeSet = true;
 					}
-					this.endTime = float.Parse(timestamp);
+					this.endTime = double.Parse(timestamp);
 					this.events.Add(new EventObject(endTime, component_event_id));
 				}
 			}
 		}
 
-		public float startTime;
+		public double startTime;
 
 
-		public float endTime;
+		public double endTime;
 
 		public List<EventObject> events = new List<EventObject>();
 	}
