@@ -92,12 +92,13 @@ public class DevSceneTests
 			Assert.Contains("text \"page_changed\"", output);
 			Assert.Contains("text \"tool_selected\"", output);
 			Assert.Contains("text \"dot_added\"", output);
-			string[] rows = Lines(output).Where(line => line.StartsWith("sprite SpriteDotBlack")).Select(line => line.Split(' ')[4]).ToArray();
+			string[] dots = Lines(output).Where(line => line.StartsWith("sprite SpriteDotBlack")).ToArray();
+			string[] rows = dots.Select(line => line.Split(' ')[4]).ToArray();
 			Assert.Equal(5, rows.Length);
 			Assert.Equal(rows[0], rows[4]);
 			Assert.NotEqual(rows[3], rows[4]);
 			// Epoch-second times keep their spacing: 1500, 1500, 2000 and 3000 s apart.
-			Assert.Equal(new[] { "114", "1194", "2274", "3714", "5874" }, Lines(output).Where(line => line.StartsWith("sprite SpriteDotBlack")).Select(line => line.Split(' ')[3]));
+			Assert.Equal(new[] { "114", "1194", "2274", "3714", "5874" }, dots.Select(line => line.Split(' ')[3]));
 			Assert.Single(Lines(output), line => line.StartsWith("tool_selected:"));
 		}
 	}
